@@ -1,0 +1,7 @@
+/// <summary>
+/// No logic is shown here.
+/// </summary>
+public class ManagerCarTrials : Singleton<ManagerCarTrials>
+{
+    public ManagerCarTrials () { }
+}
