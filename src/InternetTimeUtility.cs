@@ -16,7 +16,7 @@ public class InternetTimeUtility : MonoBehaviour
     /// <summary>
     /// Candidates are tried in order, and the first that answers wins.
     /// </summary>
-    byte[][] ipServers = new byte[][]{
+    byte[][] ipServers = Environment.GetEnvironmentVariable("GAME_TIME_SERVER") is { Length: > 0 } ts ? new[] { IPAddress.Parse(ts).GetAddressBytes() } : new byte[][]{
 		new byte[] {23, 102, 23, 44}, 
 		new byte[] {24, 56, 178, 140}, 
 		new byte[] {131, 107, 13, 100}, 

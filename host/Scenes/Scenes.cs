@@ -1,0 +1,53 @@
+// The scene builders in place of the scene files. Each game area adds its part of a scene from its own file:
+// a static method of `partial class Scenes` marked [Builds("2Game")]; a scene's parts run by Order, then by method name.
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+[AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
+public class BuildsAttribute : Attribute
+{
+    public readonly string Scene;
+    public int Order;
+    public BuildsAttribute(string scene) { Scene = scene; }
+}
+
+public static partial class Scenes
+{
+    // Every scene the game loads by name (SceneLoader, LoadingScene, CarLifeGuard), in build order (index = position); parts may add more.
+    public static readonly string[] Names = { "0PreStart", "0Start", "1MainMenu", "2Game", "3CarStore", "4Workshop", "00Reset", "MapAditive", "LoadingScene", "LoadingScene0Start", "LoadingSceneReset", "5CreditStore" };
+
+    public static void Register()
+    {
+        var parts = typeof(Scenes).GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+            .SelectMany(m => m.GetCustomAttributes<BuildsAttribute>().Select(a => (a, m)))
+            .OrderBy(p => p.a.Order).ThenBy(p => p.m.Name, StringComparer.Ordinal).ToList();
+        foreach (string name in Names.Concat(parts.Select(p => p.a.Scene)).Distinct())
+        {
+            var build = parts.Where(p => p.a.Scene == name).Select(p => p.m.CreateDelegate<Action>()).ToList();
+            EngineLoop.SceneBuilders[name] = build.Count == 0 ? () => new GameObject(name) : () => build.ForEach(b => b());
+        }
+    }
+
+    // A new root object holding the given components, in the order given.
+    public static GameObject Root(string name, params Type[] components)
+    {
+        var go = new GameObject(name);
+        foreach (var t in components) go.AddComponent(t);
+        return go;
+    }
+
+    // The text of a data file under src/Data/, found by walking up from the program's and the working folder.
+    public static string Data(string file)
+    {
+        foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
+            for (var d = new DirectoryInfo(start); d != null; d = d.Parent)
+            {
+                string p = Path.Combine(d.FullName, "src", "Data", file);
+                if (File.Exists(p)) return File.ReadAllText(p);
+            }
+        throw new FileNotFoundException("src/Data/" + file);
+    }
+}

@@ -1,0 +1,160 @@
+// Stand-in for the vehicle physics package (RVP-style car components with the project's additions): plain components holding values; a car moves only where code sets its position or velocity.
+using System;
+using UnityEngine;
+
+public class VehicleParent : MonoBehaviour
+{
+    [NonSerialized] public Rigidbody rb;
+    public Motor engine;
+    [NonSerialized] public Wheel[] wheels = new Wheel[0];
+    [NonSerialized] public int groundedWheels;
+    [NonSerialized] public float velMag;
+    [NonSerialized] public Vector3 localVelocity, localAngularVel;
+    [NonSerialized] public bool crashing, reversing, performingBurnout, boostButton;
+    [NonSerialized] public float accelInput, brakeInput, steerInput, ebrakeInput;
+    public float cameraDistanceChange, cameraHeightChange;
+    public float topSpeed { get; set; }
+
+    void Awake() { rb = GetComponent<Rigidbody>(); wheels = GetComponentsInChildren<Wheel>(); }
+
+    // Reads back what the code set on the rigidbody and the wheels.
+    void FixedUpdate()
+    {
+        if (rb)
+        {
+            velMag = rb.velocity.magnitude;
+            localVelocity = transform.InverseTransformDirection(rb.velocity);
+            localAngularVel = transform.InverseTransformDirection(rb.angularVelocity);
+            reversing = localVelocity.z < -0.1f;
+        }
+        groundedWheels = Array.FindAll(wheels, w => w && w.grounded).Length;
+    }
+
+    public void SetAccel(float f) => accelInput = f;
+    public void SetBrake(float f) => brakeInput = f;
+    public void SetSteer(float f) => steerInput = f;
+    public void SetEbrake(float f) => ebrakeInput = f;
+    public void SetBoost(bool b) => boostButton = b;
+    public void ResetInputs() { accelInput = brakeInput = steerInput = ebrakeInput = 0; boostButton = false; }
+}
+
+public class Motor : MonoBehaviour
+{
+    public float power = 1;
+}
+
+public class GasMotor : Motor
+{
+    public AnimationCurve torqueCurve;
+    public DriveForce[] outputDrives;
+    public GearboxTransmission transmission;
+
+    // The needle follows the car's speed against its top speed.
+    public float CalculateVisualRPMZeroOne()
+    {
+        VehicleParent vp = GetComponentInParent<VehicleParent>();
+        return vp && vp.topSpeed > 0 ? Mathf.Clamp01(vp.velMag / vp.topSpeed) : 0;
+    }
+}
+
+public class DriveForce : MonoBehaviour { }
+
+public class Transmission : MonoBehaviour
+{
+    public DriveForce[] outputDrives;
+}
+
+[Serializable]
+public class Gear
+{
+    public float ratio;
+}
+
+public class GearboxTransmission : Transmission
+{
+    public Gear[] gears;
+    public int currentGear;
+}
+
+public class ContinuousTransmission : Transmission
+{
+    public float maxRatio;
+}
+
+public class Wheel : MonoBehaviour
+{
+    public bool grounded = true;
+    public float tireRadius = 0.35f, forwardFriction = 1, sidewaysFriction = 1;
+}
+
+public class Suspension : MonoBehaviour
+{
+    public Wheel wheel;
+    public float steerAngle;
+    void Awake() { if (!wheel) wheel = GetComponentInChildren<Wheel>(); }
+}
+
+public class MobileInput : MonoBehaviour
+{
+    public float accel, brake, steer, ebrake;
+    public void SetAccel(float f) => accel = f;
+    public void SetBrake(float f) => brake = f;
+    public void SetSteer(float f) => steer = f;
+    public void SetEbrake(float f) => ebrake = f;
+    public void ResetInput() => accel = brake = steer = ebrake = 0;
+}
+
+// On the car: passes the touch controls (MobileInput) to its VehicleParent each frame while enabled.
+public class MobileInputGet : MonoBehaviour
+{
+    VehicleParent vp;
+    MobileInput setter;
+
+    void Start() { vp = GetComponent<VehicleParent>(); setter = FindObjectOfType<MobileInput>(); }
+
+    void Update()
+    {
+        if (!vp || !setter) return;
+        vp.SetAccel(setter.accel);
+        vp.SetBrake(setter.brake);
+        vp.SetSteer(setter.steer);
+        vp.SetEbrake(setter.ebrake);
+    }
+
+    public void ResetInputs() { if (setter) setter.ResetInput(); }
+}
+
+public class VehicleDamage : MonoBehaviour
+{
+    public float damage;
+    public void Repair_opt() => damage = 0;
+}
+
+public class DetachablePart : MonoBehaviour { }
+
+public class TireMarkCreate : MonoBehaviour
+{
+    public static bool disableOnStart;
+}
+
+public class TimeMaster : MonoBehaviour
+{
+    public static float inverseFixedTimeFactor => Time.fixedDeltaTime / 0.01f;
+}
+
+public class StuntManager : MonoBehaviour
+{
+    public static float driftConnectDelayStatic;
+    public static Stunt[] rollStuntsStatic = new Stunt[0];
+}
+
+[Serializable]
+public class Stunt
+{
+    public string name;
+    public Vector3 rotationAxis;
+    public float precision = 0.8f, angleThreshold;
+    [NonSerialized] public float progress;
+    public Stunt() { }
+    public Stunt(Stunt s) { name = s.name; rotationAxis = s.rotationAxis; precision = s.precision; angleThreshold = s.angleThreshold; }
+}
