@@ -479,7 +479,7 @@ public class CarStatus : MonoBehaviour {
         // Without an apply configuration, no colours are loaded at all.
         if ( carColorApplyConfiguration )
         {
-            CarVisualsData visualsData = carInfo.carVisualsConfiguration.colorConfiguration.colorInfo;
+            CarColorsInfo visualsData = carInfo.carVisualsConfiguration.colorConfiguration.colorInfo;
 
             this.SetBodyColor(visualsData.bodyColor);
             this.SetWindowColor(visualsData.windowColor);

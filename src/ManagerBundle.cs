@@ -164,7 +164,7 @@ public class ManagerBundle : Singleton<ManagerBundle>
             else
             { ///NO ENCONTRADO NADA, VEMOS SI HAY COCHES MEJORABLES
                 Logger.Log(TAG, "No se han encontrado ofertas de tipo HC");
-                CarInfo[] founded = Singleton<ManagerCarInfo>.instance.GetCarsHighLevel();
+                CarInfo[] founded = Singleton<ManagerCarInfo>.instance.GetCarsHighLevel(false);
 				if (founded.Length > 0)
                 {
                     Logger.Log(TAG, "Hay coches que aún no estan al maximo");

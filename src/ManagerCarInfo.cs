@@ -21,7 +21,7 @@ public class ManagerCarInfo : Singleton<ManagerCarInfo>
 	{
 	}
 
-	public CarInfo[] GetCars(bool unlock)
+	public CarInfo[] GetCars(bool unlock = false)
 	{
 		// Returns the cars whose unlock state matches the argument.
 		return Array.FindAll<CarInfo>(cars.ToArray(), x => x.IsUnlock() == unlock);

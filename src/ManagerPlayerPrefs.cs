@@ -287,6 +287,7 @@ public class ManagerPlayerPrefs : Singleton<ManagerPlayerPrefs>
 			return this.GetStringUnity(key);
 		}
 	}
+	public bool GetBool(string key){ return this.GetBool(key, false); }
 	public bool GetBool(string key, bool value){
 		if(useObscurePrefs){
 			return ObscuredPrefs.GetBool(key, value);

@@ -45,7 +45,7 @@ public class TrafficLauncher : MonoBehaviour {
 		// acts as a world position.
 		resetPosition = trafficSpawnerLow.unusedCarsPosition;
 		trafficSpawnerLow.amount = Singleton<ManagerPlayerSettigns>.instance.numeroCochesTrafico;
-		if (Singleton<ManagerPlayerSettigns>.instance.quality == ManagerPlayerSettigns.Quality.LOW) {
+		if (Singleton<ManagerPlayerSettigns>.instance.quality == Quality.LOW) {
 			trafficSpawnerLow.amount = TRAFFIC_AMOUNT_HIGH;
 			trafficSpawnerLow.totalAmountOfCars = TRAFFIC_AMOUNT_HIGH;
 			EnableSpawner ();

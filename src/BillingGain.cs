@@ -1,0 +1,6 @@
+// What a store item gives once paid.
+[System.Serializable]
+public abstract class BillingGain
+{
+	public abstract void Give();
+}

@@ -1,0 +1,2 @@
+// Action run once a purchase has been paid.
+public delegate void DoPurchase();

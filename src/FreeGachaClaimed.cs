@@ -1,0 +1,2 @@
+// The free gacha box was taken.
+public delegate void FreeGachaClaimed();

@@ -1,0 +1,2 @@
+// A gacha card reached an edge of the strip.
+public delegate void GachaLimitedReachedCallBack(GUIWdGachaItem item);

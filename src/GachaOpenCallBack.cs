@@ -1,0 +1,2 @@
+// A gacha reward card was opened.
+public delegate void GachaOpenCallBack();

@@ -1,0 +1,2 @@
+// BillingEvents: A purchase with game currency lacked funds.
+public delegate void ItemInsufficientFundsException(string id, Price price);

@@ -1,0 +1,2 @@
+// BillingEvents: A real-money purchase failed.
+public delegate void ItemMarketPurchaseFailed(string id);

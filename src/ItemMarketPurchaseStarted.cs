@@ -1,0 +1,2 @@
+// BillingEvents: A real-money purchase started.
+public delegate void ItemMarketPurchaseStarted(string id);

@@ -1,0 +1,2 @@
+// BillingEvents: A real-money purchase was cancelled.
+public delegate void ItemMarketPurchaseUserCancelled(string id);

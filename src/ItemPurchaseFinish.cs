@@ -1,0 +1,2 @@
+// BillingEvents: A purchase with game currency was paid.
+public delegate void ItemPurchaseFinish(string id);

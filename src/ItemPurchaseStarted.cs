@@ -1,0 +1,2 @@
+// BillingEvents: A purchase with game currency started.
+public delegate void ItemPurchaseStarted(string id);

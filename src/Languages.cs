@@ -1,0 +1,6 @@
+// Game languages; the names double as Localization language names and flag sprite names.
+public enum Languages
+{
+	ES,
+	EN
+}

@@ -1,0 +1,2 @@
+// Car notification channel of GameNotificationManager (nothing raises it).
+public delegate void LaunchCarNotificationCallBack(CarInfo carInfo);

@@ -1,0 +1,2 @@
+// Asks GameNotificationManager for the next queued bottom notification.
+public delegate void LaunchNextBottomNotificationCallBack();

@@ -1,0 +1,2 @@
+// Asks GameNotificationManager for the next queued top notification.
+public delegate void LaunchNextTopmNotificationCallBack();

@@ -1,0 +1,2 @@
+// Raised by MissionRecorder when a mission that needs this kind of trigger becomes active.
+public delegate void MissionTriggerEnable(MissionTriggerType type);

@@ -1,0 +1,5 @@
+// Point of interest of the car dealership.
+[System.Serializable]
+public class POICarStoreInfo : POIInfo
+{
+}

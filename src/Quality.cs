@@ -1,0 +1,6 @@
+// Graphics quality setting, stored by name in the player settings.
+public enum Quality
+{
+	HIGH,
+	LOW
+}

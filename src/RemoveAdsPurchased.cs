@@ -1,0 +1,2 @@
+// BillingEvents: The remove-ads item was bought.
+public delegate void RemoveAdsPurchased();

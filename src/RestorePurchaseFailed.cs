@@ -1,0 +1,2 @@
+// BillingEvents: A purchase could not be restored.
+public delegate void RestorePurchaseFailed();

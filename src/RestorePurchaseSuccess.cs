@@ -1,0 +1,2 @@
+// BillingEvents: A purchase was restored.
+public delegate void RestorePurchaseSuccess();

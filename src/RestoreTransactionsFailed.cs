@@ -1,0 +1,2 @@
+// BillingEvents: Restoring purchases failed.
+public delegate void RestoreTransactionsFailed();

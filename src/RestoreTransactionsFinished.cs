@@ -1,0 +1,2 @@
+// BillingEvents: Restoring purchases ended.
+public delegate void RestoreTransactionsFinished();

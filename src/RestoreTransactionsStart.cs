@@ -1,0 +1,2 @@
+// BillingEvents: Restoring purchases started.
+public delegate void RestoreTransactionsStart();

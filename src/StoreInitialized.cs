@@ -1,0 +1,2 @@
+// BillingEvents: The store is ready to sell.
+public delegate void StoreInitialized();

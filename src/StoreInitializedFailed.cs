@@ -1,0 +1,2 @@
+// BillingEvents: The store could not start.
+public delegate void StoreInitializedFailed(string msg);

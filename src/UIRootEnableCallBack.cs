@@ -1,0 +1,2 @@
+// Raised by UIRootController when a UI root becomes enabled.
+public delegate void UIRootEnableCallBack();

@@ -1,0 +1,2 @@
+// BillingEvents: The store reported an unexpected error.
+public delegate void UnexpectedStoreError();

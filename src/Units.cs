@@ -1,0 +1,6 @@
+// Speed and distance units setting, stored by name in the player settings.
+public enum Units
+{
+	KMH,
+	MPH
+}
