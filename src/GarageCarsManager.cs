@@ -25,6 +25,34 @@ public class GarageCarsManager : MonoBehaviour
 
 	int currentIndex;
 
+	void OnEnable()
+	{
+		CarInfo.OnCarInfoUnlocked += Refresh;
+		CarProgressController.OnCarProgressLevelUp += OnCarLevelUp;
+		BillingEvents.OnCurrencyBalanceChanged += OnBalanceChanged;
+	}
+
+	void OnDisable()
+	{
+		CarInfo.OnCarInfoUnlocked -= Refresh;
+		CarProgressController.OnCarProgressLevelUp -= OnCarLevelUp;
+		BillingEvents.OnCurrencyBalanceChanged -= OnBalanceChanged;
+	}
+
+	void OnCarLevelUp(CarInfo ci) { Refresh(); }
+
+	void OnBalanceChanged(CurrencyType currency) { Refresh(); }
+
+	/// <summary>
+	/// A purchase or a balance change redraws the shown car while the garage is open.
+	/// </summary>
+	void Refresh()
+	{
+		if (GUIControllerMainMenu.instance == null || !GUIControllerMainMenu.instance.isGarageEnable) return;
+		GUIControllerGarage.instance.SetCurrentCarShown(GetCurrentCarInfo());
+		UpdagetGUI();
+	}
+
 	/// <summary>
 	/// Shows the car asked for by a garage shortcut, else the one selected last.
 	/// </summary>

@@ -23,7 +23,11 @@ public class ManagerChallenge : Singleton<ManagerChallenge>
 	{
 		ManagerTime.OnNewDay += OnNewDay;
 		AutoLoad.OnAutoLoadSignal += Load;
-		// Loads at once so lookups work before the first auto-load signal.
+	}
+
+	// Loads in Start, after EconomyManager.Start has built challengeDAO, so lookups work before the first auto-load signal.
+	private void Start()
+	{
 		Load();
 	}
 

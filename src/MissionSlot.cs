@@ -24,7 +24,7 @@ public class MissionSlot : MonoBehaviour, ITimeable {
 	public static event MissionSlotCallBack OnMissionSlotTimeOut;
 
 	public Vector3 			SlotID;
-	public Mission 			mission;
+	[System.NonSerialized] public Mission mission;
 	public MissionSlotData 	data = new MissionSlotData();
 
 	MissionsManager manager;

@@ -1,0 +1,133 @@
+// Area A1's scene parts: the persistent managers (scenes, prefs, cloud, time, audio, settings), the loading scenes, 0Start, 00Reset and the main menu's start gate.
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.SceneManagement;
+
+public static partial class Scenes
+{
+    [Builds("0PreStart", Order = -50)]
+    static void A1Managers()
+    {
+        Root("ManagerScenes", typeof(ManagerScenes), typeof(SceneLoader));
+        var prefs = Root("ManagerPlayerPrefs", typeof(ManagerPlayerPrefs)).GetComponent<ManagerPlayerPrefs>();
+        prefs.wdCloudConflict = A1Prefab("wdCloudConflict", typeof(GUIWdCloudConflict));
+        prefs.wdOverriteData = A1Prefab("wdOverriteData", typeof(GUIWdOverrideCloudData));
+        prefs.wdLoginCanceled = A1Prefab("wdLoginCanceled", typeof(GUIWdLoginCanceled));
+        prefs.wdCloudConflictBetweenAccounts = A1Prefab("wdCloudConflictBetweenAccounts", typeof(GUIWdCloudConflictBetweenUser));
+        Root("CloudManager", typeof(CloudManager));
+        Root("ManagerTime", typeof(ManagerTime)).GetComponent<ManagerTime>().pnNoInternetGameObject = EngineLoop.NewPrefab("pnNoInternet");
+
+        var audio = Root("ManagerAudio", typeof(ManagerAudio), typeof(EffectsAudioController), typeof(GUIAudioController));
+        var ma = audio.GetComponent<ManagerAudio>();
+        ma.masterMixer = new AudioMixer();
+        foreach (var (field, group) in new[] { ("masterGroup", AudioGroup.MASTER), ("musicGroup", AudioGroup.MUSIC), ("fxGroup", AudioGroup.FX),
+            ("carFxGroup", AudioGroup.CAR_FX), ("gameplayFxGroup", AudioGroup.GAMEPLAY_FX), ("guiGroup", AudioGroup.GUI) })
+        {
+            var g = A1Kid<AudioGroupController>(audio, field);
+            (g.audioGroup, g.volCurve) = (group, AnimationCurve.Linear(0, 0, 1, 1));
+            typeof(ManagerAudio).GetField(field).SetValue(ma, g);
+        }
+        var fx = audio.GetComponent<EffectsAudioController>();
+        fx.audioSources = new[] { A1Kid<AudioSource>(audio, "audioSource0"), A1Kid<AudioSource>(audio, "audioSource1") };
+        (fx.rouletteClipsIn, fx.rouletteClipsOut, fx.rouletteClipsWin) = (A1Clips(1), A1Clips(1), A1Clips(1)[0]);
+        audio.GetComponent<GUIAudioController>().clips = A1Clips(Enum.GetValues(typeof(GUIAudioClip)).Length);
+        var music = Root("MusicAudioController", typeof(MusicAudioController)).GetComponent<MusicAudioController>();
+        (music.mainMenuClips, music.freeRoamClips, music.interiorClips) = (A1Clips(1), A1Clips(2), A1Clips(1));
+
+        Root("ManagerPlayerSettigns", typeof(ManagerPlayerSettigns));
+        Root("QualityManager", typeof(QualityManager));
+        Root("RemoteDataManager", typeof(RemoteDataManager));
+        Root("BackButton", typeof(BackButton));
+        Root("AutoSave", typeof(AutoSave));
+        Root("PreGoToStart", typeof(PreGoToStart));
+        // The persistent UI root (UIRootController hides it behind each scene's own root); the cloud popups open under its camera.
+        A1Kid<UICamera>(Root("UIRoot", typeof(UIRoot)), "Camera");
+    }
+
+    // ManagerTime's timeables: the other areas' 0PreStart roots holding one ITimeable each (the cars under ManagerCarInfo register themselves).
+    [Builds("0PreStart", Order = 100)]
+    static void A1Timeables()
+    {
+        var names = new[] { "ManagerTickets", "ManagerRoulette", "ManagerGacha", "ManagerOffer", "IAPChronometer", "ManagerAdsChronometer", "ManagerChallengeChronometer",
+            "BulleyeChronometer", "PhotoChronometer", "GasStationChronoController", "ManagerCarInfo", "MissionSlot1", "MissionSlot2", "MissionSlot3" };
+        var roots = SceneManager.GetSceneByName("0PreStart").GetRootGameObjects();
+        UnityEngine.Object.FindObjectOfType<ManagerTime>().timeablesObjects = names.Select(n => roots.FirstOrDefault(r => r.name == n)).Where(g => g != null).ToList();
+    }
+
+    // 0Start only sends the game on to the main menu, behind the first loading screen.
+    [Builds("0Start")] static void A1Start() => Root("StartMainScene", typeof(StartMainScene));
+
+    // The first loading screen outlives 0Start's Single load of 1MainMenu (it removes itself in Close), so it is kept alive like the managers; the wiring does not reach it, so it is filled here.
+    [Builds("LoadingScene0Start")]
+    static void A1LoadingStart()
+    {
+        var go = Root("LoadingScene0Start", typeof(SceneLoadingTutorialController));
+        var c = go.GetComponent<SceneLoadingTutorialController>();
+        c.GUILoadingTutorial = A1Kid<UIWidget>(go, "GUILoadingTutorial");
+        c.wdPlayButton = A1Kid<UIWidget>(go, "wdPlayButton");
+        c.wdLoading = A1Kid<UIWidget>(go, "wdLoading");
+        c.wdMsgLoadingContainer = A1Kid<UIWidget>(go, "wdMsgLoadingContainer");
+        c.lbLoadPercentage = A1Kid<UILabel>(c.wdLoading.gameObject, "lbLoadPercentage");
+        c.spFill = A1Kid<UISprite>(c.wdLoading.gameObject, "spFill");
+        c.spFillShadow = A1Kid<UISprite>(c.wdLoading.gameObject, "spFillShadow");
+        var lang = A1Kid<GUIWdLanguageButtonTutorial>(c.GUILoadingTutorial.gameObject, "btnLanguage");
+        lang.image = lang.gameObject.AddComponent<UnityEngine.UI.Image>();
+        UnityEngine.Object.DontDestroyOnLoad(go);
+    }
+
+    [Builds("LoadingScene")] static void A1Loading() => A1LoadingRoot("LoadingScene", true);
+    // Before a reset the prefs were just rewritten from the cloud: the overlay launches no autosave.
+    [Builds("LoadingSceneReset")] static void A1LoadingReset() => A1LoadingRoot("LoadingSceneReset", false);
+
+    static void A1LoadingRoot(string name, bool autoSave)
+    {
+        var go = Root(name, typeof(LoadingScene), typeof(LoadingMsg));
+        go.GetComponent<LoadingScene>().mustLaunchAutoSave = autoSave;
+        go.GetComponent<LoadingMsg>().msgKeys = new[] { "loading_tip_1", "loading_tip_2", "loading_tip_3" };
+    }
+
+    // After the reset signal nothing in the tree loads on, so the reset scene restarts the way 0Start does.
+    [Builds("00Reset")] static void A1Reset() => Root("ResetScene", typeof(ResetScene), typeof(StartMainScene));
+
+    // The main menu's start gate goes first, so its OnEnable hides the UI root before the root's own components wake; the first loading screen shows it again.
+    [Builds("1MainMenu", Order = -50)] static void A1MainMenuGate() => Root("SceneMainLogic", typeof(SceneMainLogic));
+
+    [Builds("1MainMenu", Order = 100)]
+    static void A1MainMenuRoot() =>
+        UnityEngine.Object.FindObjectOfType<SceneMainLogic>().uiRootGame = SceneManager.GetSceneByName("1MainMenu").GetRootGameObjects().Select(r => r.GetComponent<UIRoot>()).FirstOrDefault(r => r != null);
+
+    static T A1Kid<T>(GameObject parent, string name) where T : Component
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        return go.AddComponent<T>();
+    }
+
+    static AudioClip[] A1Clips(int n) => Enumerable.Range(0, n).Select(i => new AudioClip { length = 120 }).ToArray();
+
+    // A prefab holding one popup component, its NGUI fields (also inside [Serializable] boards) filled with prefab children.
+    static GameObject A1Prefab(string name, Type type)
+    {
+        var p = EngineLoop.NewPrefab(name);
+        A1Fill(p.AddComponent(type), p.transform);
+        return p;
+    }
+
+    static void A1Fill(object o, Transform parent)
+    {
+        foreach (var f in o.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+        {
+            var ft = f.FieldType;
+            if (typeof(Component).IsAssignableFrom(ft) && ft.Assembly != Player.GameAssembly && f.GetValue(o) as UnityEngine.Object == null)
+            {
+                var ch = EngineLoop.NewPrefab(f.Name);
+                ch.transform.SetParent(parent, false);
+                f.SetValue(o, ch.AddComponent(ft));
+            }
+            else if (ft.IsClass && ft.IsDefined(typeof(SerializableAttribute)) && ft.Assembly == Player.GameAssembly && f.GetValue(o) is object v) A1Fill(v, parent);
+        }
+    }
+}

@@ -1,0 +1,83 @@
+// Area A2's scene parts: analytics, social, ads, pop-up, notification and tutorial managers (0PreStart, kept alive), the main menu's banner,
+// interstitial and notification toggle (1MainMenu), the HUD notification queue (2Game).
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public static partial class Scenes
+{
+    [Builds("0PreStart")]
+    static void A2Managers()
+    {
+        Root("ManagerAnalitycs", typeof(ManagerAnalitycs));
+        Root("CampaignTracking", typeof(CampaignTracking));
+        Root("ManagerSocial", typeof(ManagerSocial));
+        Root("AdsPlayerManager", typeof(AdsPlayerManager));
+        Root("ManagerAds", typeof(ManagerAds)).GetComponent<ManagerAds>().pnCustomAds = A2Prefab("pnCustomAds", typeof(GUIWdCustomAds)).GetComponent<GUIWdCustomAds>();
+        Root("ManagerAdsChronometer", typeof(ManagerAdsChronometer));
+        var popUps = Root("ManagerPopUps", typeof(ManagerPopUps)).GetComponent<ManagerPopUps>();
+        popUps.pnTicketTimer = A2Prefab("pnTicketTimer", typeof(GUIWdTicketsTimer));
+        popUps.pnCarDeny = A2Prefab("pnCarDeny", typeof(GUIWdCarDeny));
+        Root("LocalNotificationsManager", typeof(LocalNotificationsManager));
+        Root("PushNotificationsManager", typeof(PushNotificationsManager));
+        var tuto = Root("ManagerTutorial", typeof(ManagerTutorial)).GetComponent<ManagerTutorial>();
+        tuto.isTutorial = true;
+        tuto.infoFirstTimeTrunkFullInGame = A2Step(tuto, "FirstTimeTrunkFullInGame", typeof(GUIPnTutoTrunkFilled));
+        tuto.infoFirstTimeTrunkFullGarage = A2Step(tuto, "FirstTimeTrunkFullGarage", typeof(GUIWdTutorialInfoMessage));
+        tuto.infoFirstTimeCarUpgradeable = A2Step(tuto, "FirstTimeCarUpgradeable", typeof(GUIWdTutoUpgrade));
+        tuto.info2GameMessage = A2Step(tuto, "2GameMessage", typeof(GUIPnTutoIngame));
+    }
+
+    // The menu screen shows the banner and paces interstitials; the settings panel (top bar) holds the notifications toggle with its confirm panel.
+    [Builds("1MainMenu", Order = 50)]
+    static void A2MainMenu()
+    {
+        foreach (var menu in EngineLoop.AllLiveObjects().SelectMany(g => g.GetComponents<GUIControllerMainMenu>()).Where(m => m.Menu != null))
+        {
+            menu.Menu.AddComponent<GUIWdLoadBanner>();
+            menu.Menu.AddComponent<GUIWdLoadInterstitial>();
+        }
+        foreach (var bar in EngineLoop.AllLiveObjects().SelectMany(g => g.GetComponents<GUIWdTopBar>()).Where(b => b.pnSettings != null))
+        {
+            var n = A2Child(bar.pnSettings.gameObject, "wdNotifications", true).AddComponent<GUIWdEnableNotificationButton>();
+            n.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(n, "NotificationClick"));
+            n.pnDisableNotifications = A2Child(n.gameObject, "pnDisableNotifications", false).AddComponent<UIPanel>();
+            A2Child(n.pnDisableNotifications.gameObject, "ConfirmButton", true).AddComponent<UIButton>().onClick.Add(new EventDelegate(n, "DisableNotifications"));
+        }
+    }
+
+    static GameObject A2Child(GameObject parent, string name, bool active)
+    {
+        var go = new GameObject(name);
+        go.SetActive(active);
+        go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+
+    // The in-game HUD notification queue lives with the HUD that subscribes to it.
+    [Builds("2Game")] static void A2Game() => Root("GameNotificationManager", typeof(GameNotificationManager));
+
+    static TutorialStepInfoMessage A2Step(ManagerTutorial tuto, string id, Type panel)
+    {
+        var step = A2Child(tuto.gameObject, id, true).AddComponent<TutorialStepInfoMessage>();
+        step.id = id;
+        step.pnInfoMessage = A2Prefab("pn" + id, panel);
+        return step;
+    }
+
+    // A prefab holding one component, its engine and NGUI reference fields filled with children (game references stay as the code sets them).
+    static GameObject A2Prefab(string name, Type type)
+    {
+        var p = EngineLoop.NewPrefab(name);
+        var c = p.AddComponent(type);
+        foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
+            if (typeof(Component).IsAssignableFrom(f.FieldType) && f.FieldType.Assembly != type.Assembly && f.GetValue(c) == null)
+            {
+                var ch = EngineLoop.NewPrefab(f.Name);
+                ch.transform.SetParent(p.transform, false);
+                f.SetValue(c, ch.AddComponent(f.FieldType));
+            }
+        return p;
+    }
+}

@@ -1,0 +1,119 @@
+// Area B's scene parts: the economy tables, the store, currency, ticket, roulette, gacha, offer and bundle managers (0PreStart), and the main menu's counters.
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static partial class Scenes
+{
+    // The economy tables first: every other manager reads its DAOs from Start.
+    [Builds("0PreStart", Order = -100)]
+    static void BEconomy() =>
+        typeof(EconomyManager).GetField("economyJSONString", BindingFlags.Instance | BindingFlags.NonPublic)
+            .SetValue(Root("EconomyManager", typeof(EconomyManager)).GetComponent<EconomyManager>(), Data("economy.json"));
+
+    [Builds("0PreStart")]
+    static void BManagers()
+    {
+        var billing = Root("ManagerBilling", typeof(ManagerBilling)).GetComponent<ManagerBilling>();
+        billing.pnNotifyHC = BPrefab("pnNotifyHC", typeof(GUIWdNotifyHC));
+        billing.pnNotifyCC = BPrefab("pnNotifyCC", typeof(GUIWdNotifyCC));
+        billing.pnPurchaseFinish = BPrefab("pnPurchaseFinish", typeof(GUIWdPurchaseFinishController));
+        billing.pnPurchaseFailed = BPrefab("pnPurchaseFailed", typeof(GUIWdPurchaseFinishController));
+        billing.pnPurchaseFailed.GetComponent<GUIWdPurchaseFinishController>().wrong = true;
+        var store = BPrefab("pnCreditStore", typeof(GUIWdCreditStoreController));
+        for (var cs = CreditStore.MINI_PACK; cs <= CreditStore.DEFINITIVE_PACK; cs++)
+        {
+            var b = EngineLoop.NewPrefab("btn" + cs);
+            b.transform.SetParent(store.transform, false);
+            ((GUIWdCreditStoreButton)BFill(b, typeof(GUIWdCreditStoreButton))).creditStore = cs;
+        }
+        Root("ManagerCreditStore", typeof(ManagerCreditStore)).GetComponent<ManagerCreditStore>().pnCreditStore = store;
+        Root("ManagerTickets", typeof(ManagerTickets));
+        var roulette = Root("ManagerRoulette", typeof(ManagerRoulette)).GetComponent<ManagerRoulette>();
+        roulette.minutesFirstTime = 5;
+        roulette.pnRoulette = BPrefab("pnRoulette", typeof(GUIWdRoulette));
+        var wheel = roulette.pnRoulette.GetComponent<GUIWdRoulette>().ruleta;
+        wheel.speedHigh = 2000; wheel.speedSmooth = 0.5f;
+        wheel.prefab = BPrefab("RoulettePrize", typeof(GUIWdRouletteInfo));
+        wheel.positions = new GameObject[5];
+        for (int i = 0; i < 5; i++) { wheel.positions[i] = EngineLoop.NewPrefab("position" + i); wheel.positions[i].transform.SetParent(wheel.transform, false); }
+        var gacha = Root("ManagerGacha", typeof(ManagerGacha)).GetComponent<ManagerGacha>();
+        gacha.minutesFirstTime = 5;
+        gacha.pnGacha = BPrefab("pnGacha", typeof(GachaController));
+        var gc = gacha.pnGacha.GetComponent<GachaController>();
+        gc.timeRewardShow = 1; gc.timeAutoShow = 1;
+        gc.prefabGachaReward = BPrefab("GachaReward", typeof(GUIWdGachaItem));
+        gc.boxAnimation.gachaController = gc;
+        foreach (string limit in new[] { "LimitLeft", "LimitRight" })
+        {
+            var l = EngineLoop.NewPrefab(limit);
+            l.transform.SetParent(gacha.pnGacha.transform, false);
+            l.AddComponent<BoxCollider2D>().isTrigger = true;
+        }
+        gacha.pnGachaAvailable = EngineLoop.NewPrefab("pnGachaAvailable");
+        var offer = Root("ManagerOffer", typeof(ManagerOffer)).GetComponent<ManagerOffer>();
+        foreach (var o in offer.ofertas) o.time = 86400;
+        offer.ofertaInicial.time = offer.ofertaRecomenda.time = 86400;
+        Root("ManagerBundle", typeof(ManagerBundle));
+        Root("IAPChronometer", typeof(IAPChronometer));
+        Root("ManagerThimblerig", typeof(ManagerThimblerig)).GetComponent<ManagerThimblerig>().pnThimblerig = BPrefab("pnThimblerig", typeof(ThimblerigController));
+    }
+
+    // The main menu's currency counters, offer panel and daily-roulette button, in the top bar (or the UI root) that area C builds; UIRootController on that root.
+    [Builds("1MainMenu", Order = 10)]
+    static void BMainMenu()
+    {
+        var root = SceneManager.GetSceneByName("1MainMenu").GetRootGameObjects().Select(r => r.GetComponent<UIRoot>()).FirstOrDefault(r => r != null);
+        if (root != null && root.GetComponent<UIRootController>() == null) root.gameObject.AddComponent<UIRootController>();
+        var bar = root == null ? null : (Component)root.GetComponentInChildren<GUIWdTopBar>(true) ?? root;
+        GameObject Child(string name, params Type[] types)
+        {
+            var go = new GameObject(name);
+            if (bar != null) go.transform.SetParent(bar.transform, false);
+            foreach (var t in types) go.AddComponent(t);
+            return go;
+        }
+        Child("wdHardCurrency", typeof(GUIWdCurrency)).GetComponent<GUIWdCurrency>().guiAudioClip = GUIAudioClip.None;
+        var tickets = Child("wdTickets", typeof(GUIWdCurrency)).GetComponent<GUIWdCurrency>();
+        tickets.currencyType = CurrencyType.TICKET_CURRENCY;
+        tickets.guiAudioClip = GUIAudioClip.None;
+        Child("pnOffer", typeof(GUIPnOffer)).GetComponent<GUIPnOffer>().pnPopUpCurrentOffert = EngineLoop.NewPrefab("pnPopUpCurrentOffert");
+        Child("DailyRewardsButton", typeof(DailyRewardsButton));
+    }
+
+    // A prefab holding one component, its reference fields filled with child objects as a scene file would.
+    static GameObject BPrefab(string name, Type type)
+    {
+        var p = EngineLoop.NewPrefab(name);
+        BFill(p, type);
+        return p;
+    }
+
+    // Adds the component and fills each null GameObject / component field with a prefab child (an ancestor's when it holds the type; singletons stay live).
+    static Component BFill(GameObject go, Type type)
+    {
+        var c = go.AddComponent(type);
+        for (Type t = type; t != null && t.Assembly == type.Assembly; t = t.BaseType)
+            foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                Type ft = f.FieldType;
+                if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsDefined(typeof(HideInInspector)) || f.GetValue(c) as UnityEngine.Object != null) continue;
+                if (ft != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(ft) || ft.IsAbstract || BIsSingleton(ft))) continue;
+                Component held = null;
+                for (Transform a = go.transform; a != null && held == null && ft != typeof(GameObject); a = a.parent) held = a.GetComponent(ft);
+                if (held != null) { f.SetValue(c, held); continue; }
+                var child = EngineLoop.NewPrefab(f.Name);
+                child.transform.SetParent(go.transform, false);
+                f.SetValue(c, ft == typeof(GameObject) ? (UnityEngine.Object)child : ft == typeof(Transform) ? child.transform : ft.Assembly == type.Assembly ? BFill(child, ft) : child.AddComponent(ft));
+            }
+        return c;
+    }
+
+    static bool BIsSingleton(Type t)
+    {
+        for (; t != null; t = t.BaseType) if (t.IsGenericType && t.GetGenericTypeDefinition().Name == "Singleton`1") return true;
+        return false;
+    }
+}

@@ -1,0 +1,69 @@
+// D2 (missions): the missions manager, its recorder and the three slots in 0PreStart; the missions panel under 1MainMenu's top bar.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public static partial class Scenes
+{
+    // The missions themselves are made by the first MissionSlot to start, from the economy (MissionDAO), then MissionsManager.Init.
+    [Builds("0PreStart")]
+    static void D2Missions()
+    {
+        var go = Root("MissionsManager", typeof(MissionsManager), typeof(MissionRecorder));
+        var mm = go.GetComponent<MissionsManager>();
+        D2Lists(mm);
+        D2Lists(mm.missionRecorder = go.GetComponent<MissionRecorder>());
+        MissionSlot Slot(int n, Vector3 id) { var s = Root("MissionSlot" + n, typeof(MissionSlot)).GetComponent<MissionSlot>(); s.SlotID = id; return s; }
+        (mm.slot1, mm.slot2, mm.slot3) = (Slot(1, new Vector3(1, 0, 0)), Slot(2, new Vector3(0, 1, 0)), Slot(3, new Vector3(0, 0, 1)));
+    }
+
+    // The panel that GUIWdTopBar.ShowMissions opens: 3 mission cards bound to the live slots, and the drive button.
+    [Builds("1MainMenu", Order = 50)]
+    static void D2MissionsPanel()
+    {
+        var mm = UnityEngine.Object.FindObjectOfType<MissionsManager>();
+        foreach (var bar in EngineLoop.AllLiveObjects().SelectMany(g => g.GetComponents<GUIWdTopBar>()))
+        {
+            var pn = bar.pnMissions ??= D2Child(bar, "pnMissions", false).AddComponent<UIPanel>();
+            var ctl = pn.gameObject.AddComponent<GUIWdMissionsController>();
+            D2Button(ctl.wdDriveButton = D2Child(pn, "wdDriveButton", true).AddComponent<UIWidget>(), ctl, "DriveButton");
+            D2Button(D2Child(pn, "GarageButton", true).AddComponent<UIWidget>(), ctl, "GoToGaraje");
+            D2Button(D2Child(pn, "CloseButton", true).AddComponent<UIWidget>(), ctl, "OpenMissionsPanel");
+            ctl.missionSlots = new GUIWdMissionSlotController[3];
+            for (int i = 0; i < 3; i++)
+            {
+                var card = D2Child(pn, "missionSlot" + (i + 1), true);
+                card.AddComponent<TweenScale>();
+                card.AddComponent<TweenAlpha>();
+                var c = ctl.missionSlots[i] = card.AddComponent<GUIWdMissionSlotController>();
+                c.lbRewardAmount = D2Child(card.transform, "lbRewardAmount", true).AddComponent<UILabel>();
+                c.lbRewardAmount.gameObject.AddComponent<TweenScale>();
+                c.wdClaimButtons = D2Child(card.transform, "wdClaimButtons", true).AddComponent<UIWidget>();
+                D2Button(D2Child(c.wdClaimButtons, "ClaimButton", true).AddComponent<UIWidget>(), c, "Claim");
+                D2Button(D2Child(c.wdClaimButtons, "ClaimX2Button", true).AddComponent<UIWidget>(), c, "ClaimByVideoReward");
+                D2Button(c.wdSkipButton = D2Child(card.transform, "wdSkipButton", true).AddComponent<UIWidget>(), c, "SkipByVideoReward");
+                typeof(GUIWdMissionSlotController).GetField("slot", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .SetValue(c, mm == null ? null : new[] { mm.slot1, mm.slot2, mm.slot3 }[i]);
+            }
+        }
+    }
+
+    static void D2Button(Component on, MonoBehaviour target, string method) => on.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
+
+    static GameObject D2Child(Component parent, string name, bool active)
+    {
+        var go = new GameObject(name);
+        go.SetActive(active);
+        go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+
+    // The lists a scene file holds empty (the serializer makes them); the wiring leaves them null.
+    static void D2Lists(object o)
+    {
+        foreach (var f in o.GetType().GetFields())
+            if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(o) == null)
+                f.SetValue(o, Activator.CreateInstance(f.FieldType));
+    }
+}

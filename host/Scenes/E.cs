@@ -1,0 +1,76 @@
+// Areas E1/E2's scene parts: bull's-eyes, photos, gas stations, map points of interest and the UI palette (0PreStart, kept alive).
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+public static partial class Scenes
+{
+    // After A1's managers (ManagerScenes shares the POIsMap); each ITimeable on its own object, as ManagerTime takes one per object.
+    [Builds("0PreStart", Order = 10)]
+    static void EManagers()
+    {
+        var bulleye = Root("ManagerBulleye", typeof(ManagerBulleye)).GetComponent<ManagerBulleye>();
+        typeof(ManagerBulleye).GetField("badgesMaterials", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(bulleye, new[] { new Material((Shader)null) });
+        Root("BulleyeChronometer", typeof(BulleyeChronometer));
+        Root("PhotoChronometer", typeof(PhotoChronometer));
+        Root("GasStationChronoController", typeof(GasStationChronoController));
+        var progress = Root("ManagerPlayerProgress", typeof(ManagerPlayerProgress), typeof(Photos), typeof(GasStations));
+        progress.GetComponent<ManagerPlayerProgress>().reward = new PhotoReward { currency = new Price(10, CurrencyType.HARD_CURRENCY) };
+        var photos = progress.GetComponent<Photos>();
+        photos.photoInfos = new List<PhotoInfo> { new PhotoInfo { id = "PHOTO_1" }, new PhotoInfo { id = "PHOTO_2" }, new PhotoInfo { id = "PHOTO_3" } };
+        photos.dailyPhoto = new PhotoInfo { id = "" };
+        progress.GetComponent<GasStations>().gasStationInfos = new List<GasStationInfo> { new GasStationInfo { id = "1" }, new GasStationInfo { id = "2" } };
+
+        var poi = Root("ManagerPOIInfo", typeof(ManagerPOIInfo)).GetComponent<ManagerPOIInfo>();
+        var map = new GameObject("POIsMap").AddComponent<POIsMap>();
+        map.transform.SetParent(poi.transform, false);
+        map.poisGarageInfo = new List<POIGarageInfo> { new POIGarageInfo { id = "POI_GARAGE", position = new Vector3(0, 0, 0), spawnPoint = new Vector3(0, 0, 10) } };
+        map.poisWorkshopInfo = new List<POIWorkshopInfo> {
+            new POIWorkshopInfo { id = "POI_WORKSHOP_1", position = new Vector3(200, 0, 0), spawnPoint = new Vector3(200, 0, 10) },
+            new POIWorkshopInfo { id = "POI_WORKSHOP_2", position = new Vector3(-200, 0, 0), spawnPoint = new Vector3(-200, 0, 10) } };
+        map.poisChallengeInfo = new List<POIChallengeInfo>();
+        for (int c = 1; c <= 4; c++) map.poisChallengeInfo.Add(new POIChallengeInfo { id = "POI_CHALLENGE_" + c, cluster = c, position = new Vector3(100 * c, 0, 300), spawnPoint = new Vector3(100 * c, 0, 290) });
+        poi.poisMap = map;
+        var scenes = Object.FindObjectOfType<ManagerScenes>();
+        if (scenes != null) scenes.poisMap = map;
+        if (Object.FindObjectOfType<GUIUtils>() == null) Root("GUIUtils", typeof(GUIUtils));
+        if (Object.FindObjectOfType<GrantPermission>() == null) Root("GrantPermission", typeof(GrantPermission));
+    }
+
+    // The garage's free-view panel (C's part makes it, inactive): its orbit camera, screenshot logic, preview and buttons.
+    [Builds("1MainMenu", Order = 10)]
+    static void EMainMenu()
+    {
+        var garage = Object.FindObjectOfType<GUIControllerGarage>();
+        if (garage != null) EFreeView(garage.pnFreeView);
+    }
+
+    static void EFreeView(GUIPnFreeView fv)
+    {
+        var go = fv.gameObject;
+        var cam = EChild(go, "FreeViewCamera", false).AddComponent<Camera>();
+        fv.freeViewCamera = cam.gameObject.AddComponent<RotateAround>();
+        fv.freeViewCamera.camera = cam;
+        fv.curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+        fv.wdFreeViewElements = EChild(go, "wdFreeViewElements", false).AddComponent<UIWidget>();
+        fv.elementsToDisable = new[] { fv.wdFreeViewElements.gameObject };
+        fv.screenshotPreview = EChild(go, "screenshotPreview", false).AddComponent<UIWidget>();
+        fv.screenshotLogic = go.AddComponent<ScreenshotLogic>();
+        fv.screenshotLogic.screenShootDummy = EChild(fv.screenshotPreview.gameObject, "screenShootDummy", true).AddComponent<UITexture>();
+        EButton(go, "ActiveFreeView", fv);
+        EButton(fv.wdFreeViewElements.gameObject, "TakeScreenshot", fv);
+        EButton(fv.screenshotPreview.gameObject, "SaveScreenshot", fv);
+        EButton(fv.screenshotPreview.gameObject, "CancelScreenshot", fv);
+    }
+
+    static GameObject EChild(GameObject parent, string name, bool active)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        go.SetActive(active);
+        return go;
+    }
+
+    static void EButton(GameObject parent, string method, MonoBehaviour target) =>
+        EChild(parent, method + "Button", true).AddComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
+}
