@@ -1,6 +1,9 @@
 // Sets the game up as the player does (builders, wiring, time server, boot scene) in a fresh data folder; frames run unpaced.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -14,13 +17,23 @@ public static class GameSetup
         string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
-        Restart();
+        Start();
     }
 
-    // The next start on the same data folder: everything live is gone, the saved prefs are read again.
-    public static void Restart()
+    // The player quits (prefs saved), then the next start on the same data folder.
+    public static void NextStart()
+    {
+        Player.Quit();
+        Start();
+    }
+
+    // A start as a new process would have it: nothing live, statics as first set, prefs read from the file.
+    static void Start()
     {
         EngineLoop.Reset();
+        initial ??= StaticTypes().SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            .Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => f.GetValue(null));
+        foreach (var f in initial) f.Key.SetValue(null, f.Value);
         EngineLoop.GameSpeed = 0;
         Player.Setup();
         Player.Boot();
@@ -28,4 +41,20 @@ public static class GameSetup
 
     // Runs a typed command as the player does and returns what it printed.
     public static string Do(string command) => Player.Execute(command);
+
+    // Every static field as it stood before the first start (the game's static initialisers set only constants and a lock).
+    static Dictionary<FieldInfo, object> initial;
+
+    // The game's types and the stand-ins outside the engine (which EngineLoop.Reset clears itself) and the time server, which keeps running.
+    static IEnumerable<Type> StaticTypes()
+    {
+        var game = typeof(Singleton<>).Assembly;
+        var types = game.GetTypes().Concat(typeof(UILabel).Assembly.GetTypes().Where(t => t.Namespace == null || !t.Namespace.StartsWith("UnityEngine")))
+            .Where(t => !t.ContainsGenericParameters && t != typeof(NtpServer)).ToList();
+        var closed = types.SelectMany(t => Bases(t)).Where(b => b.IsConstructedGenericType && b.Assembly == game);
+        return types.Concat(closed).Distinct();
+    }
+
+    static IEnumerable<Type> Bases(Type t) { for (var b = t.BaseType; b != null; b = b.BaseType) yield return b; }
+
 }

@@ -34,6 +34,7 @@ public static partial class Scenes
         var roulette = Root("ManagerRoulette", typeof(ManagerRoulette)).GetComponent<ManagerRoulette>();
         roulette.minutesFirstTime = 5;
         roulette.pnRoulette = BPrefab("pnRoulette", typeof(GUIWdRoulette));
+        roulette.pnRoulette.GetComponent<GUIWdRoulette>().scrollView.gameObject.AddComponent<AutoScroll>();
         var wheel = roulette.pnRoulette.GetComponent<GUIWdRoulette>().ruleta;
         wheel.speedHigh = 2000; wheel.speedSmooth = 0.5f;
         wheel.prefab = BPrefab("RoulettePrize", typeof(GUIWdRouletteInfo));
@@ -45,7 +46,11 @@ public static partial class Scenes
         var gc = gacha.pnGacha.GetComponent<GachaController>();
         gc.timeRewardShow = 1; gc.timeAutoShow = 1;
         gc.prefabGachaReward = BPrefab("GachaReward", typeof(GUIWdGachaItem));
-        gc.boxAnimation.gachaController = gc;
+        gc.prefabGachaReward.AddComponent<BoxCollider2D>();
+        var card = gc.prefabGachaReward.GetComponent<GUIWdGachaItem>();
+        card.tweenRotationDown.onFinished.Add(new EventDelegate(card, "OpenAfterRotate"));
+        foreach (var w in new[] { gc.wdGachaMain, gc.wdGachaRewards, gc.wdBoxAnimation, gc.boxAnimation.spFlare }) w.gameObject.AddComponent<TweenAlpha>();
+        gc.boxAnimation.gameObject.AddComponent<UISprite>();
         foreach (string limit in new[] { "LimitLeft", "LimitRight" })
         {
             var l = EngineLoop.NewPrefab(limit);
@@ -54,8 +59,8 @@ public static partial class Scenes
         }
         gacha.pnGachaAvailable = EngineLoop.NewPrefab("pnGachaAvailable");
         var offer = Root("ManagerOffer", typeof(ManagerOffer)).GetComponent<ManagerOffer>();
-        foreach (var o in offer.ofertas) o.time = 86400;
-        offer.ofertaInicial.time = offer.ofertaRecomenda.time = 86400;
+        foreach (var o in offer.ofertas) (o.time, o.cash) = (86400, new[] { new Price(100 * (int)o.creditStore - 500, CurrencyType.HARD_CURRENCY) });
+        (offer.ofertaInicial.time, offer.ofertaInicial.cash, offer.ofertaRecomenda.time) = (86400, new[] { new Price(150, CurrencyType.HARD_CURRENCY) }, 86400);
         Root("ManagerBundle", typeof(ManagerBundle));
         Root("IAPChronometer", typeof(IAPChronometer));
         Root("ManagerThimblerig", typeof(ManagerThimblerig)).GetComponent<ManagerThimblerig>().pnThimblerig = BPrefab("pnThimblerig", typeof(ThimblerigController));
@@ -101,6 +106,7 @@ public static partial class Scenes
                 Type ft = f.FieldType;
                 if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsDefined(typeof(HideInInspector)) || f.GetValue(c) as UnityEngine.Object != null) continue;
                 if (ft != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(ft) || ft.IsAbstract || BIsSingleton(ft))) continue;
+                if (ft.Assembly == type.Assembly && Array.Exists(t.GetFields(BindingFlags.Instance | BindingFlags.Public), a => a.FieldType == ft.MakeArrayType())) continue; // a runtime pointer into a filled list
                 Component held = null;
                 for (Transform a = go.transform; a != null && held == null && ft != typeof(GameObject); a = a.parent) held = a.GetComponent(ft);
                 if (held != null) { f.SetValue(c, held); continue; }

@@ -1,4 +1,4 @@
-// Areas E1/E2's scene parts: bull's-eyes, photos, gas stations, map points of interest and the UI palette (0PreStart, kept alive).
+// Areas E1/E2's scene parts: bull's-eye, photo and gas-station managers, map points of interest, UI palette (0PreStart, kept alive); the garage's free view (1MainMenu).
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
