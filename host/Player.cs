@@ -1,4 +1,4 @@
-// The player's part of Unity: settings, scene builders, boot and the typed commands (tap, wait, show, key, enter, leave, scenes, quit).
+// The player's part of Unity: settings, scene builders, boot and the typed commands (README lists them).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -31,13 +31,19 @@ public static class Player
 
     public static void Boot() => SceneManager.LoadScene(FirstScene);
 
-    // Sends OnApplicationQuit to live behaviours and saves the prefs, once.
+    // As Unity quits, once: OnApplicationQuit to live behaviours, then every object disabled and destroyed, then the prefs saved.
     public static void Quit()
     {
         if (Ended) return;
         Ended = true;
-        foreach (var b in EngineLoop.AllLiveObjects().SelectMany(g => g.GetComponents<MonoBehaviour>()).ToList()) Call(b, "OnApplicationQuit");
+        Broadcast("OnApplicationQuit");
+        foreach (var root in EngineLoop.AllLiveObjects().Where(g => g.transform.parent == null).ToList()) Object.DestroyImmediate(root);
         PlayerPrefs.Save();
+    }
+
+    static void Broadcast(string message, params object[] args)
+    {
+        foreach (var b in EngineLoop.AllLiveObjects().SelectMany(g => g.GetComponents<MonoBehaviour>()).ToList()) Call(b, message, args);
     }
 
     // Runs one typed command; returns all it printed (the game's own lines included).
@@ -65,6 +71,12 @@ public static class Player
             case "key": EngineLoop.PressKey(Enum.Parse<KeyCode>(w[1], true)); EngineLoop.Step(); break;
             case "enter": Trigger(arg, "OnTriggerEnter"); break;
             case "leave": Trigger(arg, "OnTriggerExit"); break;
+            case "press": Touch(w); Send(w[1], "OnPress", true); break;
+            case "drag": var from = UICamera.lastTouchPosition; Touch(w); Send(w[1], "OnDrag", UICamera.lastTouchPosition - from); break;
+            case "release": Send(w[1], "OnPress", false); Send(w[1], "OnDragEnd"); break;
+            case "pause": Broadcast("OnApplicationFocus", false); Broadcast("OnApplicationPause", true); PlayerPrefs.Save(); break;
+            case "resume": Broadcast("OnApplicationPause", false); Broadcast("OnApplicationFocus", true); break;
+            case "message": Send(w[1], w[2], string.Join(' ', w.Skip(3))); break;
             case "scenes": PrintScenes(); break;
             case "quit": Quit(); break;
             default: Console.WriteLine("Error: unknown command " + w[0]); break;
@@ -77,9 +89,8 @@ public static class Player
         Type type = dot > 0 && !w[1].Contains('/') ? GameType(w[1].Substring(0, dot)) : null;
         if (type == null)
         {
-            var go = GameObject.Find(w[1]);
-            if (go == null) { Console.WriteLine("Error: no active object " + w[1]); return; }
-            foreach (var c in go.GetComponents<MonoBehaviour>()) Call(c, "OnClick");
+            Send(w[1], "OnClick");
+            if (Find(w[1])?.GetComponent<Collider>() != null) foreach (string mouse in new[] { "OnMouseDown", "OnMouseUpAsButton", "OnMouseUp" }) Send(w[1], mouse);
             return;
         }
         string name = w[1].Substring(dot + 1);
@@ -144,12 +155,42 @@ public static class Player
     }
 
     // Stands for the player's car driving into (or out of) that object's trigger.
+    // The finger's screen position for press and drag (x y after the path), as NGUI's UICamera keeps it.
+    static void Touch(string[] w)
+    {
+        if (w.Length > 3) UICamera.lastTouchPosition = new Vector2(float.Parse(w[2], CultureInfo.InvariantCulture), float.Parse(w[3], CultureInfo.InvariantCulture));
+    }
+
+    // As the physics does: the object's trigger and the car's own triggers hear of each other; a trigger whose colliders are all off meets nothing.
     static void Trigger(string path, string message)
     {
-        var go = GameObject.Find(path);
+        var go = Find(path);
+        if (go != null && go.GetComponents<Collider>().Length > 0 && go.GetComponents<Collider>().All(c => !c.enabled)) { Console.WriteLine("trigger off: " + path); return; }
+        var car = CarCollider();
+        Send(path, message, car);
+        if (go == null) return;
+        foreach (var own in car.transform.root.GetComponentsInChildren<Collider>().Where(c => c.isTrigger && c.enabled && c.gameObject != go))
+            foreach (var b in own.GetComponents<MonoBehaviour>()) Call(b, message, go.GetComponent<Collider>());
+    }
+
+    // Sends a message to every behaviour of that active object, as NGUI's UICamera or the physics would.
+    static void Send(string path, string message, params object[] args)
+    {
+        var go = Find(path);
         if (go == null) { Console.WriteLine("Error: no active object " + path); return; }
-        var col = CarCollider();
-        foreach (var c in go.GetComponents<MonoBehaviour>()) Call(c, message, col);
+        foreach (var c in go.GetComponents<MonoBehaviour>()) Call(c, message, args);
+    }
+
+    // GameObject.Find, where the last part may end in #n: the n-th active object of that name under the same parent.
+    static GameObject Find(string path)
+    {
+        int hash = path.LastIndexOf('#');
+        if (hash < 0) return GameObject.Find(path);
+        var first = GameObject.Find(path.Substring(0, hash));
+        if (first == null) return null;
+        int n = int.Parse(path.Substring(hash + 1));
+        var same = first.transform.parent == null ? new[] { first } : first.transform.parent.Cast<Transform>().Select(t => t.gameObject).Where(g => g.activeInHierarchy && g.name == first.name).ToArray();
+        return n >= 1 && n <= same.Length ? same[n - 1] : null;
     }
 
     static Collider CarCollider()

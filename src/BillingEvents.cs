@@ -119,7 +119,7 @@ public class BillingEvents
 
     public static void onItemMarketPurchaseUserCancelled(string msg, string id)
     {
-        Logger.Log(TAG, "onItemMarketPurchaseFailed: " + msg, ManagerBilling.DEFAULT_LOG_COLOR, Logger.CHANNELS.BILLING);
+        Logger.Log(TAG, "onItemMarketPurchaseUserCancelled: " + msg, ManagerBilling.DEFAULT_LOG_COLOR, Logger.CHANNELS.BILLING);
         if (OnItemMarketPurchaseUserCancelled != null)
         {
             OnItemMarketPurchaseUserCancelled(id);

@@ -47,7 +47,7 @@ public class BulleyesDAO : GenericDAO {
 	/// Returns three zeros when the tier key is absent.
 	/// </summary>
 	public int[] GetPercentageByTier(int tier) {
-		if(!chances.ContainsKey(tier)) {
+		if(!chances.ContainsKey(tier-1)) {
 			return new int[3] {0,0,0};
 		}
 		return chances[tier-1];

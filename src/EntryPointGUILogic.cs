@@ -113,9 +113,9 @@ public class EntryPointGUILogic : MonoBehaviour
     /// </summary>
     public void ShowStartChallengePanel()
     {
-        if (challengeInfo != null)
+        if (chInfo != null)
         {
-            switch (challengeInfo.challengeType)
+            switch (chInfo.challengeType)
             {
                 case ChallengeType.Sprint:
                 case ChallengeType.Radar:

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 
 /// <summary>
-/// Garage trunk card of the shown car: contents, cooldown, reward, and the claim button.
+/// Garage trunk card of the shown car: contents, cooldown, reward, and the claim button (a full trunk only).
 /// </summary>
 public class GUIWdCarTrunkMain : MonoBehaviour
 {
@@ -32,7 +32,7 @@ public class GUIWdCarTrunkMain : MonoBehaviour
         fillBar.fillAmount = chrono.trunk.size > 0 ? (float)chrono.amount / chrono.trunk.size : 0f;
         lbTimeLeft.text = chrono.timeLeft > 0 ? TimeSpan.FromSeconds(Math.Ceiling(chrono.timeLeft)).ToString() : string.Empty;
         lbReward.text = GetReward().amount.ToString("N0", Singleton<GUIUtils>.instance.ci);
-        NGUITools.SetActive(wdClaimButton.gameObject, carInfo.IsUnlock() && chrono.amount > 0);
+        NGUITools.SetActive(wdClaimButton.gameObject, carInfo.IsUnlock() && chrono.IsFull());
     }
 
     /// <summary>
@@ -45,7 +45,7 @@ public class GUIWdCarTrunkMain : MonoBehaviour
 
     public void Claim()
     {
-        if (carInfo == null || !carInfo.IsUnlock() || carInfo.carTrunkChronometer.amount <= 0) return;
+        if (carInfo == null || !carInfo.IsUnlock() || !carInfo.carTrunkChronometer.IsFull()) return;
         carInfo.carTrunkChronometer.Claim(GetReward());
         UpdateGUI();
     }

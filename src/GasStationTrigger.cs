@@ -15,6 +15,7 @@ public class GasStationTrigger : MonoBehaviour {
 		// Listeners run before the repair, and they run for any collider, not only vehicles.
 		if(OnGasStationCollected != null)
 			OnGasStationCollected(this.id);
+		Singleton<ManagerPlayerProgress>.instance.gasStations.GetGasStationInfoById(this.id).Visited();
 
 		Logger.Log("[TO-DO] LLAMAR A VEHICLEDAMAGE PARA ARREGLAR COCHE", Color.red);
 

@@ -53,13 +53,13 @@ public class IAPChronometer : Singleton<IAPChronometer>, ITimeable
             ManagerBundle.instance.ReloadBunde();
             ManagerCarDiscountOffer.instance.ReloadCarOffers();
         }
-        // When the wait ends, new offers are chosen after the bundle and the active timer
-        // restarts; ActiveBundle reads the car offers, so it may see the old ones here.
+        // When the wait ends, the active timer restarts and new car offers are chosen, then the
+        // bundle that matches them (ActiveBundle reads the car offers).
         if (chronoControllerWaiting.AddTime(timeAmount))
         {
             chronoController.Reload();
-            ManagerBundle.instance.ActiveBundle();
             ManagerCarDiscountOffer.instance.ActiveCarOffers();
+            ManagerBundle.instance.ActiveBundle();
         }
 
         // Notification timers follow the remaining times, so reminders match the current

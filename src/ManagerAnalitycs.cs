@@ -95,6 +95,7 @@ public class ManagerAnalitycs : Singleton<ManagerAnalitycs>
     void OnEnable()
     {
         ManagerTime.OnNewDay += this.OnNewDay;
+        AutoSave.OnAutosaveSignal += Save;
         if (mustShow)
         {
             // Controllers and saved data must exist before StartApp, which reads the loaded
@@ -109,6 +110,7 @@ public class ManagerAnalitycs : Singleton<ManagerAnalitycs>
     void OnDisable()
     {
         ManagerTime.OnNewDay -= this.OnNewDay;
+        AutoSave.OnAutosaveSignal -= Save;
         if (mustShow)
         {
             // Ending the session flushes elapsed time into the counters before sending the exit

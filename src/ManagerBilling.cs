@@ -233,11 +233,9 @@ public class ManagerBilling : Singleton<ManagerBilling>
 	void OnMarketPurchaseFailed(VirtualMarket item, PurchaseFailureReason reason)
 	{
 		if (reason == PurchaseFailureReason.UserCancelled)
-		{
 			BillingEvents.onItemMarketPurchaseUserCancelled("Cancelled " + item.purchaseType.productId, item.id);
-			return;
-		}
-		BillingEvents.onItemMarketPurchaseFailed("Failed " + item.purchaseType.productId + ": " + reason, item.id);
+		else
+			BillingEvents.onItemMarketPurchaseFailed("Failed " + item.purchaseType.productId + ": " + reason, item.id);
 		NGUITools.AddChild(UIRootController.currentUIRoot, pnPurchaseFailed).GetComponent<GUIWdPurchaseFinishController>().Init(item, true);
 	}
 	#endregion

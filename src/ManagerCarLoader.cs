@@ -30,7 +30,6 @@ public class ManagerCarLoader : Singleton<ManagerCarLoader>
 	public CarStatus selectedCarStatus;
 	[HideInInspector]
 	public Transform selectedCarTransform;
-	[System.NonSerialized]
 	public PointInteractionable lastPointInteractionable;
 	public POIInfo currentPOIInfo;
 

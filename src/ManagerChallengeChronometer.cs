@@ -53,13 +53,13 @@ public class ManagerChallengeChronometer : Singleton<ManagerChallengeChronometer
     }
 
     /// <summary>
-    /// Returns -1 when the id is not present in _availablesChallenges.
+    /// Returns -1 when the id is not present in availablesChallenges.
     /// </summary>
     public int GetCarRequirement(string challengID)
     {
-        if (this.managerData._availablesChallenges.ContainsKey(challengID))
+        if (this.managerData.availablesChallenges.ContainsKey(challengID))
         {
-            return this.managerData._availablesChallenges[challengID];
+            return this.managerData.availablesChallenges[challengID];
         }
         return -1;
     }

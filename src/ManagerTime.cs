@@ -303,7 +303,7 @@ public class ManagerTime : Singleton<ManagerTime>
 
     private void ResquestInternetTime()
     {
-        StopCoroutine(UpdateTime());
+        StopCoroutine(timeCoroutine);
         isInternetAvailable = false;
         timeCoroutine = null;
         Load();

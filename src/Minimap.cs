@@ -22,14 +22,29 @@ public class Minimap : MonoBehaviour, IPointerDownHandler, IDragHandler
 
 	private Vector2 pan;
 
-	// The map panel of this scene has no other caller of its Init.
+	// The map panel above this minimap (the map scene's, not the HUD radar's) has no other caller of its Init; back closes the map.
 	void Start()
 	{
-		GUIPnMapController panel = FindObjectOfType<GUIPnMapController>();
+		GUIPnMapController panel = GetComponentInParent<GUIPnMapController>();
 		if(panel != null)
 		{
 			panel.Init();
+			BackButton.instance.AddAction(Close);
 		}
+	}
+
+	void OnDestroy()
+	{
+		if(BackButton.instance != null)
+		{
+			BackButton.instance.RemoveAction(Close);
+		}
+	}
+
+	// Unloads the map scene (the back action and the map's close button).
+	public void Close()
+	{
+		ManagerScenes.instance.UnloadSceneAditive(SceneLoader.AditiveSceneToName(AdvScene.MAP));
 	}
 
 	// rotateWithTarget turns the map with the target (radar style); map items follow the map's zoom, other items keep scale 1.

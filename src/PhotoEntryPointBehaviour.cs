@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// World photo spot: driving into it records it as the game scene's last photo point and marks its photo visited.
+// World photo spot: driving into it records it as the game scene's last photo point; the first visit of the day takes the photo and gives its reward.
 public class PhotoEntryPointBehaviour : MonoBehaviour
 {
 	public string photoId;
@@ -11,6 +11,10 @@ public class PhotoEntryPointBehaviour : MonoBehaviour
 			Scene2GameLogic.instance.SetLastEntryPhotoPointUsed(this);
 		PhotoInfo photo = Singleton<ManagerPlayerProgress>.instance.photos.GetPhotoById(photoId);
 		if (photo != null && !photo.visitToday)
+		{
 			photo.Visited();
+			photo.PhotoTaken();
+			Singleton<ManagerPlayerProgress>.instance.reward.GiveReward();
+		}
 	}
 }

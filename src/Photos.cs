@@ -19,6 +19,7 @@ public class Photos : MonoBehaviour {
 		PhotoInfo.OnPhotoCompleted += PhotoCompleted;
 
 		AutoLoad.OnAutoLoadSignal += Load;
+		ManagerTime.OnNewDay += OnNewDay;
 		// Loads at once and again on every AutoLoad signal.
 		Load();
 	}
@@ -28,6 +29,7 @@ public class Photos : MonoBehaviour {
 		PhotoInfo.OnPhotoCompleted -= PhotoCompleted;
 
 		AutoLoad.OnAutoLoadSignal -= Load;
+		ManagerTime.OnNewDay -= OnNewDay;
     }
 
 	// Cargar todas las fotos

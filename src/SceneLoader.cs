@@ -158,6 +158,7 @@ public class SceneLoader : MonoBehaviour
         }
 
         yield return StartCoroutine(CheckLoadSceneAdditiveProgress(scenes));
+        Singleton<ManagerScenes>.instance.LaunchOnFinishedLoading();
     }
 
     public void UnloadAdditiveScene(AditiveScene aditiveScene)

@@ -33,7 +33,11 @@ public static class GameSetup
         EngineLoop.Reset();
         initial ??= StaticTypes().SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             .Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => f.GetValue(null));
-        foreach (var f in initial) f.Key.SetValue(null, f.Value);
+        foreach (var f in initial)
+        {
+            f.Key.SetValue(null, f.Value);
+            if (f.Value is System.Collections.IList list && !(list is Array)) list.Clear();
+        }
         EngineLoop.GameSpeed = 0;
         Player.Setup();
         Player.Boot();
@@ -42,7 +46,7 @@ public static class GameSetup
     // Runs a typed command as the player does and returns what it printed.
     public static string Do(string command) => Player.Execute(command);
 
-    // Every static field as it stood before the first start (the game's static initialisers set only constants and a lock).
+    // Every static field as it stood before the first start (the game's static initialisers set only constants and a lock; lists start empty).
     static Dictionary<FieldInfo, object> initial;
 
     // The game's types and the stand-ins outside the engine (which EngineLoop.Reset clears itself) and the time server, which keeps running.

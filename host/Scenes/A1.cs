@@ -33,6 +33,8 @@ public static partial class Scenes
         var fx = audio.GetComponent<EffectsAudioController>();
         fx.audioSources = new[] { A1Kid<AudioSource>(audio, "audioSource0"), A1Kid<AudioSource>(audio, "audioSource1") };
         (fx.rouletteClipsIn, fx.rouletteClipsOut, fx.rouletteClipsWin) = (A1Clips(1), A1Clips(1), A1Clips(1)[0]);
+        (fx.startRewindAS, fx.loopRewindAS, fx.endRewindAS) = (A1Kid<AudioSource>(audio, "startRewindAS"), A1Kid<AudioSource>(audio, "loopRewindAS"), A1Kid<AudioSource>(audio, "endRewindAS"));
+        (fx.startRewindAS.clip, fx.loopRewindAS.clip, fx.endRewindAS.clip) = (A1Clips(1)[0], A1Clips(1)[0], A1Clips(1)[0]);
         audio.GetComponent<GUIAudioController>().clips = A1Clips(Enum.GetValues(typeof(GUIAudioClip)).Length);
         var music = Root("MusicAudioController", typeof(MusicAudioController)).GetComponent<MusicAudioController>();
         (music.mainMenuClips, music.freeRoamClips, music.interiorClips) = (A1Clips(1), A1Clips(2), A1Clips(1));
@@ -99,6 +101,50 @@ public static partial class Scenes
     static void A1MainMenuRoot() =>
         UnityEngine.Object.FindObjectOfType<SceneMainLogic>().uiRootGame = SceneManager.GetSceneByName("1MainMenu").GetRootGameObjects().Select(r => r.GetComponent<UIRoot>()).FirstOrDefault(r => r != null);
 
+    // The top bar's settings panel: quality, units and car camera toggles, the cloud and leaderboard tiles, the flag button, a volume slider and a mute
+    // button per sound group; the cloud icon sits on the top bar.
+    [Builds("1MainMenu", Order = 60)] static void A1MenuSettings() => A1Settings("1MainMenu");
+    // The pause menu's top bar in 2Game holds the same panel (its car camera switch moves the driven car's camera).
+    [Builds("2Game", Order = 60)] static void A1GameSettings() => A1Settings("2Game");
+
+    static void A1Settings(string scene)
+    {
+        var bar = SceneManager.GetSceneByName(scene).GetRootGameObjects().SelectMany(r => r.GetComponentsInChildren<GUIWdTopBar>(true)).First();
+        A1Kid<GUICloudState>(bar.gameObject, "wdCloudState");
+        var pn = bar.pnSettings.gameObject;
+        var q = A1Kid<GUIWdPlayerSettingsQuality>(pn, "Quality");
+        q.toggleQuality = new[] { Quality.HIGH, Quality.LOW }.Select(v => { var t = A1Toggle<GUIWdToggleQuality>(q, v.ToString(), 3); t.quality = v; return t; }).ToArray();
+        var u = A1Kid<GUIWdPlayerSettingsUnits>(pn, "Units");
+        u.toggleUnit = new[] { Units.KMH, Units.MPH }.Select(v => { var t = A1Toggle<GUIWdToggleUnits>(u, v.ToString(), 1); t.units = v; return t; }).ToArray();
+        var c = A1Kid<GUIWdPlayerSettingsCarCamera>(pn, "CarCamera");
+        c.guiWdToggleElements = new[] { CarCamera.BACK_CAMERA, CarCamera.INNER_CAMERA }.Select(v => { var t = A1Toggle<GUIWdToggleCarCamera>(c, v.ToString(), 2); t.carCamera = v; return t; }).ToArray();
+        var cloud = A1Kid<GUIWdPlayerSettingsCloudSystem>(pn, "Cloud");
+        cloud.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(cloud, "ConnectToCloudSystem"));
+        cloud.guiWdPlayerSettingsLeaderboards = A1Kid<GUIWdPlayerSettingsLeaderboards>(pn, "Leaderboards");
+        cloud.guiWdPlayerSettingsLeaderboards.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(cloud.guiWdPlayerSettingsLeaderboards, "ShowLedearBoards"));
+        A1Kid<GUIWdLanguageButton>(pn, "Language");
+        foreach (AudioGroup g in Enum.GetValues(typeof(AudioGroup)))
+        {
+            var slider = A1Kid<UISlider>(pn, "Volume" + g);
+            var vs = slider.gameObject.AddComponent<VolumeSlider>();
+            vs.audioGroup = g;
+            var ed = new EventDelegate(vs, "OnValueChange");
+            ed.parameters[0] = new EventDelegate.Parameter(slider, "value");
+            slider.onChange.Add(ed);
+            vs.muteGroupButton = A1Kid<MuteGroupButton>(slider.gameObject, "Mute");
+            vs.muteGroupButton.audioGroup = g;
+            vs.muteGroupButton.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(vs.muteGroupButton, "SetMute"));
+        }
+    }
+
+    static T A1Toggle<T>(MonoBehaviour panel, string name, int group) where T : UIToggle
+    {
+        var t = A1Kid<T>(panel.gameObject, name);
+        t.group = group;
+        t.onChange.Add(new EventDelegate(panel, "OnValueChange"));
+        return t;
+    }
+
     static T A1Kid<T>(GameObject parent, string name) where T : Component
     {
         var go = new GameObject(name);
@@ -108,7 +154,7 @@ public static partial class Scenes
 
     static AudioClip[] A1Clips(int n) => Enumerable.Range(0, n).Select(i => new AudioClip { length = 120 }).ToArray();
 
-    // A prefab holding one popup component, its NGUI fields (also inside [Serializable] boards) filled with prefab children.
+    // A prefab holding one popup component, its NGUI fields filled with prefab children (a [Serializable] board's under a child named after it).
     static GameObject A1Prefab(string name, Type type)
     {
         var p = EngineLoop.NewPrefab(name);
@@ -127,7 +173,12 @@ public static partial class Scenes
                 ch.transform.SetParent(parent, false);
                 f.SetValue(o, ch.AddComponent(ft));
             }
-            else if (ft.IsClass && ft.IsDefined(typeof(SerializableAttribute)) && ft.Assembly == Player.GameAssembly && f.GetValue(o) is object v) A1Fill(v, parent);
+            else if (ft.IsClass && ft.IsDefined(typeof(SerializableAttribute)) && ft.Assembly == Player.GameAssembly && f.GetValue(o) is object v)
+            {
+                var board = EngineLoop.NewPrefab(f.Name);
+                board.transform.SetParent(parent, false);
+                A1Fill(v, board.transform);
+            }
         }
     }
 }

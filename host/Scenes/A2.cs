@@ -19,14 +19,35 @@ public static partial class Scenes
         var popUps = Root("ManagerPopUps", typeof(ManagerPopUps)).GetComponent<ManagerPopUps>();
         popUps.pnTicketTimer = A2Prefab("pnTicketTimer", typeof(GUIWdTicketsTimer));
         popUps.pnCarDeny = A2Prefab("pnCarDeny", typeof(GUIWdCarDeny));
-        Root("LocalNotificationsManager", typeof(LocalNotificationsManager));
-        Root("PushNotificationsManager", typeof(PushNotificationsManager));
         var tuto = Root("ManagerTutorial", typeof(ManagerTutorial)).GetComponent<ManagerTutorial>();
         tuto.isTutorial = true;
         tuto.infoFirstTimeTrunkFullInGame = A2Step(tuto, "FirstTimeTrunkFullInGame", typeof(GUIPnTutoTrunkFilled));
         tuto.infoFirstTimeTrunkFullGarage = A2Step(tuto, "FirstTimeTrunkFullGarage", typeof(GUIWdTutorialInfoMessage));
         tuto.infoFirstTimeCarUpgradeable = A2Step(tuto, "FirstTimeCarUpgradeable", typeof(GUIWdTutoUpgrade));
         tuto.info2GameMessage = A2Step(tuto, "2GameMessage", typeof(GUIPnTutoIngame));
+    }
+
+    // The credit store's rewarded-video tile: the gold it gives, and the watch button shown only while a video may be watched (limited per cool-down).
+    [Builds("0PreStart", Order = 50)]
+    static void A2CreditStoreVideo()
+    {
+        var store = UnityEngine.Object.FindObjectOfType<ManagerCreditStore>().pnCreditStore.GetComponent<GUIWdCreditStoreController>();
+        var tile = store.wdVideoReward.gameObject;
+        A2Fill(tile, typeof(GUIWdCreditStoreVideoRewards));
+        var video = (GUIWdVideoRewardButton)A2Fill(tile, typeof(GUIWdVideoRewardButton));
+        video.needLimit = true;
+        video.lbNoVideoReason.gameObject.AddComponent<TweenColor>();
+        var watch = EngineLoop.NewPrefab("btnWatch");
+        watch.transform.SetParent(video.wdClaimOn.transform, false);
+        watch.AddComponent<UIButton>().onClick.Add(new EventDelegate(store, "GiveCreditsByAds"));
+    }
+
+    // The reminder scheduler starts after the cars, bundles and missions it reads at Start have loaded theirs (its elements exist from the start).
+    [Builds("0PreStart", Order = 50)]
+    static void A2Notifications()
+    {
+        Root("LocalNotificationsManager", typeof(LocalNotificationsManager));
+        Root("PushNotificationsManager", typeof(PushNotificationsManager));
     }
 
     // The menu screen shows the banner and paces interstitials; the settings panel (top bar) holds the notifications toggle with its confirm panel.
@@ -55,8 +76,15 @@ public static partial class Scenes
         return go;
     }
 
-    // The in-game HUD notification queue lives with the HUD that subscribes to it.
-    [Builds("2Game")] static void A2Game() => Root("GameNotificationManager", typeof(GameNotificationManager));
+    // The in-game HUD notification queue lives with the HUD that subscribes to it; the HUD's trunk widget holds the trunk-claim pop-up.
+    [Builds("2Game")]
+    static void A2Game()
+    {
+        Root("GameNotificationManager", typeof(GameNotificationManager));
+        var hud = UnityEngine.Object.FindObjectOfType<GUIWdHUD>().gameObject;
+        var trunk = A2Child(hud, "wdCarTrunkGame", true).AddComponent<GUIWdCarTrunkGame>();
+        trunk.trungGamePopUp = A2Child(trunk.gameObject, "trungGamePopUp", false).AddComponent<UIPanel>();
+    }
 
     static TutorialStepInfoMessage A2Step(ManagerTutorial tuto, string id, Type panel)
     {
@@ -70,6 +98,12 @@ public static partial class Scenes
     static GameObject A2Prefab(string name, Type type)
     {
         var p = EngineLoop.NewPrefab(name);
+        A2Fill(p, type);
+        return p;
+    }
+
+    static Component A2Fill(GameObject p, Type type)
+    {
         var c = p.AddComponent(type);
         foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
             if (typeof(Component).IsAssignableFrom(f.FieldType) && f.FieldType.Assembly != type.Assembly && f.GetValue(c) == null)
@@ -78,6 +112,6 @@ public static partial class Scenes
                 ch.transform.SetParent(p.transform, false);
                 f.SetValue(c, ch.AddComponent(f.FieldType));
             }
-        return p;
+        return c;
     }
 }

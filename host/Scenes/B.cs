@@ -36,10 +36,12 @@ public static partial class Scenes
         roulette.pnRoulette = BPrefab("pnRoulette", typeof(GUIWdRoulette));
         roulette.pnRoulette.GetComponent<GUIWdRoulette>().scrollView.gameObject.AddComponent<AutoScroll>();
         var wheel = roulette.pnRoulette.GetComponent<GUIWdRoulette>().ruleta;
-        wheel.speedHigh = 2000; wheel.speedSmooth = 0.5f;
+        wheel.speedSmooth = 0.5f; // tiles a second; the tiles are 100 wide, five of them centred on the wheel's centre mark
         wheel.prefab = BPrefab("RoulettePrize", typeof(GUIWdRouletteInfo));
+        var tile = wheel.prefab.GetComponent<GUIWdRouletteInfo>();
+        (tile.separationMarginRight.transform.localPosition, tile.separationMarginLeft.transform.localPosition) = (new Vector3(100, 0, 0), new Vector3(-100, 0, 0));
         wheel.positions = new GameObject[5];
-        for (int i = 0; i < 5; i++) { wheel.positions[i] = EngineLoop.NewPrefab("position" + i); wheel.positions[i].transform.SetParent(wheel.transform, false); }
+        for (int i = 0; i < 5; i++) { wheel.positions[i] = EngineLoop.NewPrefab("position" + i); wheel.positions[i].transform.SetParent(wheel.transform, false); wheel.positions[i].transform.localPosition = new Vector3(100 * (i - 2), 0, 0); }
         var gacha = Root("ManagerGacha", typeof(ManagerGacha)).GetComponent<ManagerGacha>();
         gacha.minutesFirstTime = 5;
         gacha.pnGacha = BPrefab("pnGacha", typeof(GachaController));
@@ -66,7 +68,7 @@ public static partial class Scenes
         Root("ManagerThimblerig", typeof(ManagerThimblerig)).GetComponent<ManagerThimblerig>().pnThimblerig = BPrefab("pnThimblerig", typeof(ThimblerigController));
     }
 
-    // The main menu's currency counters, offer panel and daily-roulette button, in the top bar (or the UI root) that area C builds; UIRootController on that root.
+    // The main menu's currency counters, offer panel, daily-roulette button and player-progress panel, in the top bar (or the UI root) that area C builds; UIRootController on that root.
     [Builds("1MainMenu", Order = 10)]
     static void BMainMenu()
     {
@@ -86,6 +88,11 @@ public static partial class Scenes
         tickets.guiAudioClip = GUIAudioClip.None;
         Child("pnOffer", typeof(GUIPnOffer)).GetComponent<GUIPnOffer>().pnPopUpCurrentOffert = EngineLoop.NewPrefab("pnPopUpCurrentOffert");
         Child("DailyRewardsButton", typeof(DailyRewardsButton));
+        // The player-progress panel (its tabs are wired after the build) and the top-bar button that shows it.
+        var progress = Child("pnPlayerProgress");
+        progress.SetActive(false);
+        progress.AddComponent<GUIPnPlayerProgress>();
+        Child("btnPlayerProgress", typeof(UIButton)).GetComponent<UIButton>().onClick.Add(new EventDelegate(() => NGUITools.SetActive(progress, true)));
     }
 
     // A prefab holding one component, its reference fields filled with child objects as a scene file would.

@@ -57,7 +57,7 @@ public static partial class Scenes
         return tone;
     }
 
-    // The showroom dummy (CarDummyInfo on the root, CarStatus on a child) or the driven car (CarStatus and its vehicle on the root; E2 adds the driving rig).
+    // The showroom dummy (CarDummyInfo on the root, CarStatus on a child, its painted meshes, no handling) or the driven car (CarStatus and its vehicle on the root; E2 adds the driving rig).
     static GameObject CCarPrefab(CarInfo ci, string name, bool dummy)
     {
         var root = EngineLoop.NewPrefab(name);
@@ -66,13 +66,15 @@ public static partial class Scenes
         (status.carID, status.carInfo, status.dummy) = (ci.ID, ci, dummy);
         status.carColorApplyConfiguration = car.AddComponent<CarColorApplyConfiguration>();
         status.carColorApplyConfiguration.isDummy = dummy;
-        status.upgradeManager = car.AddComponent<UpgradeManagerSimple>();
         if (dummy)
         {
+            (status.carColorApplyConfiguration.meshbody, status.carColorApplyConfiguration.window, status.carColorApplyConfiguration.rims) =
+                (new Renderer[] { CAdd<MeshRenderer>(car, "Body") }, new Renderer[] { CAdd<MeshRenderer>(car, "Window") }, new Renderer[] { CAdd<MeshRenderer>(car, "Rims") });
             root.AddComponent<CarDummyInfo>().dummyCarStatus = status;
             CUnused(status);
             return root;
         }
+        status.upgradeManager = car.AddComponent<UpgradeManagerSimple>();
         status.carRigidbody = status.upgradeManager.rb = car.AddComponent<Rigidbody>();
         status.vehicleParentReference = status.upgradeManager.vp = car.AddComponent<VehicleParent>();
         status.mobileImputGet = car.AddComponent<MobileInputGet>();
@@ -131,8 +133,12 @@ public static partial class Scenes
         garage.wdCarTrunk = trunk.gameObject.AddComponent<UIWidget>();
         CTap(trunk.wdClaimButton = CAdd<UIWidget>(trunk.gameObject, "wdClaimButton"), trunk, "Claim");
         garage.guiWdCarProgress = CAdd<GUIWdCarProgress>(unlocked, "guiWdCarProgress");
+        // The level panel: the pay button carries the prices (hidden at the top level, where wdMaxLevel shows).
         var progress = cars.pnCarProgress = CAdd<GUIPnCarProgress>(unlocked, "pnCarProgress");
         CTap(progress.wdButtonPay = CAdd<UIWidget>(progress.gameObject, "wdButtonPay"), progress, "IncreaseCarLevel");
+        progress.lbPriceSC = CAdd<UILabel>(progress.wdButtonPay.gameObject, "lbPriceSC");
+        progress.wdBluePrint = CAdd<UIWidget>(progress.wdButtonPay.gameObject, "wdBluePrint");
+        progress.lbPriceSCBluePrint = CAdd<UILabel>(progress.wdBluePrint.gameObject, "lbPriceSCBluePrint");
         CTap(garage.driveButton = CAdd<UIWidget>(unlocked, "driveButton"), garage, "GoToGame");
         var upgradeable = (garage.wdUpgradeableCarParent = CAdd<UIWidget>(view, "wdUpgradeableCarParent")).gameObject;
         garage.guiWdCarProgressUpgradesPerfomance = CAdd<GUIWdCarProgressUpgradesPerfomance>(upgradeable, "guiWdCarProgressUpgradesPerfomance");
@@ -152,6 +158,69 @@ public static partial class Scenes
         CUnused(bar, "guiPnMapController");
         foreach (string m in new[] { "ShowSettings", "ShowGacha", "ShowMissions", "ShowChallenges", "OpenCreditStore" }) CButton(bar.gameObject, m + "Button", bar, m);
         CTap(bar.wdBackButton = CAdd<UIWidget>(bar.gameObject, "wdBackButton"), bar, "BackButtonClick");
+    }
+
+    // The workshop: the showroom spot with the camera and its points, the three clickable car parts, and the paint screen with its grids,
+    // swatch and tone prefabs, pay and apply buttons and the lost-changes dialog.
+    [Builds("4Workshop")]
+    static void CWorkshop()
+    {
+        var world = Root("Workshop3D");
+        var cam = CAdd<Camera>(world, "MainCamera");
+        cam.gameObject.tag = "MainCamera";
+        cam.gameObject.AddComponent<CameraTransition>();
+        var ui = Root("UIRootWorkshop", typeof(UIRoot), typeof(UIRootController), typeof(GUIControllerWorkshop));
+        var w = ui.GetComponent<GUIControllerWorkshop>();
+        CUnused(w, "carInfo", "carStatus", "colorInfoSelected", "carDummyInfo");
+        var uiCamera = CAdd<Camera>(ui, "Camera");
+        uiCamera.gameObject.AddComponent<UICamera>();
+        (w.spawnPoint, w.mainCamera) = (CChild(world, "spawnPoint", true), cam);
+        foreach (string f in new[] { "cameraMainPosition", "cameraBodyPosition", "cameraWindowPosition", "cameraWheelPosition" })
+            typeof(GUIControllerWorkshop).GetField(f).SetValue(w, CChild(world, f, true).transform);
+        foreach (var (part, field, point) in new[] { (CarPart.Body, "carPartBodyButton", w.cameraBodyPosition), (CarPart.WindScreen, "carPartWindScreenButton", w.cameraWindowPosition), (CarPart.WheelCover, "carPartWheelCoverButton", w.cameraWheelPosition) })
+        {
+            var sel = CAdd<CarPartSelector>(world, part + "Selector");
+            sel.gameObject.AddComponent<BoxCollider>();
+            (sel.carPart, sel.guiControllerWorkshop, sel.cameraPosition, sel.NGUICamera) = (part, w, point, uiCamera);
+            sel.wdButtonCover = CAdd<UIWidget>(ui, "wdButtonCover" + part);
+            typeof(GUIControllerWorkshop).GetField(field).SetValue(w, sel);
+        }
+
+        w.pnWorkshopCarPartSelection = CAdd<UIPanel>(ui, "pnWorkshopCarPartSelection");
+        foreach (var (name, method) in new[] { ("MapButton", "OpenMap"), ("GarageButton", "OpenGarage"), ("DriveButton", "GoTo2Game") })
+            CButton(w.pnWorkshopCarPartSelection.gameObject, name, w, method);
+        var paint = (w.pnWorkshopCarpainting = CAdd<UIPanel>(ui, "pnWorkshopCarpainting")).gameObject;
+        (w.lblCarPartSelected, w.icCarpartSelected) = (CAdd<UILabel>(paint, "lblCarPartSelected"), CAdd<UILabel>(paint, "icCarpartSelected"));
+        (w.wdTonePickerGrid, w.wdColorPickerGrid) = (CAdd<UIGrid>(paint, "wdTonePickerGrid"), CAdd<UIGrid>(paint, "wdColorPickerGrid"));
+        CTap(w.wdPayButton = CAdd<UIWidget>(paint, "wdPayButton", false), w, "PayColor");
+        w.lbPayButton = CAdd<UILabel>(w.wdPayButton.gameObject, "lbPayButton");
+        CTap(w.wdApplyButton = CAdd<UIWidget>(paint, "wdApplyButton", false), w, "ApplyChanges");
+        w.lblApplyButton = CAdd<UILabel>(w.wdApplyButton.gameObject, "lblApplyButton");
+        CTap(w.wdFreeViewButton = CAdd<UIWidget>(paint, "wdFreeViewButton", false), w, "EnterFreeView");
+        w.pnFreeView = CAdd<UIPanel>(ui, "pnFreeView", false);
+        w.pnFreeView.gameObject.AddComponent<GUIPnFreeView>();
+        w.cameraFreeView = CAdd<Camera>(world, "cameraFreeView", false);
+
+        var lost = CAdd<GUIWdWorkshopLostLastChanges>(ui, "pnLostLastChanges", false);
+        (w.pnLostLastChanges, lost.controllerWorkshop) = (lost.gameObject.AddComponent<UIPanel>(), w);
+        (w.lbElementName, w.lbElementPrice, w.lbAlreadyBought) = (CAdd<UILabel>(lost.gameObject, "lbElementName"), CAdd<UILabel>(lost.gameObject, "lbElementPrice"), CAdd<UILabel>(lost.gameObject, "lbAlreadyBought"));
+        CButton(lost.gameObject, "DiscardButton", lost, "DiscardChanges");
+        CButton(lost.gameObject, "ApplyButton", lost, "ApplyChanges");
+
+        // The tone button (its click is set by the controller) and the swatch (a button calling Clicked, with its audio and markers).
+        var tone = EngineLoop.NewPrefab("Tone");
+        tone.AddComponent<UIButton>();
+        Wiring.Wire(tone.AddComponent<GUIWdWorkshopTone>());
+        w.prefabTone = tone;
+        var swatch = EngineLoop.NewPrefab("Swatch");
+        swatch.AddComponent<GUIAudioButton>();
+        var color = swatch.AddComponent<GUIWdWorkshopColor>();
+        color.colorInfo = UnityEngine.Object.FindObjectOfType<ManagerWorkshop>().bodyRange.tone[0].background[0];
+        CTap(color, color, "Clicked");
+        color.wdPrice = CAdd<UIWidget>(swatch, "wdPrice");
+        color.lblPrice = CAdd<UILabel>(color.wdPrice.gameObject, "lblPrice");
+        Wiring.Wire(color);
+        w.prefabBackground = swatch;
     }
 
     // One strip element (GUIWdCarsGrid copies it per car at Start, so it is complete here: a prefab is not wired by the player).

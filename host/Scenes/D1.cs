@@ -1,8 +1,10 @@
-// D1 (challenges): the challenge managers and the challenges in 0PreStart; the challenge board under 1MainMenu's top bar.
+// D1 (challenges): the challenge managers and the challenges in 0PreStart; the challenge board under each top bar (1MainMenu, 2Game);
+// 2Game's entry points, start card and ticket pickups; one additive scene per challenge (its track and the challenge GUI prefab).
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 public static partial class Scenes
 {
@@ -20,10 +22,10 @@ public static partial class Scenes
             var go = D1Child(mc, type + "_" + id, true);
             ChallengeInfo ci = type switch
             {
-                ChallengeType.Sprint => D1Add(mc.sprintChallengeInfo, go, (SprintChallengeInfo c) => c.configurationInfo = new() { timeLimit = 90 }),
-                ChallengeType.Radar => D1Add(mc.radarChallengeInfo, go, (RadarChallengeInfo c) => c.configurationInfo = new() { timeLimit = 90, minimunAverageSpeed = 25 }),
-                ChallengeType.Search => D1Add(mc.searchChallengeInfo, go, (SearchChallengeInfo c) => c.configurationInfo = new() { timeLimit = 90, minimunPoints = 500 }),
-                _ => D1Add(mc.gymkhanaChallengeInfo, go, (GymkhanaChallengeInfo c) => c.configurationInfo = new() { timeLimit = 90, minimunPoints = 5000 }),
+                ChallengeType.Sprint => D1Add(mc.sprintChallengeInfo, go, (SprintChallengeInfo c) => c.configurationInfo = new() { timeLimit = 60 }),
+                ChallengeType.Radar => D1Add(mc.radarChallengeInfo, go, (RadarChallengeInfo c) => c.configurationInfo = new() { timeLimit = 60, minimunAverageSpeed = 25 }),
+                ChallengeType.Search => D1Add(mc.searchChallengeInfo, go, (SearchChallengeInfo c) => c.configurationInfo = new() { timeLimit = 20, minimunPoints = 500 }),
+                _ => D1Add(mc.gymkhanaChallengeInfo, go, (GymkhanaChallengeInfo c) => c.configurationInfo = new() { timeLimit = 20, minimunPoints = 1000 }),
             };
             string key = "challenge_" + type.ToString().ToLower();
             (ci.challengeID, ci.challengeLocalizationKey, ci.challengeInfoLocalizationKey) = (id, key, key + "_info");
@@ -34,16 +36,237 @@ public static partial class Scenes
 
     // The board that GUIWdTopBar.ShowChallenges opens: 5 rows (one per challenge drawn a charge) and the detail panel.
     [Builds("1MainMenu", Order = 50)]
+    [Builds("2Game", Order = 50)]
     static void D1ChallengeBoard()
     {
-        foreach (var bar in EngineLoop.AllLiveObjects().SelectMany(g => g.GetComponents<GUIWdTopBar>()))
+        foreach (var bar in EngineLoop.AllLiveObjects().SelectMany(g => g.GetComponents<GUIWdTopBar>()).Where(b => b.pnChallengeMain == null).ToList())
         {
-            var board = bar.pnChallengeMain ??= D1Child(bar, "pnChallengeMain", false).AddComponent<GUIPnChallengeMain>();
+            var board = bar.pnChallengeMain = D1Child(bar, "pnChallengeMain", false).AddComponent<GUIPnChallengeMain>();
             board.challengesArray = Enumerable.Range(1, 5).Select(i => D1Child(board, "challenge" + i, true).AddComponent<GUIWdChallengeMain>()).ToArray();
+            foreach (var row in board.challengesArray) row.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(row, "ChallengeSelected"));
+            board.wdBuyTicketsButton = D1Widget(board, "wdBuyTicketsButton", board, "RefillTickets");
             var info = board.guiWdChallengePanelInfo = D1Child(board, "guiWdChallengePanelInfo", true).AddComponent<GUIWdChallengePanelInfo>();
+            info.wdStartOn = D1Widget(info, "wdStartOn", info, "Play");
             info.guiWdInfoReward = Enumerable.Range(1, 3).Select(i => D1Child(info, "reward" + i, true).AddComponent<GUIWdInfoReward>()).ToArray();
         }
     }
+
+    // 2Game: the start card that a marker's trigger opens.
+    [Builds("2Game", Order = 50)]
+    static void D1Game()
+    {
+        var logic = D1Child(Object.FindObjectOfType<GUIControllerGame>(), "EntryPointGUI", true).AddComponent<EntryPointGUILogic>();
+        var card = logic.GUIChallengeEntry = D1Child(logic, "GUIChallengeEntry", true).AddComponent<GUIWdChallengeEntryInfo>();
+        var wd = card.wdChallengeEntryInfo = D1Child(card, "wdChallengeEntryInfo", false).AddComponent<UIWidget>();
+        wd.alpha = 0;
+        var fade = wd.gameObject.AddComponent<TweenAlpha>();
+        (fade.from, fade.to, fade.duration, fade.enabled) = (0, 1, 0.3f, false);
+        fade.onFinished.Add(new EventDelegate(card, "StartChallengePanelInactive"));
+        (card.lbChallengeName, card.lbTicketsAmount, card.icTickets) = (D1Label(wd.gameObject, "lbChallengeName"), D1Label(wd.gameObject, "lbTicketsAmount"), D1Label(wd.gameObject, "icTickets"));
+        (card.lbBestScore, card.lbMaxScoreTitle) = (D1Label(wd.gameObject, "lbBestScore"), D1Label(wd.gameObject, "lbMaxScoreTitle"));
+        logic.lbMaxScore = card.lbMaxScoreTitle;
+        card.guiWdInfoReward = Enumerable.Range(1, 3).Select(i => D1Child(wd, "reward" + i, true).AddComponent<GUIWdInfoReward>()).ToArray();
+        foreach (string m in new[] { "PlayChallengeButton", "CloseChallengeButton", "ShowCurrentLeaderBoards" }) D1Button(wd.gameObject, m, card, m);
+    }
+
+    // 2Game's world (loaded once the UI is up): a marker per cluster at its map point, with its label over it and the trigger that opens the
+    // start card; the controller that loads a challenge (after the markers, which hide when it starts); the ticket pickups shown one at a time.
+    [Builds("2GameWorld", Order = 50)]
+    static void D1World()
+    {
+        var label = EngineLoop.NewPrefab("EntryPoint2DElement");
+        label.AddComponent<Reposition2DElementOnWorldPosition>();
+        var el = label.AddComponent<GUIChallangeEntryPoint2DElement>();
+        (el.icChallenge, el.lbChallengeName, el.lbBestScore) = (D1Label(label, "icChallenge"), D1Label(label, "lbChallengeName"), D1Label(label, "lbBestScore"));
+        foreach (var poi in Object.FindObjectOfType<ManagerPOIInfo>().poisMap.poisChallengeInfo)
+        {
+            var entry = Root("EntryPoint" + poi.cluster, typeof(MeshRenderer), typeof(EntryPointBehaviour)).GetComponent<EntryPointBehaviour>();
+            entry.transform.position = poi.position;
+            (entry.cluster, entry.EntryPoint2DElementGameObject, entry.children) = (poi.cluster, label, new[] { D1Child(entry, "visual", true) });
+            var trigger = D1Child(entry, "Trigger", true);
+            trigger.AddComponent<BoxCollider>().isTrigger = true;
+            trigger.AddComponent<EntryPointCollidersLogic>().entry = entry;
+        }
+        Root("ChallengeEntryPointController", typeof(ChallengeEntryPointController));
+        var spawn = Root("ChallengeTicketsSpawn").AddComponent<DRATAVIO.ChallengeTicketsSpawnLogic>();
+        spawn.challengeTicketsPosition = Enumerable.Range(1, 3).Select(i => D1Child(spawn, "TicketPickup" + i, false)).ToArray();
+        for (int i = 0; i < 3; i++) spawn.challengeTicketsPosition[i].transform.position = new Vector3(50 * i - 50, 0, 150);
+    }
+
+    // Each challenge scene: the challenge at the origin of its track, its start point, its chronometer, and the GUI prefab it instantiates.
+    // The fields the challenge fills at run time are given the prefab's controller and the info being loaded, as the wiring would make new ones.
+    static T D1Challenge<T>(out GUI_ChallengeController gui) where T : Challenge
+    {
+        var ch = Root("Challenge").AddComponent<T>();
+        ch.startPoint = D1Child(ch, "StartPoint", true).transform;
+        ch.startPoint.position = new Vector3(0, 0, 500);
+        ch.chronometer = D1Child(ch, "Chronometer", true).AddComponent<CountDownTimer>();
+        gui = D1Gui();
+        return ch;
+    }
+
+    static T D1Info<T>() where T : ChallengeInfo => (T)Singleton<ManagerScenes>.instance.challengeInfo;
+
+    // Sprint: three waypoints in a row, the last one the finish; each has its visuals and a trigger child.
+    [Builds("ChallengeSprint_1"), Builds("ChallengeSprint_8")]
+    static void D1Sprint()
+    {
+        var ch = D1Challenge<SprintChallenge>(out var gui);
+        (ch.sprintChallengeGUI, ch.guiChallengeController, ch.challengeInfo) = (gui.gameObject, gui, D1Info<SprintChallengeInfo>());
+        ch.stuntReader = ch.gameObject.AddComponent<StuntReaderSprint>();
+        ch.wayPoints = Enumerable.Range(1, 3).Select(i =>
+        {
+            var go = D1Point(ch, "WayPoint" + i, i, out var visuals);
+            var info = go.AddComponent<WayPointSprintInfo>();
+            (info.wayPointOrder, info.finalWaypoint) = (i, i == 3);
+            var wp = go.AddComponent<WayPointSprintChallenge>();
+            (wp.info, wp.visuals) = (info, visuals);
+            go.transform.Find("Trigger").gameObject.AddComponent<WayPointSprintCollider>();
+            return wp;
+        }).ToList();
+    }
+
+    // Radar: three speed cameras in a row, the last one the finish.
+    [Builds("ChallengeRadar_2"), Builds("ChallengeRadar_7")]
+    static void D1Radar()
+    {
+        var ch = D1Challenge<RadarChallenge>(out var gui);
+        (ch.radarChallengeGUI, ch.guiChallengeController, ch.challengeInfo) = (gui.gameObject, gui, D1Info<RadarChallengeInfo>());
+        ch.stuntReader = ch.gameObject.AddComponent<StuntReaderRadar>();
+        ch.radarPoints = Enumerable.Range(1, 3).Select(i =>
+        {
+            var go = D1Point(ch, "RadarPoint" + i, i, out var visuals);
+            var info = go.AddComponent<RadarPointRadarInfo>();
+            (info.radarPointOrder, info.finalRadar) = (i, i == 3);
+            var rp = go.AddComponent<RadarPointRadarChallenge>();
+            (rp.info, rp.visuals) = (info, visuals);
+            go.transform.Find("Trigger").gameObject.AddComponent<RadarPointRadarCollider>();
+            return rp;
+        }).ToList();
+    }
+
+    // Search: two targets (+300 each) and a trap (-100) that break when the car drives into them.
+    [Builds("ChallengeSearch_3"), Builds("ChallengeSearch_6")]
+    static void D1Search()
+    {
+        var ch = D1Challenge<SearchChallenge>(out var gui);
+        (ch.searchChallengeGUI, ch.guiChallengeController, ch.challengeInfo) = (gui.gameObject, gui, D1Info<SearchChallengeInfo>());
+        ch.stuntReader = ch.gameObject.AddComponent<StuntReaderSearch>();
+        foreach (var (name, value, x) in new[] { ("Target1", 300f, -10), ("Target2", 300f, 10), ("Trap1", -100f, 0) })
+        {
+            var go = D1Child(ch, name, true);
+            go.transform.position = new Vector3(x, 0, 550);
+            go.AddComponent<BoxCollider>().isTrigger = true;
+            var prop = go.AddComponent<ScoreBreakableProp>();
+            (prop.breakablePropValue, prop.Body) = (new BreakablePropValue { value = value, breakablePropType = MissionBreakableType.BOX }, D1Child(go.transform, "Body", true));
+        }
+    }
+
+    // Gymkhana: an open yard; the stunt reader scores what the car's stunt detector reports.
+    [Builds("ChallengeGymkhana_4"), Builds("ChallengeGymkhana_5")]
+    static void D1Gymkhana()
+    {
+        var ch = D1Challenge<GymkhanaChallenge>(out var gui);
+        (ch.gymkanaChallengeGUI, ch.guiChallengeController, ch.challengeInfo) = (gui.gameObject, gui, D1Info<GymkhanaChallengeInfo>());
+        (ch.stuntMaster = ch.gameObject.AddComponent<StuntReaderGymkhana>()).guiChallangeGymkana = gui.guiChallengeGymkana;
+    }
+
+    // A waypoint or radar point at z = 500 + 100 i: its visuals and the trigger child the car drives into.
+    static GameObject D1Point(Component ch, string name, int i, out GameObject visuals)
+    {
+        var go = D1Child(ch, name, true);
+        go.transform.position = new Vector3(0, 0, 500 + 100 * i);
+        visuals = D1Child(go.transform, "visuals", true);
+        D1Child(go.transform, "Trigger", true).AddComponent<BoxCollider>().isTrigger = true;
+        return go;
+    }
+
+    // The challenge GUI prefab (one layout for the four kinds): welcome, countdown, pause, win and lose panels, and each kind's HUD.
+    static GUI_ChallengeController D1Gui()
+    {
+        var root = EngineLoop.NewPrefab("ChallengeGUI");
+        var c = root.AddComponent<GUI_ChallengeController>();
+        c.guiControllerGame = Object.FindObjectOfType<GUIControllerGame>();
+        var start = D1Panel<GUIPnStartChallenge>(c, "pnStartChallenge", out c.pnStartChallenge);
+        start.challenge = c;
+        D1Button(start.gameObject, "StartCountDown", start, "StartCountDown");
+        var count = D1Panel<Gui_ChallengeCountDown>(c, "pnCountDown", out c.pnCountDown);
+        (count.challenge, count.countDownLabel) = (c, D1Label(count.gameObject, "countDownLabel"));
+        var pause = D1Panel<GUIPnChallengePausePanel>(c, "pnChallengePause", out c.pnChallengePause);
+        (pause.guiChallenge, pause.gUI_ChallengeController) = (c, c);
+        foreach (string m in new[] { "ContinueButton", "RetryButtonBeforeFinish", "ExitButton" }) D1Button(pause.gameObject, m, pause, m);
+        foreach (bool win in new[] { true, false })
+        {
+            var fin = D1Panel<GUIPnChallengeFinish>(c, win ? "pnChallengeWin" : "pnChallengeLose", out var pn);
+            if (win) c.pnChallengeWin = pn; else c.pnChallengeLose = pn;
+            (fin.guiChallenge, fin.guiChallengeController, fin.isPnWin) = (c, c, win);
+            fin.partialSpeedEntry = D1Entry<GUIWdRadarPartialScores>("partialSpeedEntry");
+            fin.partialTimeEntry = D1Entry<GUIWdSprintTrack>("partialTimeEntry");
+            fin.partialTimeEntry.GetComponent<GUIWdSprintTrack>().isFinalScore = true;
+            var skills = D1Child(fin, "wdGymkanaScores", false);
+            fin.wdGymkanaScores = skills.AddComponent<UIWidget>();
+            (fin.wdSpeed, fin.wdDrift, fin.wdJump) = (D1Skill(skills, "wdSpeed"), D1Skill(skills, "wdDrift"), D1Skill(skills, "wdJump"));
+            (fin.wdScratch, fin.wdDestruction, fin.wdSpin) = (D1Skill(skills, "wdScratch"), D1Skill(skills, "wdDestruction"), D1Skill(skills, "wdSpin"));
+            fin.wdSearchScores = D1Child(fin, "wdSearchScores", false).AddComponent<UIWidget>();
+            (fin.lbTargets, fin.lbTraps) = (D1Label(fin.wdSearchScores.gameObject, "lbTargets"), D1Label(fin.wdSearchScores.gameObject, "lbTraps"));
+            foreach (string m in new[] { "Retry", "ExitChallenge" }) D1Button(fin.gameObject, m, fin, m);
+        }
+        var sprint = c.guiChallengeSprint = D1Child(c, "GUI_ChallengeSprint", true).AddComponent<GUI_ChallengeSprint>();
+        sprint.pnSprint = D1Child(c, "pnSprint", false).AddComponent<UIPanel>();
+        (sprint.labelChronometer, sprint.labelChronometerTotalTime) = (D1Label(sprint.pnSprint.gameObject, "labelChronometer"), D1Label(sprint.pnSprint.gameObject, "labelChronometerTotalTime"));
+        (sprint.partialSpeedGrid, sprint.partialSpeedEntry) = (D1Child(sprint.pnSprint, "partialSpeedGrid", true).AddComponent<UIGrid>(), D1Entry<GUIWdSprintTrack>("partialSpeedEntry"));
+        var radar = c.guiChallengeRadar = D1Child(c, "GUI_ChallengeRadar", true).AddComponent<GUI_ChallengeRadar>();
+        radar.pnRadar = D1Child(c, "pnRadar", false).AddComponent<UIPanel>();
+        (radar.labelChronometer, radar.minimunScore, radar.currentAverageSpeed) = (D1Label(radar.pnRadar.gameObject, "labelChronometer"), D1Label(radar.pnRadar.gameObject, "minimunScore"), D1Label(radar.pnRadar.gameObject, "currentAverageSpeed"));
+        (radar.partialSpeedGrid, radar.partialSpeedEntry) = (D1Child(radar.pnRadar, "partialSpeedGrid", true).AddComponent<UIGrid>(), D1Entry<GUIWdRadarPartialScores>("partialSpeedEntry"));
+        var search = c.guiChallengeSearch = D1Child(c, "GUI_ChallengeSearch", true).AddComponent<GUI_ChallengeSearch>();
+        search.pnSearch = D1Child(c, "pnSearch", false).AddComponent<UIPanel>();
+        search.gUIPnSearch = D1Child(search.pnSearch, "gUIPnSearch", true).AddComponent<GUIPnSearch>();
+        search.gUIPnSearch.partialScoreEntry = D1Entry<GUIWdSearchPartialScore>("partialScoreEntry");
+        var gym = c.guiChallengeGymkana = D1Child(c, "GUI_ChallengeGymkana", true).AddComponent<GUI_ChallengeGymkana>();
+        gym.pnGymkana = D1Child(c, "pnGymkana", false).AddComponent<UIPanel>();
+        gym.gUIPnGhymkhana = D1Child(gym.pnGymkana, "gUIPnGhymkhana", true).AddComponent<GUIPnGhymkhana>();
+        var g = gym.gUIPnGhymkhana;
+        (g.wdDrift, g.wdSpeed, g.wdJump, g.wdScratch, g.wdDestruction, g.wdSpin) = (D1Skill(g.gameObject, "wdDrift"), D1Skill(g.gameObject, "wdSpeed"), D1Skill(g.gameObject, "wdJump"), D1Skill(g.gameObject, "wdScratch"), D1Skill(g.gameObject, "wdDestruction"), D1Skill(g.gameObject, "wdSpin"));
+        foreach (var w in new[] { g.wdDrift, g.wdSpeed, g.wdJump, g.wdScratch, g.wdDestruction, g.wdSpin }) w.gameObject.SetActive(false);
+        foreach (var b in root.GetComponentsInChildren<MonoBehaviour>(true)) Wiring.Wire(b);
+        return c;
+    }
+
+    // An inactive panel of the GUI prefab holding T.
+    static T D1Panel<T>(Component parent, string name, out UIPanel panel) where T : Component
+    {
+        panel = D1Child(parent, name, false).AddComponent<UIPanel>();
+        return panel.gameObject.AddComponent<T>();
+    }
+
+    // A row prefab (sprint split, radar speed, search +N) holding T with its labels and sprites wired.
+    static GameObject D1Entry<T>(string name) where T : MonoBehaviour
+    {
+        var go = EngineLoop.NewPrefab(name);
+        Wiring.Wire(go.AddComponent<T>());
+        return go;
+    }
+
+    static UIWidget D1Skill(GameObject parent, string name)
+    {
+        var w = D1Child(parent.transform, name, true).AddComponent<UIWidget>();
+        w.gameObject.AddComponent<GUIWdGymkhanaPartialResult>().value = D1Label(w.gameObject, "value");
+        return w;
+    }
+
+    // A button: a widget whose click calls that method.
+    static UIWidget D1Widget(Component parent, string name, MonoBehaviour target, string method)
+    {
+        var w = D1Child(parent, name, true).AddComponent<UIWidget>();
+        w.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
+        return w;
+    }
+
+    static UILabel D1Label(GameObject parent, string name) => D1Child(parent.transform, name, true).AddComponent<UILabel>();
+
+    static void D1Button(GameObject parent, string name, MonoBehaviour target, string method) =>
+        D1Child(parent.transform, name, true).AddComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
 
     static GameObject D1Child(Component parent, string name, bool active)
     {

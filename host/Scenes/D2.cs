@@ -1,4 +1,4 @@
-// D2 (missions): the missions manager, its recorder and the three slots in 0PreStart; the missions panel under 1MainMenu's top bar.
+// D2 (missions): the missions manager, its recorder and the three slots in 0PreStart; the missions panel under each top bar; 2Game's mission triggers and HUD slots.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,13 +20,16 @@ public static partial class Scenes
 
     // The panel that GUIWdTopBar.ShowMissions opens: 3 mission cards bound to the live slots, and the drive button.
     [Builds("1MainMenu", Order = 50)]
+    [Builds("2Game", Order = 60)]
     static void D2MissionsPanel()
     {
         var mm = UnityEngine.Object.FindObjectOfType<MissionsManager>();
-        foreach (var bar in EngineLoop.AllLiveObjects().SelectMany(g => g.GetComponents<GUIWdTopBar>()))
+        foreach (var bar in EngineLoop.AllLiveObjects().SelectMany(g => g.GetComponents<GUIWdTopBar>()).ToList())
         {
             var pn = bar.pnMissions ??= D2Child(bar, "pnMissions", false).AddComponent<UIPanel>();
+            if (pn.GetComponent<GUIWdMissionsController>() != null) continue;
             var ctl = pn.gameObject.AddComponent<GUIWdMissionsController>();
+            ctl.guiWdTopBar = bar;
             D2Button(ctl.wdDriveButton = D2Child(pn, "wdDriveButton", true).AddComponent<UIWidget>(), ctl, "DriveButton");
             D2Button(D2Child(pn, "GarageButton", true).AddComponent<UIWidget>(), ctl, "GoToGaraje");
             D2Button(D2Child(pn, "CloseButton", true).AddComponent<UIWidget>(), ctl, "OpenMissionsPanel");
@@ -39,6 +42,8 @@ public static partial class Scenes
                 var c = ctl.missionSlots[i] = card.AddComponent<GUIWdMissionSlotController>();
                 c.lbRewardAmount = D2Child(card.transform, "lbRewardAmount", true).AddComponent<UILabel>();
                 c.lbRewardAmount.gameObject.AddComponent<TweenScale>();
+                c.wdProgess = D2Child(card.transform, "wdProgess", true).AddComponent<UIWidget>();
+                (c.lbProgress, c.spFill) = (D2Child(c.wdProgess, "lbProgress", true).AddComponent<UILabel>(), D2Child(c.wdProgess, "spFill", true).AddComponent<UISprite>());
                 c.wdClaimButtons = D2Child(card.transform, "wdClaimButtons", true).AddComponent<UIWidget>();
                 D2Button(D2Child(c.wdClaimButtons, "ClaimButton", true).AddComponent<UIWidget>(), c, "Claim");
                 D2Button(D2Child(c.wdClaimButtons, "ClaimX2Button", true).AddComponent<UIWidget>(), c, "ClaimByVideoReward");
@@ -47,6 +52,28 @@ public static partial class Scenes
                     .SetValue(c, mm == null ? null : new[] { mm.slot1, mm.slot2, mm.slot3 }[i]);
             }
         }
+    }
+
+    // 2Game: a truck ramp, a doughnut and a tube platform, each with its trigger (the ramp switches its own on; ramp and platform switch off after a pass),
+    // and the HUD's 3 mini slots (a button opening the missions panel) in E2's HUD.
+    [Builds("2Game", Order = 60)]
+    static void D2Game()
+    {
+        foreach (MissionTriggerType t in Enum.GetValues(typeof(MissionTriggerType)))
+        {
+            var b = Root("MissionTrigger_" + t).AddComponent<MissionTriggerBehaviour>();
+            b.missionTriggerType = t;
+            b.triggerReference = D2Child(b, "Trigger", t != MissionTriggerType.TRUCK_RAMP).AddComponent<MissionTriggerChild>();
+            b.triggerReference.triggerBehaviour = b;
+            b.triggerReference.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+        }
+        var game = EngineLoop.AllLiveObjects().Select(g => g.GetComponent<GUIControllerGame>()).FirstOrDefault(c => c != null);
+        if (game == null || game.guiWdHUD == null) return;
+        var hud = D2Child(game.guiWdHUD, "wdMissions", true);
+        var ctl = hud.AddComponent<GUIWdMissionsController>();
+        (ctl.isInGAME, ctl.guiWdTopBar) = (true, game.GetComponentInChildren<GUIWdTopBar>(true));
+        ctl.missionSlotsGame = Enumerable.Range(1, 3).Select(i => D2Child(hud.transform, "missionSlotGame" + i, true).AddComponent<GUIWdMissionSlotControllerGame>()).ToArray();
+        D2Button(hud.AddComponent<UIWidget>(), ctl, "OpenMissionsPanel");
     }
 
     static void D2Button(Component on, MonoBehaviour target, string method) => on.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(target, method));

@@ -1,4 +1,4 @@
-// Areas E1/E2's scene parts: bull's-eye, photo and gas-station managers, map points of interest, UI palette (0PreStart, kept alive); the garage's free view (1MainMenu).
+// Areas E1/E2's scene parts: bull's-eye, photo and gas-station managers, map points of interest, UI palette (0PreStart, kept alive); the free view of the garage (1MainMenu) and the workshop (4Workshop).
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -45,10 +45,18 @@ public static partial class Scenes
         if (garage != null) EFreeView(garage.pnFreeView);
     }
 
-    static void EFreeView(GUIPnFreeView fv)
+    // The workshop's free view orbits the workshop's own free-view camera.
+    [Builds("4Workshop", Order = 10)]
+    static void EWorkshop()
+    {
+        var w = Object.FindObjectOfType<GUIControllerWorkshop>();
+        if (w != null) EFreeView(w.pnFreeView.GetComponent<GUIPnFreeView>(), w.cameraFreeView);
+    }
+
+    static void EFreeView(GUIPnFreeView fv, Camera cam = null)
     {
         var go = fv.gameObject;
-        var cam = EChild(go, "FreeViewCamera", false).AddComponent<Camera>();
+        cam ??= EChild(go, "FreeViewCamera", false).AddComponent<Camera>();
         fv.freeViewCamera = cam.gameObject.AddComponent<RotateAround>();
         fv.freeViewCamera.camera = cam;
         fv.curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));

@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
-    public class RectTransform : Transform { public Rect rect; }
+    public class RectTransform : Transform { public Rect rect { get; set; } }
     public class CanvasGroup : Behaviour { }
 }
 

@@ -146,6 +146,11 @@ public class StuntManager : MonoBehaviour
 {
     public static float driftConnectDelayStatic;
     public static Stunt[] rollStuntsStatic = new Stunt[0];
+    public float driftConnectDelay;
+    public Stunt[] rollStunts;
+
+    // The scene's values become the statics that the game reads.
+    void Start() { driftConnectDelayStatic = Mathf.Abs(driftConnectDelay); rollStuntsStatic = rollStunts; }
 }
 
 [Serializable]

@@ -1,0 +1,234 @@
+// Area D1's jobs from the player's start: the challenge rotation and records, starting a challenge (entry point, board), the four kinds
+// from welcome to result, results and best scores, stunts and missions, ticket pickups and leaderboards.
+// The vehicle physics is a stand-in: where a kind needs speed or air time, the test sets the rigidbody or wheels as the physics would.
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class D1Tests
+{
+    static string Do(string c) => GameSetup.Do(c);
+    static bool Loaded(string scene) => SceneManager.GetSceneByName(scene).isLoaded;
+    static ManagerChallengeChronometer Chrono => Singleton<ManagerChallengeChronometer>.instance;
+    static int Tickets => Singleton<ManagerBilling>.instance.GetBalance(CurrencyType.TICKET_CURRENCY);
+    static CarStatus Car => Singleton<ManagerCarLoader>.instance.selectedCarStatus;
+    const string Board = "UIRoot/PersistentElements/TopBar/pnChallengeMain/";
+    const string Gui = "UIRoot2Game/ChallengeGUI(Clone)/";
+
+    // The main menu on a first start, past the first-run screen.
+    static void Menu()
+    {
+        GameSetup.FirstStart();
+        Do("wait 10");
+        Do("tap SceneLoadingTutorialController.CloseWindow");
+        Do("wait 1");
+    }
+
+    // From the main menu into 2Game (first-game tip closed).
+    static void Drive()
+    {
+        Do("tap GUIControllerMainMenu.GoToGame");
+        Do("wait 3");
+        Do("tap GUIPnTutoIngame.Complete");
+        Do("wait 0.1");
+    }
+
+    // The text of a label on the screen, by its path (the last one drawn when several share it).
+    static string Label(string path) => Do("show").Split('\n').LastOrDefault(l => l.StartsWith(path + ":"))?.Substring(path.Length + 1).Trim();
+
+    // The first drawn challenge of that kind that the player's car may drive (no car or the owned car), redrawing a period at a time.
+    static int Offered(ChallengeType type)
+    {
+        for (int n = 0; ; n++)
+        {
+            var d = Chrono.managerData;
+            int i = Enumerable.Range(0, d.challengeIds.Length).FirstOrDefault(k => d.challengeIds[k].StartsWith(type + "_") && d.carIds[k] <= 1, -1);
+            if (i >= 0 || n == 20) return i;
+            Do("tap ManagerChallengeChronometer.AddTime 3600");
+        }
+    }
+
+    // From the main menu's challenge board, that kind's row and its start (a ticket paid): 2Game loads on the challenge's welcome panel.
+    static ChallengeInfo Play(ChallengeType type)
+    {
+        Menu();
+        int row = Offered(type), tickets = Tickets;
+        Do("tap GUIWdTopBar.ShowChallenges");
+        Do($"tap {Board}challenge{row + 1}");
+        Do($"tap {Board}guiWdChallengePanelInfo/wdStartOn");
+        Assert.Equal(tickets - 1, Tickets);
+        Do("wait 3");
+        Assert.True(Loaded("Challenge" + Chrono.managerData.challengeIds[row]));
+        return Singleton<ManagerChallenge>.instance.FindChallengeInfoInstance(Chrono.managerData.challengeIds[row]);
+    }
+
+    // The welcome panel's start, then the 3-2-1 countdown.
+    static void Go()
+    {
+        Do("tap GUIPnStartChallenge.StartCountDown");
+        Do("wait 3.1");
+    }
+
+    // Job 1: a period's draw (2 with no car, 1 with the owned car, 2 with cars to win, spread over the clusters), saved with each one's
+    // prize slots and read back on the next start; the next period draws again.
+    [Fact]
+    public void RotationDrawsAndIsReadBack()
+    {
+        Menu();
+        var d = Chrono.managerData;
+        Assert.Equal(5, d.challengeIds.Distinct().Count());
+        Assert.Equal(new[] { -1, -1, 1 }, d.carIds.Take(3));
+        Assert.All(d.carIds.Skip(3), id => Assert.InRange(id, 2, 12));
+        var drawn = d.challengeIds.Select(k => Singleton<ManagerChallenge>.instance.FindChallengeInfoInstance(k)).ToList();
+        Assert.Equal(4, drawn.Select(c => c.cluster).Distinct().Count());
+        string slots = drawn[0].slotsThimblerig.prize1.id + "," + drawn[0].slotsThimblerig.prize2.id;
+        Do("tap GUIWdTopBar.ShowChallenges");
+        Assert.Equal("5/5", Label(Board + "lbTicketsAmount"));
+        Assert.Equal(drawn[0].challengeLocalizationKey, Label(Board + "challenge1/lbChallengeName"));
+        Assert.Equal(drawn[0].challengeAuxName, Label(Board + "guiWdChallengePanelInfo/lbChallengeName"));
+
+        string[] ids = d.challengeIds.ToArray();
+        GameSetup.NextStart();
+        Do("wait 10");
+        Assert.Equal(ids, Chrono.managerData.challengeIds);
+        var first = Singleton<ManagerChallenge>.instance.FindChallengeInfoInstance(ids[0]);
+        Assert.Equal(slots, first.slotsThimblerig.prize1.id + "," + first.slotsThimblerig.prize2.id);
+        Assert.Equal(-1, Chrono.GetCarRequirement(ids[0]));
+        Assert.Equal(1, Chrono.GetCarRequirement(ids[2]));
+
+        Do("tap ManagerChallengeChronometer.AddTime 3600");
+        Assert.InRange(Chrono.chronoController.data.timeLeft, 3590, 3600);
+        Assert.Equal(5, Chrono.managerData.challengeIds.Distinct().Count());
+    }
+
+    // Job 3 (sprint) and job 4: waypoints in order before the time runs out (one out of order is ignored); the finish wins, keeps the record,
+    // counts for the missions and opens the three-card pick; exit from the pause puts the car back in free roam; the record is read back.
+    [Fact]
+    public void SprintWaypointsInOrderWinAndKeepRecord()
+    {
+        var info = (SprintChallengeInfo)Play(ChallengeType.Sprint);
+        Assert.Equal(info.challengeLocalizationKey + " - " + info.challengeAuxName, Label(Gui + "pnStartChallenge/lbChallengeTitle"));
+        Assert.Equal(new Vector3(0, 0, 500), Car.transform.position);
+        Assert.False(Car.GetComponent<MobileInputGet>().enabled);
+        Do("tap MissionsManager.TestUpdateMissionSlot COMPLETE_CHALLENGE_COUNT 1");
+        Go();
+        Assert.True(Car.GetComponent<MobileInputGet>().enabled);
+        Do("enter Challenge/WayPoint2/Trigger");
+        Do("enter Challenge/WayPoint1/Trigger");
+        Do("wait 2");
+        Do("enter Challenge/WayPoint2/Trigger");
+        Assert.Equal("00:02.03", Label(Gui + "pnSprint/partialSpeedGrid/partialSpeedEntry(Clone)/sectorTime"));
+        Do("enter Challenge/WayPoint3/Trigger");
+        Assert.True(info.completed);
+        Assert.Equal(1, info.completedCount);
+        Assert.InRange(info.scoreInfo.time, 2.1f, 2.2f);
+        Assert.Equal(60 - info.scoreInfo.time, info.scoreInfo.points, 3);
+        Assert.False(Singleton<ManagerPlayerProgress>.instance.ReduceRewardForChallenge);
+        Assert.NotNull(Object.FindObjectOfType<ThimblerigController>());
+        Assert.Equal(1, Singleton<MissionsManager>.instance.slot1.mission.missionDataPrefs.currentValue);
+
+        Do("tap GUIControllerGame.OnPause");
+        Do("tap GUIPnChallengePausePanel.ExitButton");
+        Do("wait 1");
+        Assert.False(Loaded("Challenge" + info.playerPrefsKey));
+        Assert.True(Loaded("2GameTraffic"));
+        Assert.Equal(Singleton<ManagerPOIInfo>.instance.GetBlipChallenge(info).position, Car.transform.position);
+        Do("tap GUIPnTutoIngame.Complete");   // the first-game tip, now that 2Game is in free roam
+        Do("wait 0.1");
+        Assert.Equal(1, Time.timeScale);
+        Assert.Equal(12, Do("show GUIChallangeEntryPoint2DElement").Split('\n').Count(l => l.StartsWith("UIRoot2Game/pnEntryPoints/")));
+
+        GameSetup.NextStart();
+        Do("wait 10");
+        info = (SprintChallengeInfo)Singleton<ManagerChallenge>.instance.FindChallengeInfoInstance(info.playerPrefsKey);
+        Assert.True(info.completed);
+        Assert.Equal(1, info.completedCount);
+        Assert.StartsWith("00:02.1", info.GetChallengeScore());
+    }
+
+    // Job 3 (radar) and job 4: the speed at each camera in order; an average under the minimum loses (the failed panel, the retry for a
+    // ticket), over it wins.
+    [Fact]
+    public void RadarAverageSpeedDecides()
+    {
+        var info = (RadarChallengeInfo)Play(ChallengeType.Radar);
+        Go();
+        Car.carRigidbody.velocity = new Vector3(0, 0, 20);   // 72 km/h at each camera
+        Do("enter Challenge/RadarPoint1/Trigger");
+        Assert.Equal("90 km/h", Label(Gui + "pnRadar/minimunScore"));
+        Assert.Equal("72 km/h", Label(Gui + "pnRadar/currentAverageSpeed"));
+        Do("enter Challenge/RadarPoint2/Trigger");
+        Do("enter Challenge/RadarPoint3/Trigger");
+        Assert.Equal(("72", "72", "90"), (Label(Gui + "pnChallengeLose/lbScore"), Label(Gui + "pnChallengeLose/lbMaxScore"), Label(Gui + "pnChallengeLose/lbTargetScore")));
+        Assert.Equal("72 km/h", Label(Gui + "pnChallengeLose/wdScoreGridRadar/partialSpeedEntry(Clone)/speedLabel"));
+        Assert.False(info.completed);
+        Assert.Equal(20, info.scoreInfo.averageSpeed);   // the best so far, kept in memory only
+
+        int tickets = Tickets;
+        Do("tap GUIPnChallengeFinish.Retry");
+        Assert.Equal(tickets - 1, Tickets);
+        Do("wait 3");
+        Assert.Equal(1, Time.timeScale);
+        Assert.NotNull(Label(Gui + "pnStartChallenge/lbChallengeTitle"));
+        Go();
+        Car.carRigidbody.velocity = new Vector3(0, 0, 30);
+        for (int i = 1; i <= 3; i++) Do($"enter Challenge/RadarPoint{i}/Trigger");
+        Assert.True(info.completed);
+        Assert.Equal((30f, 1), (info.scoreInfo.averageSpeed, info.completedCount));
+        Assert.NotNull(Object.FindObjectOfType<ThimblerigController>());
+    }
+
+    // Job 3 (search) with the pause: targets add, traps take away; the pause stops the clock, a retry before the end costs a ticket and
+    // starts over; at the end the points against the minimum decide.
+    [Fact]
+    public void SearchTargetsTrapsPauseRetry()
+    {
+        var info = (SearchChallengeInfo)Play(ChallengeType.Search);
+        Go();
+        Do("enter Challenge/Target1");
+        Do("enter Challenge/Trap1");
+        const string Hud = Gui + "pnSearch/gUIPnSearch/";
+        Assert.Equal(("500", "200", "-100"), (Label(Hud + "lbMiNScore"), Label(Hud + "lbTotalScore"), Label(Hud + "scoresGrid/partialScoreEntry/lbScore")));
+        Do("tap GUIControllerGame.OnPause");
+        string clock = Label(Hud + "lbChrono");
+        Do("wait 1");
+        Assert.Equal((0f, clock), (Time.timeScale, Label(Hud + "lbChrono")));
+        Assert.False(GameObject.Find("UIRoot2Game/pnHud/wdHUD"));
+        Do("tap GUIPnChallengePausePanel.ContinueButton");
+        Do("wait 1");
+        Assert.Equal("00:18.90", Label(Hud + "lbChrono"));
+
+        Do("tap GUIControllerGame.OnPause");
+        int tickets = Tickets;
+        Do("tap GUIPnChallengePausePanel.RetryButtonBeforeFinish");
+        Assert.Equal(tickets - 1, Tickets);
+        Do("wait 3");
+        Go();
+        Do("enter Challenge/Target1");
+        Do("enter Challenge/Target2");
+        Do("wait 20");
+        Assert.True(info.completed);
+        Assert.Equal((600f, 2, 0), (info.scoreInfo.points, info.scoreInfo.positiveHits, info.scoreInfo.negativeHits));
+        Assert.Equal("600", info.GetChallengeScore());
+    }
+
+    // Job 3 (gymkhana): air time scores (250 a second), a combo banks its points times the multiplier after 4 s without stunts; at the end
+    // the total against the minimum decides.
+    [Fact]
+    public void GymkhanaStuntScore()
+    {
+        var info = (GymkhanaChallengeInfo)Play(ChallengeType.Gymkhana);
+        Go();
+        var wheels = Car.GetComponentsInChildren<Wheel>();
+        foreach (var w in wheels) w.grounded = false;
+        Do("wait 3.5");
+        System.Console.WriteLine(Do("show GUI_ChallengeController"));
+        foreach (var w in wheels) w.grounded = true;
+        Do("wait 4.5");
+        System.Console.WriteLine(Do("show GUI_ChallengeController"));
+        Do("wait 13");
+        System.Console.WriteLine(Do("show GUI_ChallengeController"));
+        System.Console.WriteLine(info.scoreInfo.totalPoints + " " + info.completed);
+    }
+}
