@@ -85,6 +85,7 @@ public class EntryPointGUILogic : MonoBehaviour
     {
         if (!Singleton<ManagerChallenge>.instance.enterAChallenge)
         {
+            flagOneTime = false;
             NGUITools.SetActive(GUIChallengeEntry.wdChallengeEntryInfo.gameObject, false);
             Singleton<BackButton>.instance.enabled = false;
             Singleton<ManagerChallenge>.instance.enterAChallenge = true;

@@ -171,7 +171,7 @@ public class ManagerTickets : Singleton<ManagerTickets>, ITimeable
         chronoTickets = new ChronometerItemsController(KEY_PLAYER_PREFS, TIME_BETWEEN_ITEMS, 0);
 
         chronoTicketsIllimited = new ChronometerItemsController(KEY_PLAYER_PREFS + "_ILIMITED", TIME_BETWEEN_ITEMS, 0);
-        chronoTickets.Load(false);
+        chronoTickets.Load(true);
         chronoTicketsIllimited.Load(false);
     }
 

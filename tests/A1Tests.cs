@@ -341,4 +341,24 @@ public class A1Tests : IDisposable
         var shot = Assert.Single(RemoteDataManager.instance.remoteData.screenshots);
         Assert.Equal((RemoteDataManager.GAME.SUV, 3, true), (shot.game, shot.screenshotNumber, shot.postProcess));
     }
+
+    [Fact]
+    public void WorldDoorsLoadTheirScenesAndTheCarComesBackAtTheDoor()
+    {
+        GameSetup.FirstStart();
+        Play();
+        GameSetup.Do("tap GUIControllerMainMenu.GoToGame");
+        GameSetup.Do("wait 3");
+        GameSetup.Do("tap GUIPnTutoIngame.Complete");
+        GameSetup.Do("enter DoorWorkshop2");
+        GameSetup.Do("wait 3");
+        Assert.True(SceneManager.GetSceneByName("4Workshop").isLoaded);
+        Assert.Equal("POI_WORKSHOP_2", ManagerPOIInfo.instance.poisWorkshop.id);
+        GameSetup.Do("tap GUIControllerWorkshop.GoTo2Game");
+        GameSetup.Do("wait 3");
+        Assert.Equal(new Vector3(-200, 0, 10), ManagerCarLoader.instance.selectedCarTransform.position);
+        GameSetup.Do("enter DoorGarage");
+        GameSetup.Do("wait 3");
+        Assert.True(SceneManager.GetSceneByName("1MainMenu").isLoaded && ManagerScenes.instance.goToTierView);
+    }
 }

@@ -137,12 +137,12 @@ public class BTests
         Assert.Contains("com.dratavio.cars.tickets -> cancelled", Do("tap GUIPnChallengeMain.RefillTickets"));
         Assert.Equal(0, Balance(CurrencyType.TICKET_CURRENCY));
         Do("wait 2");
-        Assert.Equal(1, Balance(CurrencyType.TICKET_CURRENCY)); // a new player's ticket timer starts at zero
+        Assert.Equal(0, Balance(CurrencyType.TICKET_CURRENCY)); // a ticket spent from a full holder comes back after a period, not at once
         Assert.InRange(ManagerTickets.instance.chronoTickets.data.timeLeft, 1190, 1200);
 
         AwayFor(2500); // two periods away
-        Assert.Equal(3, Balance(CurrencyType.TICKET_CURRENCY));
-        Assert.Equal("3/5", Label("GUIWdCurrency", "wdTickets/lbAmount"));
+        Assert.Equal(2, Balance(CurrencyType.TICKET_CURRENCY));
+        Assert.Equal("2/5", Label("GUIWdCurrency", "wdTickets/lbAmount"));
         AwayFor(86400);
         Assert.Equal(5, Balance(CurrencyType.TICKET_CURRENCY));
 

@@ -50,9 +50,9 @@ public class D1Tests
     }
 
     // From the main menu's challenge board, that kind's row and its start (a ticket paid): 2Game loads on the challenge's welcome panel.
-    static ChallengeInfo Play(ChallengeType type)
+    static ChallengeInfo Play(ChallengeType type, bool firstStart = true)
     {
-        Menu();
+        if (firstStart) Menu();
         int row = Offered(type), tickets = Tickets;
         Do("tap GUIWdTopBar.ShowChallenges");
         Do($"tap {Board}challenge{row + 1}");
@@ -61,6 +61,28 @@ public class D1Tests
         Do("wait 3");
         Assert.True(Loaded("Challenge" + Chrono.managerData.challengeIds[row]));
         return Singleton<ManagerChallenge>.instance.FindChallengeInfoInstance(Chrono.managerData.challengeIds[row]);
+    }
+
+    // A cluster whose marker offers a challenge that the player's car may drive, redrawing a period at a time (main menu).
+    static int Marker()
+    {
+        for (int n = 0; ; n++)
+        {
+            var d = Chrono.managerData.availablesChallenges;
+            int c = Enumerable.Range(1, 4).FirstOrDefault(k => Singleton<ManagerChallenge>.instance.FindChallengeInfoByCluster(k) is ChallengeInfo ci && d[ci.playerPrefsKey] <= 1);
+            if (c > 0 || n == 20) return c;
+            Do("tap ManagerChallengeChronometer.AddTime 3600");
+        }
+    }
+
+    // Pause, exit, and the first-game tip that free roam shows.
+    static void Exit()
+    {
+        Do("tap GUIControllerGame.OnPause");
+        Do("tap GUIPnChallengePausePanel.ExitButton");
+        Do("wait 1");
+        Do("tap GUIPnTutoIngame.Complete");
+        Do("wait 0.1");
     }
 
     // The welcome panel's start, then the 3-2-1 countdown.
@@ -102,10 +124,10 @@ public class D1Tests
         Assert.Equal(5, Chrono.managerData.challengeIds.Distinct().Count());
     }
 
-    // Job 3 (sprint) and job 4: waypoints in order before the time runs out (one out of order is ignored); the finish wins, keeps the record,
-    // counts for the missions and opens the three-card pick; exit from the pause puts the car back in free roam; the record is read back.
+    // Job 3 (sprint): waypoints in order before the time runs out (one out of order is ignored), a split row each; the finish wins, counts
+    // for the missions and opens the three-card pick; exit from the pause puts the car back in free roam.
     [Fact]
-    public void SprintWaypointsInOrderWinAndKeepRecord()
+    public void SprintWaypointsInOrderWin()
     {
         var info = (SprintChallengeInfo)Play(ChallengeType.Sprint);
         Assert.Equal(info.challengeLocalizationKey + " - " + info.challengeAuxName, Label(Gui + "pnStartChallenge/lbChallengeTitle"));
@@ -128,23 +150,39 @@ public class D1Tests
         Assert.NotNull(Object.FindObjectOfType<ThimblerigController>());
         Assert.Equal(1, Singleton<MissionsManager>.instance.slot1.mission.missionDataPrefs.currentValue);
 
-        Do("tap GUIControllerGame.OnPause");
-        Do("tap GUIPnChallengePausePanel.ExitButton");
-        Do("wait 1");
+        Exit();
         Assert.False(Loaded("Challenge" + info.playerPrefsKey));
         Assert.True(Loaded("2GameTraffic"));
         Assert.Equal(Singleton<ManagerPOIInfo>.instance.GetBlipChallenge(info).position, Car.transform.position);
-        Do("tap GUIPnTutoIngame.Complete");   // the first-game tip, now that 2Game is in free roam
-        Do("wait 0.1");
         Assert.Equal(1, Time.timeScale);
         Assert.Equal(12, Do("show GUIChallangeEntryPoint2DElement").Split('\n').Count(l => l.StartsWith("UIRoot2Game/pnEntryPoints/")));
+    }
 
+    // Job 4: a first win, then a slower later win (a retry for a ticket): the sprint keeps the best by its points (seconds left) and shows
+    // that run's time, counts both wins, and marks the later one for the reduced reward; all read back on the next start.
+    [Fact]
+    public void LaterWinKeepsBestAndIsReadBack()
+    {
+        var info = (SprintChallengeInfo)Play(ChallengeType.Sprint);
+        for (int run = 1; run <= 2; run++)
+        {
+            Go();
+            Do($"wait {run}");
+            for (int i = 1; i <= 3; i++) Do($"enter Challenge/WayPoint{i}/Trigger");
+            Assert.Equal(run, info.completedCount);
+            Assert.Equal(run == 2, Singleton<ManagerPlayerProgress>.instance.ReduceRewardForChallenge);
+            if (run == 2) break;
+            Do("tap GUIControllerGame.OnPause");
+            Do("tap GUIPnChallengePausePanel.RetryButtonBeforeFinish");
+            Do("wait 3");
+        }
+        Assert.InRange(info.scoreInfo.time, 1, 1.2f);
         GameSetup.NextStart();
         Do("wait 10");
         info = (SprintChallengeInfo)Singleton<ManagerChallenge>.instance.FindChallengeInfoInstance(info.playerPrefsKey);
         Assert.True(info.completed);
-        Assert.Equal(1, info.completedCount);
-        Assert.StartsWith("00:02.1", info.GetChallengeScore());
+        Assert.Equal(2, info.completedCount);
+        Assert.StartsWith("00:01.", info.GetChallengeScore());
     }
 
     // Job 3 (radar) and job 4: the speed at each camera in order; an average under the minimum loses (the failed panel, the retry for a
@@ -221,14 +259,161 @@ public class D1Tests
         var info = (GymkhanaChallengeInfo)Play(ChallengeType.Gymkhana);
         Go();
         var wheels = Car.GetComponentsInChildren<Wheel>();
-        foreach (var w in wheels) w.grounded = false;
+        foreach (var w in wheels) w.grounded = false;   // 3.5 s in the air
         Do("wait 3.5");
-        System.Console.WriteLine(Do("show GUI_ChallengeController"));
+        const string Hud = Gui + "pnGymkana/gUIPnGhymkhana/";
+        float jump = float.Parse(Label(Hud + "lbJumpScore"));
+        Assert.InRange(jump, 850, 900);
+        Assert.Equal(("2", "1000", jump.ToString()), (Label(Hud + "lbMultiplier"), Label(Hud + "lbMiNScore"), Label(Hud + "lbPartialScore")));
         foreach (var w in wheels) w.grounded = true;
         Do("wait 4.5");
-        System.Console.WriteLine(Do("show GUI_ChallengeController"));
+        Assert.Equal(((2 * jump).ToString(), "0", "1"), (Label(Hud + "lbTotalScore"), Label(Hud + "lbPartialScore"), Label(Hud + "lbMultiplier")));
         Do("wait 13");
-        System.Console.WriteLine(Do("show GUI_ChallengeController"));
-        System.Console.WriteLine(info.scoreInfo.totalPoints + " " + info.completed);
+        Assert.True(info.completed);
+        Assert.Equal((2 * jump, jump), (info.scoreInfo.totalPoints, info.scoreInfo.jumpScore));
+        var win = GUI_ChallengeController.instance.guiPnChallengeFinish_win;   // filled for the pick to show
+        Assert.Equal(((2 * jump).ToString("N0", GUIUtils.instance.ci), "1,000"), (win.lbScore.text, win.lbTargetScore.text));
+        Assert.False(win.wdDrift.gameObject.activeSelf);
+        Assert.NotNull(Object.FindObjectOfType<ThimblerigController>());
+    }
+
+    // Job 7: the start card's leaderboard button opens the board that UtilChallenge maps for challenges 1..4 (those with leaderboards).
+    [Fact]
+    public void CardOpensMappedLeaderboard()
+    {
+        Menu();
+        while (!Enumerable.Range(1, 4).Any(c => Singleton<ManagerChallenge>.instance.FindChallengeInfoByCluster(c)?.leaderboards == true))
+            Do("tap ManagerChallengeChronometer.AddTime 3600");
+        Drive();
+        foreach (var e in Object.FindObjectsOfType<EntryPointBehaviour>().Where(e => e.sp_instance != null))
+        {
+            var ci = e.sp_instance;
+            Do($"enter {e.name}/Trigger");
+            string shown = Do("tap GUIWdChallengeEntryInfo.ShowCurrentLeaderBoards");
+            Do($"leave {e.name}/Trigger");
+            if (ci.challengeID <= 4) Assert.Contains($"ShowLeaderboardUI YOUR_LEADERBOARD_ID_{ci.challengeType.ToString().ToUpper()}_{ci.challengeID}", shown);
+            else Assert.DoesNotContain("ShowLeaderboardUI", shown);
+        }
+    }
+
+    // Job 2: from the map (a challenge marker's card, fast travel) and from a world entry point (the start card): each takes a ticket and
+    // loads the challenge over 2Game with the car at its start; exit puts the car back where it came from.
+    [Fact]
+    public void StartFromMapAndFromEntryPoint()
+    {
+        Menu();
+        int c = Marker();
+        var info = Singleton<ManagerChallenge>.instance.FindChallengeInfoByCluster(c);
+        Do("tap GUIControllerMainMenu.GoToGarage");
+        Do("wait 1");
+        Do("tap GUIControllerGarage.OpenMap");
+        Do("wait 1");
+        Object.FindObjectOfType<BlipsControllerMap>().FindBlipInfoByPOIId("POI_CHALLENGE_" + c).Click();
+        string title = info.challengeLocalizationKey + " " + info.challengeAuxName;
+        Assert.Equal((title, "5/5"), (Label("MapAditive/pnMap/wdChallenge/lbTitle"), Label("MapAditive/pnMap/wdChallenge/lbTickets")));
+        int tickets = Tickets;
+        Do("tap GUIWdChallenge.FastTravel");
+        Assert.Equal(tickets - 1, Tickets);
+        Do("wait 3");
+        Assert.True(Loaded(info.challengeScene));
+        Assert.Equal(new Vector3(0, 0, 500), Car.transform.position);
+        Go();
+        Exit();
+        Assert.False(Loaded(info.challengeScene));
+        Assert.Equal(Singleton<ManagerPOIInfo>.instance.GetBlipChallenge(info).position, Car.transform.position);
+
+        Do($"enter EntryPoint{c}/Trigger");
+        const string Card = "UIRoot2Game/EntryPointGUI/GUIChallengeEntry/wdChallengeEntryInfo/";
+        Assert.Equal((title, "--"), (Label(Card + "lbChallengeName"), Label(Card + "lbBestScore")));
+        tickets = Tickets;
+        Do("tap GUIWdChallengeEntryInfo.PlayChallengeButton");
+        Assert.Equal(tickets - 1, Tickets);
+        Do("wait 3");
+        Assert.True(Loaded(info.challengeScene));
+        Go();
+        Exit();
+        Assert.Equal(GameObject.Find("EntryPoint" + c).transform.position, Car.transform.position);
+        Do($"enter EntryPoint{c}/Trigger");   // a second start from a card in the same drive
+        tickets = Tickets;
+        Do("tap GUIWdChallengeEntryInfo.PlayChallengeButton");
+        Assert.Equal(tickets - 1, Tickets);
+    }
+
+    // Job 2's harmless mistakes: a challenge that needs a car not owned yet opens the car-needed window and takes no ticket; with no ticket
+    // left the retry shows off, opens the ticket window and reloads nothing.
+    [Fact]
+    public void LockedCarOrNoTicketStopsTheStart()
+    {
+        Menu();
+        int locked = System.Array.FindIndex(Chrono.managerData.carIds, id => id > 1);
+        Do("tap GUIWdTopBar.ShowChallenges");
+        Do($"tap {Board}challenge{locked + 1}");
+        Do($"tap {Board}guiWdChallengePanelInfo/wdStartOn");
+        Assert.NotNull(Object.FindObjectOfType<GUIWdCarDeny>());
+        Assert.Equal(5, Tickets);
+        Do("key Escape");   // closes the window, then the board
+        Do("key Escape");
+        Assert.True(Loaded("1MainMenu") && Object.FindObjectOfType<GUIWdCarDeny>() == null);
+
+        Play(ChallengeType.Search, false);
+        Go();
+        while (Tickets > 0)
+        {
+            Do("tap GUIControllerGame.OnPause");
+            Do("tap GUIPnChallengePausePanel.RetryButtonBeforeFinish");
+            Do("wait 3");
+            Go();
+        }
+        var challenge = Object.FindObjectOfType<SearchChallenge>();
+        Do("tap GUIControllerGame.OnPause");
+        Assert.False(GameObject.Find(Gui + "pnChallengePause/wdRetryOn"));
+        Assert.True(GameObject.Find(Gui + "pnChallengePause/wdRetryOff"));
+        Do("tap GUIPnChallengePausePanel.RetryButtonBeforeFinish");
+        Do("wait 1");
+        Assert.NotNull(Object.FindObjectOfType<GUIWdNotifyCC>());
+        Assert.True(challenge == Object.FindObjectOfType<SearchChallenge>());
+    }
+
+    // Job 5: stunts feed the missions in free roam (distance driven), not while a challenge runs, and again once it is left.
+    [Fact]
+    public void FreeRoamStuntsFeedMissionsOutsideChallenges()
+    {
+        Menu();
+        int c = Marker();
+        Drive();
+        var mission = Singleton<MissionsManager>.instance.slot1;
+        Do("tap MissionsManager.TestUpdateMissionSlot DRIVEN_DISTANCE 1");
+        Car.carRigidbody.velocity = new Vector3(0, 0, 10);
+        Do("wait 1");
+        float driven = mission.mission.missionDataPrefs.currentValue;
+        Assert.InRange(driven, 9, 11);
+        Do($"enter EntryPoint{c}/Trigger");
+        Do("tap GUIWdChallengeEntryInfo.PlayChallengeButton");
+        Do("wait 3");
+        Go();
+        driven = mission.mission.missionDataPrefs.currentValue;
+        Car.carRigidbody.velocity = new Vector3(0, 0, 10);
+        Do("wait 1");
+        Assert.Equal(driven, mission.mission.missionDataPrefs.currentValue);
+        Exit();
+        Car.carRigidbody.velocity = new Vector3(0, 0, 10);
+        Do("wait 1");
+        Assert.InRange(mission.mission.missionDataPrefs.currentValue, driven + 9, driven + 11);
+    }
+
+    // Job 6: the ticket pickups: one of them shows at once; once it is taken (its own pickup logic hides it), one shows again after 45 s.
+    [Fact]
+    public void TicketPickupsSpawnOnTheirTimer()
+    {
+        Menu();
+        Drive();
+        var spawn = Object.FindObjectOfType<DRATAVIO.ChallengeTicketsSpawnLogic>();
+        Assert.Single(spawn.challengeTicketsPosition, p => p.activeSelf);
+        Do("wait 40");
+        spawn.challengeTicketsPosition.Single(p => p.activeSelf).SetActive(false);
+        Do("wait 4");
+        Assert.DoesNotContain(spawn.challengeTicketsPosition, p => p.activeSelf);
+        Do("wait 1.2");
+        Assert.Single(spawn.challengeTicketsPosition, p => p.activeSelf);
     }
 }

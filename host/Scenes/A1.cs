@@ -137,6 +137,29 @@ public static partial class Scenes
         }
     }
 
+    // 2Game's world doors: driving into one loads the garage (main menu), the car store or a workshop, to come back at the door's spawn point.
+    [Builds("2Game", Order = 80)]
+    static void A1Doors()
+    {
+        var pois = UnityEngine.Object.FindObjectOfType<ManagerPOIInfo>().poisMap;
+        A1Door<POIGarage>("DoorGarage", MainScene.MAIN_MENU, pois.poisGarageInfo[0]).poiInfo = pois.poisGarageInfo[0];
+        var store = new POICarStoreInfo { id = "POI_CAR_STORE", position = new Vector3(0, 0, -200), spawnPoint = new Vector3(0, 0, -190) };
+        A1Door<POICarStore>("DoorCarStore", MainScene.CAR_STORE, store).poiInfo = store;
+        for (int i = 0; i < pois.poisWorkshopInfo.Count; i++) A1Door<POIWorkshop>("DoorWorkshop" + (i + 1), MainScene.WORKSHOP, pois.poisWorkshopInfo[i]).poiInfo = pois.poisWorkshopInfo[i];
+    }
+
+    static T A1Door<T>(string name, MainScene scene, POIInfo at) where T : Component
+    {
+        var go = Root(name, typeof(BoxCollider), typeof(T), typeof(GoToSceneInGame));
+        (go.GetComponent<BoxCollider>().isTrigger, go.transform.position) = (true, at.position);
+        var door = go.GetComponent<GoToSceneInGame>();
+        door.mainScene = scene;
+        door.spawnPointReference = new GameObject("spawnPoint").transform;
+        door.spawnPointReference.SetParent(go.transform, false);
+        door.spawnPointReference.position = at.spawnPoint;
+        return go.GetComponent<T>();
+    }
+
     static T A1Toggle<T>(MonoBehaviour panel, string name, int group) where T : UIToggle
     {
         var t = A1Kid<T>(panel.gameObject, name);

@@ -53,6 +53,7 @@ public static partial class Scenes
         card.tweenRotationDown.onFinished.Add(new EventDelegate(card, "OpenAfterRotate"));
         foreach (var w in new[] { gc.wdGachaMain, gc.wdGachaRewards, gc.wdBoxAnimation, gc.boxAnimation.spFlare }) w.gameObject.AddComponent<TweenAlpha>();
         gc.boxAnimation.gameObject.AddComponent<UISprite>();
+        (gc.boxAnimation.tapaSprites, gc.boxAnimation.duration, gc.boxAnimation.delayStart, gc.boxAnimation.delayFinish) = (8, 1, 0.5f, 0.5f); // the lid's frames and timing
         foreach (string limit in new[] { "LimitLeft", "LimitRight" })
         {
             var l = EngineLoop.NewPrefab(limit);
@@ -74,6 +75,8 @@ public static partial class Scenes
     {
         var root = SceneManager.GetSceneByName("1MainMenu").GetRootGameObjects().Select(r => r.GetComponent<UIRoot>()).FirstOrDefault(r => r != null);
         if (root != null && root.GetComponent<UIRootController>() == null) root.gameObject.AddComponent<UIRootController>();
+        // _lastUIRoot is the root it hides (the persistent one), else the wiring would give it a UIRoot of its own.
+        if (root != null) root.GetComponent<UIRootController>()._lastUIRoot = UnityEngine.Object.FindObjectsOfType<UIRoot>().FirstOrDefault(r => r != root);
         var bar = root == null ? null : (Component)root.GetComponentInChildren<GUIWdTopBar>(true) ?? root;
         GameObject Child(string name, params Type[] types)
         {
@@ -93,6 +96,13 @@ public static partial class Scenes
         progress.SetActive(false);
         progress.AddComponent<GUIPnPlayerProgress>();
         Child("btnPlayerProgress", typeof(UIButton)).GetComponent<UIButton>().onClick.Add(new EventDelegate(() => NGUITools.SetActive(progress, true)));
+        // The panel's three tab buttons (cars, daily tasks, exploration) on its progress window.
+        foreach (var (name, tab) in new (string, Action<GUIWdProgress>)[] { ("btnCarProgress", w => w.ShowCarProgress()), ("btnDailyProgress", w => w.ShowDailyProgress()), ("btnExplorationProgress", w => w.ShowExplorationProgress()) })
+        {
+            var b = new GameObject(name);
+            b.transform.SetParent(progress.transform, false);
+            b.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => tab(progress.GetComponent<GUIPnPlayerProgress>().guiWdProgress)));
+        }
     }
 
     // A prefab holding one component, its reference fields filled with child objects as a scene file would.

@@ -227,8 +227,8 @@ public static partial class Scenes
         gym.pnGymkana = D1Child(c, "pnGymkana", false).AddComponent<UIPanel>();
         gym.gUIPnGhymkhana = D1Child(gym.pnGymkana, "gUIPnGhymkhana", true).AddComponent<GUIPnGhymkhana>();
         var g = gym.gUIPnGhymkhana;
-        (g.wdDrift, g.wdSpeed, g.wdJump, g.wdScratch, g.wdDestruction, g.wdSpin) = (D1Skill(g.gameObject, "wdDrift"), D1Skill(g.gameObject, "wdSpeed"), D1Skill(g.gameObject, "wdJump"), D1Skill(g.gameObject, "wdScratch"), D1Skill(g.gameObject, "wdDestruction"), D1Skill(g.gameObject, "wdSpin"));
-        foreach (var w in new[] { g.wdDrift, g.wdSpeed, g.wdJump, g.wdScratch, g.wdDestruction, g.wdSpin }) w.gameObject.SetActive(false);
+        UIWidget Tally(string name) => D1Child(g, name, false).AddComponent<UIWidget>();   // a stunt's tally, shown while it scores
+        (g.wdDrift, g.wdSpeed, g.wdJump, g.wdScratch, g.wdDestruction, g.wdSpin) = (Tally("wdDrift"), Tally("wdSpeed"), Tally("wdJump"), Tally("wdScratch"), Tally("wdDestruction"), Tally("wdSpin"));
         foreach (var b in root.GetComponentsInChildren<MonoBehaviour>(true)) Wiring.Wire(b);
         return c;
     }
