@@ -11,12 +11,13 @@ using Xunit;
 
 public static class GameSetup
 {
-    // A fresh start: no saved data, the first scene loaded, nothing run yet.
+    // A fresh start: no saved data, a fixed seed, the first scene loaded, nothing run yet.
     public static void FirstStart()
     {
         string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+        Environment.SetEnvironmentVariable("GAME_SEED", "1");
         Start();
     }
 

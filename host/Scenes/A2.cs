@@ -1,5 +1,5 @@
-// Area A2's scene parts: analytics, social, ads, pop-up, notification and tutorial managers (0PreStart, kept alive), the main menu's banner,
-// interstitial and notification toggle (1MainMenu), the HUD notification queue (2Game).
+// Area A2's scene parts: analytics, social, ads, pop-up, notification and tutorial managers and the credit store's video tile (0PreStart,
+// kept alive), the main menu's banner, interstitial and notification toggle (1MainMenu), the HUD notification queue and trunk widget (2Game).
 using System;
 using System.Linq;
 using System.Reflection;
