@@ -136,7 +136,7 @@ public class E1Tests
     }
 
     [Fact]
-    public void PhotoPointIsMarkedOncePerResetAndTheTimerClearsIt()
+    public void PhotoPointIsMarkedSavedAndTheTimerClearsIt()
     {
         Start("game");
         var photos = ManagerPlayerProgress.instance.photos;
