@@ -185,18 +185,18 @@ public class A2Tests
         Assert.False(ManagerRoulette.instance.isRouletteAvailable);
         Do("enter GasStations/GasStation_1");
         Do("enter GasStations/GasStation_2");
-        var shown = TopMessages(15);
+        var shown = TopMessages(30);
         Assert.Equal(("ingame_message_car_repaired", 12), shown[0]); // both repairs, one after the other
-        Assert.Contains(("spinwheel_free_spin_available", 6), shown);
+        Assert.Contains(shown, m => m.text == "spinwheel_free_spin_available" && m.halves is 6 or 7); // 3 s, sampled every half second
 
         ManagerBilling.instance.Buy(() => { }, new Price(1, CurrencyType.TICKET_CURRENCY)); // a challenge's ticket
         Do("wait 1");
-        AwayFor(ManagerTickets.instance.chronoTickets.data.timeLeft - 15); // its refill is due in ~2 s of play
+        AwayFor(ManagerTickets.instance.chronoTickets.data.timeLeft - 25); // its refill is due in ~12 s of play
         Drive();
         Assert.Equal(4, Balance(CurrencyType.TICKET_CURRENCY));
-        shown = TopMessages(10);
+        shown = TopMessages(25);
         Assert.Equal(5, Balance(CurrencyType.TICKET_CURRENCY));
-        Assert.Contains(("ingame_message_ticket", 6), shown);
+        Assert.Contains(shown, m => m.text == "ingame_message_ticket" && m.halves is 6 or 7);
     }
 
     // Job 5: the menu shows the banner and the garage hides it; an interstitial once the first wait is over, then not again until the

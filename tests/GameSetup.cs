@@ -1,4 +1,4 @@
-// Sets the game up as the player does (builders, wiring, time server, boot scene) in a fresh data folder; frames run unpaced.
+// Sets the game up as the player does (builders, wiring, time server, boot scene) in a fresh data folder; game time runs 30 times faster than real time.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -39,7 +39,7 @@ public static class GameSetup
             f.Key.SetValue(null, f.Value);
             if (f.Value is System.Collections.IList list && !(list is Array)) list.Clear();
         }
-        EngineLoop.GameSpeed = 0;
+        EngineLoop.GameSpeed = 30; // paced, so that the time server's reply arrives within the frames that the game polls it in
         Player.Setup();
         Player.Boot();
     }
