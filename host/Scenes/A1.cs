@@ -13,10 +13,10 @@ public static partial class Scenes
     {
         Root("ManagerScenes", typeof(ManagerScenes), typeof(SceneLoader));
         var prefs = Root("ManagerPlayerPrefs", typeof(ManagerPlayerPrefs)).GetComponent<ManagerPlayerPrefs>();
-        prefs.wdCloudConflict = A1Prefab("wdCloudConflict", typeof(GUIWdCloudConflict));
-        prefs.wdOverriteData = A1Prefab("wdOverriteData", typeof(GUIWdOverrideCloudData));
-        prefs.wdLoginCanceled = A1Prefab("wdLoginCanceled", typeof(GUIWdLoginCanceled));
-        prefs.wdCloudConflictBetweenAccounts = A1Prefab("wdCloudConflictBetweenAccounts", typeof(GUIWdCloudConflictBetweenUser));
+        prefs.wdCloudConflict = Prefab("wdCloudConflict", typeof(GUIWdCloudConflict));
+        prefs.wdOverriteData = Prefab("wdOverriteData", typeof(GUIWdOverrideCloudData));
+        prefs.wdLoginCanceled = Prefab("wdLoginCanceled", typeof(GUIWdLoginCanceled));
+        prefs.wdCloudConflictBetweenAccounts = Prefab("wdCloudConflictBetweenAccounts", typeof(GUIWdCloudConflictBetweenUser));
         Root("CloudManager", typeof(CloudManager));
         Root("ManagerTime", typeof(ManagerTime)).GetComponent<ManagerTime>().pnNoInternetGameObject = EngineLoop.NewPrefab("pnNoInternet");
 
@@ -176,32 +176,4 @@ public static partial class Scenes
     }
 
     static AudioClip[] A1Clips(int n) => Enumerable.Range(0, n).Select(i => new AudioClip { length = 120 }).ToArray();
-
-    // A prefab holding one popup component, its NGUI fields filled with prefab children (a [Serializable] board's under a child named after it).
-    static GameObject A1Prefab(string name, Type type)
-    {
-        var p = EngineLoop.NewPrefab(name);
-        A1Fill(p.AddComponent(type), p.transform);
-        return p;
-    }
-
-    static void A1Fill(object o, Transform parent)
-    {
-        foreach (var f in o.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
-        {
-            var ft = f.FieldType;
-            if (typeof(Component).IsAssignableFrom(ft) && ft.Assembly != Player.GameAssembly && f.GetValue(o) as UnityEngine.Object == null)
-            {
-                var ch = EngineLoop.NewPrefab(f.Name);
-                ch.transform.SetParent(parent, false);
-                f.SetValue(o, ch.AddComponent(ft));
-            }
-            else if (ft.IsClass && ft.IsDefined(typeof(SerializableAttribute)) && ft.Assembly == Player.GameAssembly && f.GetValue(o) is object v)
-            {
-                var board = EngineLoop.NewPrefab(f.Name);
-                board.transform.SetParent(parent, false);
-                A1Fill(v, board.transform);
-            }
-        }
-    }
 }

@@ -14,11 +14,11 @@ public static partial class Scenes
         Root("CampaignTracking", typeof(CampaignTracking));
         Root("ManagerSocial", typeof(ManagerSocial));
         Root("AdsPlayerManager", typeof(AdsPlayerManager));
-        Root("ManagerAds", typeof(ManagerAds)).GetComponent<ManagerAds>().pnCustomAds = A2Prefab("pnCustomAds", typeof(GUIWdCustomAds)).GetComponent<GUIWdCustomAds>();
+        Root("ManagerAds", typeof(ManagerAds)).GetComponent<ManagerAds>().pnCustomAds = Prefab("pnCustomAds", typeof(GUIWdCustomAds)).GetComponent<GUIWdCustomAds>();
         Root("ManagerAdsChronometer", typeof(ManagerAdsChronometer));
         var popUps = Root("ManagerPopUps", typeof(ManagerPopUps)).GetComponent<ManagerPopUps>();
-        popUps.pnTicketTimer = A2Prefab("pnTicketTimer", typeof(GUIWdTicketsTimer));
-        popUps.pnCarDeny = A2Prefab("pnCarDeny", typeof(GUIWdCarDeny));
+        popUps.pnTicketTimer = Prefab("pnTicketTimer", typeof(GUIWdTicketsTimer));
+        popUps.pnCarDeny = Prefab("pnCarDeny", typeof(GUIWdCarDeny));
         var tuto = Root("ManagerTutorial", typeof(ManagerTutorial)).GetComponent<ManagerTutorial>();
         tuto.isTutorial = true;
         tuto.infoFirstTimeTrunkFullInGame = A2Step(tuto, "FirstTimeTrunkFullInGame", typeof(GUIPnTutoTrunkFilled));
@@ -33,8 +33,9 @@ public static partial class Scenes
     {
         var store = UnityEngine.Object.FindObjectOfType<ManagerCreditStore>().pnCreditStore.GetComponent<GUIWdCreditStoreController>();
         var tile = store.wdVideoReward.gameObject;
-        A2Fill(tile, typeof(GUIWdCreditStoreVideoRewards));
-        var video = (GUIWdVideoRewardButton)A2Fill(tile, typeof(GUIWdVideoRewardButton));
+        FillChildren(tile.AddComponent<GUIWdCreditStoreVideoRewards>(), tile.transform);
+        var video = tile.AddComponent<GUIWdVideoRewardButton>();
+        FillChildren(video, tile.transform);
         video.needLimit = true;
         video.lbNoVideoReason.gameObject.AddComponent<TweenColor>();
         var watch = EngineLoop.NewPrefab("btnWatch");
@@ -90,28 +91,7 @@ public static partial class Scenes
     {
         var step = A2Child(tuto.gameObject, id, true).AddComponent<TutorialStepInfoMessage>();
         step.id = id;
-        step.pnInfoMessage = A2Prefab("pn" + id, panel);
+        step.pnInfoMessage = Prefab("pn" + id, panel);
         return step;
-    }
-
-    // A prefab holding one component, its engine and NGUI reference fields filled with children (game references stay as the code sets them).
-    static GameObject A2Prefab(string name, Type type)
-    {
-        var p = EngineLoop.NewPrefab(name);
-        A2Fill(p, type);
-        return p;
-    }
-
-    static Component A2Fill(GameObject p, Type type)
-    {
-        var c = p.AddComponent(type);
-        foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
-            if (typeof(Component).IsAssignableFrom(f.FieldType) && f.FieldType.Assembly != type.Assembly && f.GetValue(c) == null)
-            {
-                var ch = EngineLoop.NewPrefab(f.Name);
-                ch.transform.SetParent(p.transform, false);
-                f.SetValue(c, ch.AddComponent(f.FieldType));
-            }
-        return c;
     }
 }

@@ -50,4 +50,32 @@ public static partial class Scenes
             }
         throw new FileNotFoundException("src/Data/" + file);
     }
+
+    // A prefab holding one component, its engine and NGUI fields filled with prefab children (a [Serializable] board's under a child named after it).
+    public static GameObject Prefab(string name, Type type)
+    {
+        var p = EngineLoop.NewPrefab(name);
+        FillChildren(p.AddComponent(type), p.transform);
+        return p;
+    }
+
+    public static void FillChildren(object o, Transform parent)
+    {
+        foreach (var f in o.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+        {
+            var ft = f.FieldType;
+            if (typeof(Component).IsAssignableFrom(ft) && ft.Assembly != Player.GameAssembly && f.GetValue(o) as UnityEngine.Object == null)
+            {
+                var ch = EngineLoop.NewPrefab(f.Name);
+                ch.transform.SetParent(parent, false);
+                f.SetValue(o, ch.AddComponent(ft));
+            }
+            else if (ft.IsClass && ft.IsDefined(typeof(SerializableAttribute)) && ft.Assembly == Player.GameAssembly && f.GetValue(o) is object v)
+            {
+                var board = EngineLoop.NewPrefab(f.Name);
+                board.transform.SetParent(parent, false);
+                FillChildren(v, board.transform);
+            }
+        }
+    }
 }
