@@ -66,7 +66,7 @@ public static partial class Scenes
         (offer.ofertaInicial.time, offer.ofertaInicial.cash, offer.ofertaRecomenda.time) = (86400, new[] { new Price(150, CurrencyType.HARD_CURRENCY) }, 86400);
         Root("ManagerBundle", typeof(ManagerBundle));
         Root("IAPChronometer", typeof(IAPChronometer));
-        Root("ManagerThimblerig", typeof(ManagerThimblerig)).GetComponent<ManagerThimblerig>().pnThimblerig = BPrefab("pnThimblerig", typeof(ThimblerigController));
+        Root("ManagerThimblerig", typeof(ManagerThimblerig)).GetComponent<ManagerThimblerig>().pnThimblerig = D1Thimblerig();
     }
 
     // The main menu's currency counters, offer panel, daily-roulette button and player-progress panel, in the top bar (or the UI root) that area C builds; UIRootController on that root.

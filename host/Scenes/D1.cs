@@ -283,4 +283,7 @@ public static partial class Scenes
         list.Add(c);
         return c;
     }
+
+    // The three-card pick that a won challenge opens (ManagerThimblerig.pnThimblerig, kept by B's manager).
+    static GameObject D1Thimblerig() => BPrefab("pnThimblerig", typeof(ThimblerigController));
 }
