@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using Object = UnityEngine.Object;
 
@@ -90,7 +91,11 @@ public static class Player
         if (type == null)
         {
             Send(w[1], "OnClick");
-            if (Find(w[1])?.GetComponent<Collider>() != null) foreach (string mouse in new[] { "OnMouseDown", "OnMouseUpAsButton", "OnMouseUp" }) Send(w[1], mouse);
+            var go = Find(w[1]);
+            if (go?.GetComponent<Collider>() != null) foreach (string mouse in new[] { "OnMouseDown", "OnMouseUpAsButton", "OnMouseUp" }) Send(w[1], mouse);
+            // A uGUI object hears the finger through the event system: pointer down, up and click (a Button's click).
+            var data = new PointerEventData(EventSystem.current);
+            if (go != null) foreach (string pointer in new[] { "OnPointerDown", "OnPointerUp", "OnPointerClick" }) Send(w[1], pointer, data);
             return;
         }
         string name = w[1].Substring(dot + 1);

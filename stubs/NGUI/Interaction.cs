@@ -83,7 +83,12 @@ public class UIProgressBar : MonoBehaviour
 	}
 }
 
-public class UISlider : UIProgressBar { }
+public class UISlider : UIProgressBar
+{
+	// A finger pressed on or dragged along the slider sets the value where it is; here the slider spans the screen's width.
+	void OnPress(bool pressed) { value = UICamera.lastTouchPosition.x / Screen.width; }
+	void OnDrag(Vector2 delta) { OnPress(true); }
+}
 
 public class UIPopupList : MonoBehaviour
 {

@@ -32,9 +32,10 @@ namespace UnityEngine.UI
     public class Text : MaskableGraphic { public string text = ""; }
     public class Selectable : UIBehaviour { }
 
-    public class Button : Selectable
+    public class Button : Selectable, IPointerClickHandler
     {
         [System.Serializable] public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
+        public void OnPointerClick(PointerEventData eventData) => onClick.Invoke();
     }
 }
