@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// Results panel for a finished challenge. Each challenge type has a Completed and a Failed
 /// overload that fill the shared labels, show that type's detail widgets and log the end once to
-/// analytics, so each overload should be called once per panel showing.
+/// analytics (a win also reports its score to the leaderboard), so each overload should be called
+/// once per panel showing.
 /// </summary>
 public class GUIPnChallengeFinish : MonoBehaviour {
 	public Gui_Challenge guiChallenge;
@@ -93,6 +94,7 @@ public class GUIPnChallengeFinish : MonoBehaviour {
 			cinfo.scoreInfo.totalPoints,
 			cinfo.configurationInfo.minimunPoints
 		);
+		ReportScore(cinfo, newscore.totalPoints);
 	}
 
 	/// <summary>
@@ -170,6 +172,7 @@ public class GUIPnChallengeFinish : MonoBehaviour {
 			cinfo.scoreInfo.points,
 			cinfo.configurationInfo.minimunPoints
 		);
+		ReportScore(cinfo, newscore.points);
 	}
 
 	public void SetValuesForChallengeFailed(ScoreSearchChallengeInfo newscore, ScoreSearchChallengeInfo bestScore) {
@@ -237,6 +240,7 @@ public class GUIPnChallengeFinish : MonoBehaviour {
 			cinfo.scoreInfo.averageSpeed,
 			cinfo.configurationInfo.minimunAverageSpeed
 		);
+		ReportScore(cinfo, newscore.averageSpeed);
 	}
 	
 	public void SetValuesForChallengeFailed(ScoreRadarChallengeInfo newscore, ScoreRadarChallengeInfo bestScore) {
@@ -314,6 +318,7 @@ public class GUIPnChallengeFinish : MonoBehaviour {
 			cinfo.scoreInfo.time,
 			cinfo.configurationInfo.timeLimit
 		);
+		ReportScore(cinfo, newscore.points * 1000);
 	}
 	
 	public void SetValuesForChallengeFailed(ScoreSprintChallengeInfo newscore, ScoreSprintChallengeInfo bestScore) {
@@ -358,6 +363,16 @@ public class GUIPnChallengeFinish : MonoBehaviour {
 		wdScoreGridSprint.Reposition();
 	}
 	
+	/// <summary>
+	/// Sends a won run's score, as the challenge ranks it, to its leaderboard (a sprint's seconds left
+	/// in milliseconds); only challenges with leaderboards have an id there.
+	/// </summary>
+	void ReportScore(ChallengeInfo cinfo, float score){
+		if (cinfo.leaderboards){
+			Singleton<ManagerSocial>.instance.ReportScrore((long)score, UtilChallenge.GetLeaderBoardID(cinfo));
+		}
+	}
+
 	/// <summary>
 	/// Shows the loading panel and marks fake loading before leaving, so the screen is covered
 	/// during the delay.

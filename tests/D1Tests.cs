@@ -158,6 +158,46 @@ public class D1Tests
         Assert.Equal(12, Do("show GUIChallangeEntryPoint2DElement").Split('\n').Count(l => l.StartsWith("UIRoot2Game/pnEntryPoints/")));
     }
 
+    // Job 4's prize: a won sprint (challenge 1, with a leaderboard) reports its score and opens the pick; a tapped card gives one of the
+    // three prizes the board listed and shows it, then the win panel shows and the challenge offers its repeat prizes, picked on the next win;
+    // the prizes are kept on the next start.
+    [Fact]
+    public void WinPicksACardPrizeAndReportsTheScore()
+    {
+        System.Environment.SetEnvironmentVariable("GAME_PLAYER_ID", "p1");
+        try
+        {
+            Menu();
+            while (Chrono.managerData.challengeIds[Offered(ChallengeType.Sprint)] != "Sprint_1") Do("tap ManagerChallengeChronometer.AddTime 3600");
+            var info = Play(ChallengeType.Sprint, false);
+            const string Pick = "UIRoot2Game/Camera/pnThimblerig/";
+            var given = new System.Collections.Generic.List<RoulettePrize>();
+            for (int run = 1; run <= 2; run++)
+            {
+                var slots = info.slotsThimblerig.GetRoulettePrizeList();
+                Go();
+                for (int i = 1; i <= 3; i++) Do($"enter Challenge/WayPoint{i}/Trigger");
+                var pick = Object.FindObjectOfType<ThimblerigController>();
+                Do($"tap {Pick}carta{run}");
+                given.Add(slots.Single(p => !pick.premiosAux.Contains(p)));
+                Assert.Equal("x" + given[^1].amount, Label(Pick + $"carta{run}/lbAmount"));
+                Do("wait 2");
+                Assert.Null(Object.FindObjectOfType<ThimblerigController>());
+                Assert.Equal("01:00", Label(Gui + "pnChallengeWin/lbTargetScore"));
+                var repeat = Singleton<EconomyManager>.instance.challengeDAO.GetThimblerigPrizeById(1, false);
+                Assert.All(info.slotsThimblerig.GetRoulettePrizeList(), p => Assert.Contains(repeat, r => (r.id, r.prizeType, r.weight) == (p.id, p.prizeType, p.weight)));
+                if (run == 1) Do("tap GUIPnChallengeFinish.Retry");
+                Do("wait 3");
+            }
+            Assert.Contains("\"YOUR_LEADERBOARD_ID_SPRINT_1\":", System.IO.File.ReadAllText(System.IO.Path.Combine(Application.persistentDataPath, "GooglePlayGames", "p1", "leaderboards.json")));
+            GameSetup.NextStart();
+            Do("wait 10");
+            foreach (var c in given.Select(p => p.currencyType).Distinct())
+                Assert.Equal(given.Where(p => p.currencyType == c).Sum(p => p.amount), Singleton<ManagerBilling>.instance.GetBalance(c));
+        }
+        finally { System.Environment.SetEnvironmentVariable("GAME_PLAYER_ID", null); }
+    }
+
     // Job 4: a first win, then a slower later win (a retry for a ticket): the sprint keeps the best by its points (seconds left) and shows
     // that run's time, counts both wins, and marks the later one for the reduced reward; all read back on the next start.
     [Fact]

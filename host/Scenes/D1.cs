@@ -284,6 +284,19 @@ public static partial class Scenes
         return c;
     }
 
-    // The three-card pick that a won challenge opens (ManagerThimblerig.pnThimblerig, kept by B's manager).
-    static GameObject D1Thimblerig() => BPrefab("pnThimblerig", typeof(ThimblerigController));
+    // The three-card pick that a won challenge opens (ManagerThimblerig.pnThimblerig, kept by B's manager): its script and three cards,
+    // each a prize card whose button picks.
+    static GameObject D1Thimblerig()
+    {
+        var pn = BPrefab("pnThimblerig", typeof(ThimblerigController));
+        var gui = pn.AddComponent<GUIWdThimblerig>();
+        gui.thimblerig = pn.GetComponent<ThimblerigController>();
+        gui.cartas = Enumerable.Range(1, 3).Select(i => D1Entry<GUIWdInfoReward>("carta" + i).GetComponent<GUIWdInfoReward>()).ToArray();
+        foreach (var carta in gui.cartas)
+        {
+            carta.transform.SetParent(pn.transform, false);
+            carta.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(gui, "ElegirCarta"));
+        }
+        return pn;
+    }
 }
