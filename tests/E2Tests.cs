@@ -1,5 +1,6 @@
 // Area E2's jobs from the player's start: the car in 2Game, its touch controls, stunts, traffic, the world, the HUD's buttons and the interface helpers.
-// The vehicle physics is a stand-in: where a job needs the car to move, the test sets the rigidbody and wheels as the physics would.
+// The vehicle physics is a plain stand-in: the pedals and the wheel move the car; where a job needs a given speed, slide or air time, the test sets the
+// rigidbody and wheels as the physics would.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -115,10 +116,12 @@ public class E2Tests
         Do("tap MissionsManager.TestUpdateMissionSlot BURNOUT_TIME_AT_ONCE 1");
         Do("tap MissionsManager.TestUpdateMissionSlot SPEED_LIMIT_TIME 2");
         Do("tap MissionsManager.TestUpdateMissionSlot DRIVEN_DISTANCE 3");
-        car.vehicleParentReference.performingBurnout = true;
         car.carRigidbody.velocity = Vector3.zero;
+        Do("press " + Hud + "wdDriveControls/GAS");      // gas and brake at a standstill: a burnout
+        Do("press " + Hud + "wdDriveControls/BRAKES");
         Do("wait 0.5");
-        car.vehicleParentReference.performingBurnout = false;
+        Do("release " + Hud + "wdDriveControls/GAS");
+        Do("release " + Hud + "wdDriveControls/BRAKES");
         car.carRigidbody.velocity = new Vector3(0, 0, 45);  // 162 km/h for a second
         Do("wait 1");
         Assert.Equal(0, mm.slot1.mission.missionDataPrefs.currentValue);   // the streak ended with the burnout
@@ -162,6 +165,30 @@ public class E2Tests
         Do("tap GUIPnPause.Continue");
         Do("wait 0.1");
         Assert.Equal((0f, 0f, 0f), (vp.brakeInput, vp.ebrakeInput, vp.steerInput));
+    }
+
+    // Issue 18: the pedals and the wheel drive the car: gas raises the HUD's speed and gear, the wheel turns it as it moves, the brake stops it.
+    [Fact]
+    public void PedalsAndWheelDriveTheCar()
+    {
+        var car = Drive();
+        const string c = Hud + "wdDriveControls/";
+        Do("press " + c + "GAS");
+        Do("wait 3");
+        Do("release " + c + "GAS");
+        Assert.Equal(("54", "2"), (Label("lbSpeed"), Label("lbGear")));   // 5 m/s each second: 15 m/s, over first gear's 14
+        int x = Screen.width / 2, y = Screen.height / 2;
+        Do($"press {c}DriveInputWheel {x} {y + 100}");
+        Do($"drag {c}DriveInputWheel {x + 100} {y}");
+        Do("wait 1");
+        Do("release " + c + "DriveInputWheel");
+        Assert.InRange(car.transform.eulerAngles.y, 7, 9);   // a fifth of the wheel at 15 m/s: 8 degrees a second to the right
+        Assert.True(car.transform.position.x > 0 && car.transform.position.z > 45);
+        Do("press " + c + "BRAKES");
+        Do("wait 3");
+        Do("release " + c + "BRAKES");
+        Do("wait 0.1");
+        Assert.Equal(("0", "N"), (Label("lbSpeed"), Label("lbGear")));
     }
 
     // Job 4: the traffic spawner rides 40 m ahead of the car's camera (and stretches with speed), leaves it in a challenge (the props hide too)

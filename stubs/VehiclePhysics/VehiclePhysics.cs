@@ -1,4 +1,5 @@
-// Stand-in for the vehicle physics package (RVP-style car components with the project's additions): plain components holding values; a car moves only where code sets its position or velocity.
+// Stand-in for the vehicle physics package (RVP-style car components with the project's additions): plain components holding values, and plain motion
+// from the pedals and the wheel (no friction, suspension or collisions); what code sets on the rigidbody stays until the pedals or the wheel change it.
 using System;
 using UnityEngine;
 
@@ -17,15 +18,25 @@ public class VehicleParent : MonoBehaviour
 
     void Awake() { rb = GetComponent<Rigidbody>(); wheels = GetComponentsInChildren<Wheel>(); }
 
-    // Reads back what the code set on the rigidbody and the wheels.
+    // Gas raises and brake lowers the speed along the car's forward (below zero it reverses) up to its top speed, the wheel turns the car while
+    // it moves, and the velocity moves it; then reads back the rigidbody and the wheels.
     void FixedUpdate()
     {
         if (rb)
         {
+            float dt = Time.fixedDeltaTime, speed = Vector3.Dot(rb.velocity, transform.forward);
+            if (accelInput != brakeInput) rb.velocity = transform.forward * Mathf.Clamp(speed + (accelInput - brakeInput) * 5 * dt, -topSpeed, topSpeed);
+            if (steerInput != 0)
+            {
+                Quaternion turn = Quaternion.Euler(0, steerInput * speed * 3 * dt, 0);
+                (transform.rotation, rb.velocity) = (turn * transform.rotation, turn * rb.velocity);
+            }
+            transform.position += rb.velocity * dt;
             velMag = rb.velocity.magnitude;
             localVelocity = transform.InverseTransformDirection(rb.velocity);
             localAngularVel = transform.InverseTransformDirection(rb.angularVelocity);
             reversing = localVelocity.z < -0.1f;
+            performingBurnout = accelInput > 0 && brakeInput > 0 && velMag < 1;
         }
         groundedWheels = Array.FindAll(wheels, w => w && w.grounded).Length;
     }
@@ -74,6 +85,16 @@ public class GearboxTransmission : Transmission
 {
     public Gear[] gears;
     public int currentGear;
+
+    // Shifts with the car's speed: neutral within half a metre a second of a standstill, reverse below, else the lowest gear whose share of the top speed
+    // (top gear's ratio over its own) is not below it.
+    void FixedUpdate()
+    {
+        VehicleParent vp = GetComponentInParent<VehicleParent>();
+        float v = vp.localVelocity.z, top = gears[gears.Length - 1].ratio;
+        int i = Array.FindIndex(gears, g => v < -0.5f ? g.ratio < 0 : v < 0.5f ? g.ratio == 0 : g.ratio > 0 && v * g.ratio <= vp.topSpeed * top);
+        currentGear = i < 0 ? gears.Length - 1 : i;
+    }
 }
 
 public class ContinuousTransmission : Transmission
