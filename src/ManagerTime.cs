@@ -199,10 +199,7 @@ public class ManagerTime : Singleton<ManagerTime>
             currentDateTime = timeFromInternet;
             Logger.Log(TAG, "Fecha de currentDateTime: " + currentDateTime, Logger.CHANNELS.TIME);
         }
-        if (today < 0)
-        {
-            today = currentDateTime.Day;
-        }
+        today = currentDateTime.Day;
 
         Logger.Log(TAG, "CurrentDateTime: " + currentDateTime + " lastDateTime: " + lastDateTime + ", today: " + today, Logger.CHANNELS.TIME);
 
@@ -215,8 +212,11 @@ public class ManagerTime : Singleton<ManagerTime>
 
         Logger.Log(TAG, "Han pasado " + elapsedTime + " segundos desde la ultima vez", Logger.CHANNELS.TIME);
 
-        // Checks the stored date before time away is applied.
-        CheckDateToday(lastDateTime);
+        // A start on a later day than the stored date is a new day, raised before time away is applied.
+        if (lastDateTime != DateTime.MinValue && currentDateTime.Date > lastDateTime.Date)
+        {
+            LauncNewDay();
+        }
         // The whole time away goes to timeables in one call; ManagerTickets turns it into several
         // tickets.
         UpdateTimeableObject(elapsedTime);

@@ -24,7 +24,7 @@ public class A1Tests : IDisposable
     static void Play()
     {
         GameSetup.Do("wait 10");
-        GameSetup.Do("tap SceneLoadingTutorialController.CloseWindow");
+        GameSetup.Do("tap LoadingScene0Start/wdPlayButton");
         GameSetup.Do("wait 1");
     }
 
@@ -64,6 +64,22 @@ public class A1Tests : IDisposable
         GameSetup.Do("wait 3");
         Assert.InRange(ManagerTime.instance.TEMP_timeInLastTime, 3580, 3610);
         Assert.Contains("pnOffer/lbCrono: 22:59:", GameSetup.Do("show GUIWdTopBar"));
+    }
+
+    [Fact]
+    public void AStartOnALaterDayThanTheStoredClockIsOneNewDay()
+    {
+        GameSetup.FirstStart();
+        Play();
+        DateTime clock = ManagerTime.instance.lastDateTime;
+        Player.Quit();
+        ObscuredPrefs.SetString(Key("_ManagerTime"), clock.AddDays(-1).ToString());
+        PlayerPrefs.Save();
+        GameSetup.NextStart();
+        int days = 0;
+        ManagerTime.OnNewDay += () => days++;
+        GameSetup.Do("wait 5");
+        Assert.Equal(1, days);
     }
 
     [Fact]
@@ -129,16 +145,16 @@ public class A1Tests : IDisposable
         GameSetup.Do("wait 0.1");
         GameObject.Find(Pn + "VolumeMUSIC").GetComponent<UISlider>().value = 0.25f;   // the player drags the music slider
         Assert.Equal(-60f, Mixer("MusicVol"));
-        GameSetup.Do("tap " + Pn + "VolumeFX/Mute");
+        GameSetup.Do("tap " + Pn + "MuteFX");
         Assert.Equal(-80f, Mixer("FxVol"));
-        Assert.True(Active(Pn + "VolumeFX/Mute/mutedSprite"));
-        Assert.False(Active(Pn + "VolumeFX/Mute/unmutedSprite"));
+        Assert.True(Active(Pn + "MuteFX/mutedSprite"));
+        Assert.False(Active(Pn + "MuteFX/unmutedSprite"));
 
         GameSetup.NextStart();
         GameSetup.Do("wait 10");
         Assert.Equal(-60f, Mixer("MusicVol"));
         Assert.Equal(0f, Mixer("FxVol"));   // a mute is not stored
-        GameSetup.Do("tap GUIWdTopBar.ShowSettings");
+        Assert.DoesNotContain("Error", GameSetup.Do("tap GUIWdTopBar.ShowSettings"));   // the saved volume refreshes its awake mute button
         GameSetup.Do("wait 0.1");
         Assert.Equal(0.25f, GameObject.Find(Pn + "VolumeMUSIC").GetComponent<UISlider>().value);
     }

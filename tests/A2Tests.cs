@@ -138,7 +138,7 @@ public class A2Tests
         Do("tap GUIWdEnableNotificationButton.NotificationClick"); // asks first
         Assert.True(toggle.pnDisableNotifications.gameObject.activeSelf);
         Do("tap " + Player.PathOf(toggle.pnDisableNotifications.transform) + "/ConfirmButton");
-        Assert.False(ManagerPlayerSettigns.instance.enabledNotifications);
+        Assert.Equal((false, false), (ManagerPlayerSettigns.instance.enabledNotifications, toggle.pnDisableNotifications.gameObject.activeSelf)); // off, and the panel closed
         Assert.False(OneSignal.Subscribed);
         Assert.Empty(NativeToolkit.Scheduled);
         Do("pause");

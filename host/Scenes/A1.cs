@@ -70,6 +70,7 @@ public static partial class Scenes
         var c = go.GetComponent<SceneLoadingTutorialController>();
         c.GUILoadingTutorial = A1Kid<UIWidget>(go, "GUILoadingTutorial");
         c.wdPlayButton = A1Kid<UIWidget>(go, "wdPlayButton");
+        c.wdPlayButton.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(c, "CloseWindow"));
         c.wdLoading = A1Kid<UIWidget>(go, "wdLoading");
         c.wdMsgLoadingContainer = A1Kid<UIWidget>(go, "wdMsgLoadingContainer");
         c.lbLoadPercentage = A1Kid<UILabel>(c.wdLoading.gameObject, "lbLoadPercentage");
@@ -125,26 +126,26 @@ public static partial class Scenes
         A1Kid<GUIWdLanguageButton>(pn, "Language");
         foreach (AudioGroup g in Enum.GetValues(typeof(AudioGroup)))
         {
+            // Each mute button stands before its slider, so it is awake when the slider's first saved value refreshes it.
+            var mute = A1Kid<MuteGroupButton>(pn, "Mute" + g);
+            mute.audioGroup = g;
+            mute.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(mute, "SetMute"));
             var slider = A1Kid<UISlider>(pn, "Volume" + g);
             var vs = slider.gameObject.AddComponent<VolumeSlider>();
             vs.audioGroup = g;
             var ed = new EventDelegate(vs, "OnValueChange");
             ed.parameters[0] = new EventDelegate.Parameter(slider, "value");
             slider.onChange.Add(ed);
-            vs.muteGroupButton = A1Kid<MuteGroupButton>(slider.gameObject, "Mute");
-            vs.muteGroupButton.audioGroup = g;
-            vs.muteGroupButton.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(vs.muteGroupButton, "SetMute"));
+            vs.muteGroupButton = mute;
         }
     }
 
-    // 2Game's world doors: driving into one loads the garage (main menu), the car store or a workshop, to come back at the door's spawn point.
+    // 2Game's world doors: driving into one loads the garage (main menu) or a workshop, to come back at the door's spawn point (the game has no car-store screen).
     [Builds("2Game", Order = 80)]
     static void A1Doors()
     {
         var pois = UnityEngine.Object.FindObjectOfType<ManagerPOIInfo>().poisMap;
         A1Door<POIGarage>("DoorGarage", MainScene.MAIN_MENU, pois.poisGarageInfo[0]).poiInfo = pois.poisGarageInfo[0];
-        var store = new POICarStoreInfo { id = "POI_CAR_STORE", position = new Vector3(0, 0, -200), spawnPoint = new Vector3(0, 0, -190) };
-        A1Door<POICarStore>("DoorCarStore", MainScene.CAR_STORE, store).poiInfo = store;
         for (int i = 0; i < pois.poisWorkshopInfo.Count; i++) A1Door<POIWorkshop>("DoorWorkshop" + (i + 1), MainScene.WORKSHOP, pois.poisWorkshopInfo[i]).poiInfo = pois.poisWorkshopInfo[i];
     }
 

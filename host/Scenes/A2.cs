@@ -65,7 +65,11 @@ public static partial class Scenes
             var n = A2Child(bar.pnSettings.gameObject, "wdNotifications", true).AddComponent<GUIWdEnableNotificationButton>();
             n.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(n, "NotificationClick"));
             n.pnDisableNotifications = A2Child(n.gameObject, "pnDisableNotifications", false).AddComponent<UIPanel>();
-            A2Child(n.pnDisableNotifications.gameObject, "ConfirmButton", true).AddComponent<UIButton>().onClick.Add(new EventDelegate(n, "DisableNotifications"));
+            var pn = n.pnDisableNotifications.gameObject;
+            var confirm = A2Child(pn, "ConfirmButton", true).AddComponent<UIButton>();
+            confirm.onClick.Add(new EventDelegate(n, "DisableNotifications"));
+            // Confirm and Cancel each close the panel.
+            foreach (var b in new[] { confirm, A2Child(pn, "CancelButton", true).AddComponent<UIButton>() }) b.onClick.Add(new EventDelegate(() => NGUITools.SetActive(pn, false)));
         }
     }
 
