@@ -178,14 +178,13 @@ public class GachaController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Calcula los premios
+	/// Coloca las cartas de los premios sorteados
 	/// </summary>
 	private void _PickGacha () {		
 		foreach(Transform t in gridGachaRewards.GetChildList()) {
 			DestroyImmediate(t.gameObject);			
 		}
 		
-		prizesWined = Singleton<EconomyManager>.instance.gachaDAO.GetGachaPrizes();
 		centerIndex = 0;
 	
 		for ( int i = 0, iMax = prizesWined.Count; i < iMax; i ++ ){			
@@ -388,10 +387,11 @@ public class GachaController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// All three stages are reset before the box animation replays. The prizes are drawn later, in
-	/// BoxToCards.
+	/// All three stages are reset and the prizes drawn before the box animation replays; BoxToCards
+	/// lays out the cards of that draw.
 	/// </summary>
 	private void _OpenAgainButton () {
+		prizesWined = Singleton<EconomyManager>.instance.gachaDAO.GetGachaPrizes();
 		ResetRewards();						
 		ResetMainGacha();					
 		ResetBox();

@@ -224,6 +224,21 @@ public class BTests
     }
 
     [Fact]
+    public void GachaEventNamesTheCardsThatAreGiven()
+    {
+        FirstStart();
+        AwayFor(300);
+        Do("tap GUIWdTopBar.ShowGacha");
+        Do("wait 0.5");
+        string log = Do("tap GachaController.GachaFromMainButton");
+        Do("wait 12");
+        var cards = Object.FindObjectOfType<GachaController>().gridGachaRewards.GetComponentsInChildren<GUIWdGachaItem>();
+        // a blueprint card's icon is CarIconAlpha_<n>; a ticket prize is reported as HARD_CURRENCY
+        var names = cards.Take(5).Select(c => c.spIcon.spriteName.StartsWith("tiket") ? CurrencyType.HARD_CURRENCY : (CurrencyType)int.Parse(c.spIcon.spriteName.Split('_')[1]));
+        Assert.Contains(string.Join(", ", names.Select((n, i) => "card_" + (i + 1) + "_reward=" + n)), log);
+    }
+
+    [Fact]
     public void StarterPackThenRotatingBundlesCarOffersAndPackOffers()
     {
         FirstStart();
@@ -231,9 +246,16 @@ public class BTests
         Assert.Equal(("offer_starter", "70"), (Label("GUIPnOffer", "pnOffer/lbTitle"), Label("GUIPnOffer", "pnOffer/lbDiscount")));
         Assert.StartsWith("23:59:", Label("GUIPnOffer", "pnOffer/lbCrono"));
         Assert.Equal(CreditStore.PACK_STARTER, ManagerOffer.instance.datas.currentOffert.creditStore);
-        ManagerBundle.instance.currentBundle.Buy(); // the offer pop-up's buy button
+        string offerPanel = "UIRoot/PersistentElements/TopBar/pnOffer";
+        Do("tap " + offerPanel); // the offer pop-up: the starter bundle
+        Assert.Equal(("10", "150", "70", "1.99 USD"), (Label("GUIPnPopUpOffer", "wdBundle/lbBluePrintAmount"), Label("GUIPnPopUpOffer", "wdBundle/lbSoftAmount"),
+            Label("GUIPnPopUpOffer", "wdBundle/lbDiscount"), Label("GUIPnPopUpOffer", "pnPopUpCurrentOffert/lbPrice")));
+        Do("tap GUIPnPopUpOffer.Buy");
         Assert.True(Object.FindObjectOfType<GUIWdPurchaseFinishController>().wrong);
         Assert.Equal(0, Balance(CurrencyType.HARD_CURRENCY));
+        Do("key Escape"); // the failed window, then the pop-up
+        Do("key Escape");
+        Assert.False(Open<GUIPnPopUpOffer>());
 
         AwayFor(86400 + 7200 + 60); // the starter period, then the wait, are over: a limited bundle and car offers
         Do("wait 1");
@@ -245,8 +267,19 @@ public class BTests
         Assert.Equal(CreditStore.PACK_1, ManagerOffer.instance.datas.currentOffert.creditStore);
 
         var offer = ManagerOffer.instance.datas.currentOffert;
+        Do("tap " + offerPanel); // the next bundle
+        Assert.Equal(bundle.discount.ToString(), Label("GUIPnPopUpOffer", "wdBundle/lbDiscount"));
         UnityPurchasing.TestPays = true;
-        try { bundle.Buy(); offer.Buy(); } finally { UnityPurchasing.TestPays = false; }
+        try
+        {
+            Do("tap GUIPnPopUpOffer.Buy"); // paid: the bundle is given and the pop-up closes
+            Do("wait 1");
+            Assert.False(Open<GUIPnPopUpOffer>());
+            Do("tap " + offerPanel); // no bundle now: the pack offer
+            Assert.Equal("4.99 USD", Label("GUIPnPopUpOffer", "pnPopUpCurrentOffert/lbPrice"));
+            Do("tap GUIPnPopUpOffer.Buy");
+        }
+        finally { UnityPurchasing.TestPays = false; }
         Assert.Equal((bundle.bluprintsAmount, bundle.softAmount + offer.cash[0].amount), (Balance(bundle.bluprintsCurrency), Balance(CurrencyType.HARD_CURRENCY)));
         Assert.Null(ManagerBundle.instance.currentBundle);
         Assert.Equal(CreditStore.PACK_2, ManagerOffer.instance.datas.currentOffert.creditStore);

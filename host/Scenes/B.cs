@@ -89,7 +89,16 @@ public static partial class Scenes
         var tickets = Child("wdTickets", typeof(GUIWdCurrency)).GetComponent<GUIWdCurrency>();
         tickets.currencyType = CurrencyType.TICKET_CURRENCY;
         tickets.guiAudioClip = GUIAudioClip.None;
-        Child("pnOffer", typeof(GUIPnOffer)).GetComponent<GUIPnOffer>().pnPopUpCurrentOffert = EngineLoop.NewPrefab("pnPopUpCurrentOffert");
+        // The offer panel opens its pop-up on a tap; the pop-up's buy button, and the bundle's parts under the bundle view.
+        var offerPanel = Child("pnOffer", typeof(GUIPnOffer), typeof(UIButton)).GetComponent<GUIPnOffer>();
+        offerPanel.GetComponent<UIButton>().onClick.Add(new EventDelegate(offerPanel, "ShowPopUp"));
+        offerPanel.pnPopUpCurrentOffert = BPrefab("pnPopUpCurrentOffert", typeof(GUIPnPopUpOffer));
+        var popUp = offerPanel.pnPopUpCurrentOffert.GetComponent<GUIPnPopUpOffer>();
+        foreach (Component c in new Component[] { popUp.spBluePrint, popUp.lbBluePrintAmount, popUp.lbSoftAmount, popUp.lbDiscount }) c.transform.SetParent(popUp.wdBundle.transform, false);
+        popUp.spOffer.transform.SetParent(popUp.wdOffer.transform, false);
+        var buy = EngineLoop.NewPrefab("btnBuy");
+        buy.transform.SetParent(popUp.transform, false);
+        buy.AddComponent<UIButton>().onClick.Add(new EventDelegate(popUp, "Buy"));
         Child("DailyRewardsButton", typeof(DailyRewardsButton));
         // The player-progress panel (its tabs are wired after the build) and the top-bar button that shows it.
         var progress = Child("pnPlayerProgress");
