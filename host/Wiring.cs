@@ -48,7 +48,7 @@ public static class Wiring
         return added;
     }
 
-    static bool IsSingleton(Type t)
+    public static bool IsSingleton(Type t)
     {
         for (; t != null; t = t.BaseType) if (t.IsGenericType && t.GetGenericTypeDefinition() == Singleton) return true;
         return false;

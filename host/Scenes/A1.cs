@@ -26,14 +26,14 @@ public static partial class Scenes
         foreach (var (field, group) in new[] { ("masterGroup", AudioGroup.MASTER), ("musicGroup", AudioGroup.MUSIC), ("fxGroup", AudioGroup.FX),
             ("carFxGroup", AudioGroup.CAR_FX), ("gameplayFxGroup", AudioGroup.GAMEPLAY_FX), ("guiGroup", AudioGroup.GUI) })
         {
-            var g = A1Kid<AudioGroupController>(audio, field);
+            var g = Add<AudioGroupController>(audio, field);
             (g.audioGroup, g.volCurve) = (group, AnimationCurve.Linear(0, 0, 1, 1));
             typeof(ManagerAudio).GetField(field).SetValue(ma, g);
         }
         var fx = audio.GetComponent<EffectsAudioController>();
-        fx.audioSources = new[] { A1Kid<AudioSource>(audio, "audioSource0"), A1Kid<AudioSource>(audio, "audioSource1") };
+        fx.audioSources = new[] { Add<AudioSource>(audio, "audioSource0"), Add<AudioSource>(audio, "audioSource1") };
         (fx.rouletteClipsIn, fx.rouletteClipsOut, fx.rouletteClipsWin) = (A1Clips(1), A1Clips(1), A1Clips(1)[0]);
-        (fx.startRewindAS, fx.loopRewindAS, fx.endRewindAS) = (A1Kid<AudioSource>(audio, "startRewindAS"), A1Kid<AudioSource>(audio, "loopRewindAS"), A1Kid<AudioSource>(audio, "endRewindAS"));
+        (fx.startRewindAS, fx.loopRewindAS, fx.endRewindAS) = (Add<AudioSource>(audio, "startRewindAS"), Add<AudioSource>(audio, "loopRewindAS"), Add<AudioSource>(audio, "endRewindAS"));
         (fx.startRewindAS.clip, fx.loopRewindAS.clip, fx.endRewindAS.clip) = (A1Clips(1)[0], A1Clips(1)[0], A1Clips(1)[0]);
         audio.GetComponent<GUIAudioController>().clips = A1Clips(Enum.GetValues(typeof(GUIAudioClip)).Length);
         var music = Root("MusicAudioController", typeof(MusicAudioController)).GetComponent<MusicAudioController>();
@@ -46,7 +46,7 @@ public static partial class Scenes
         Root("AutoSave", typeof(AutoSave));
         Root("PreGoToStart", typeof(PreGoToStart));
         // The persistent UI root (UIRootController hides it behind each scene's own root); the cloud popups open under its camera.
-        A1Kid<UICamera>(Root("UIRoot", typeof(UIRoot)), "Camera");
+        Add<UICamera>(Root("UIRoot", typeof(UIRoot)), "Camera");
     }
 
     // ManagerTime's timeables: the other areas' 0PreStart roots holding one ITimeable each (the cars under ManagerCarInfo register themselves).
@@ -68,15 +68,15 @@ public static partial class Scenes
     {
         var go = Root("LoadingScene0Start", typeof(SceneLoadingTutorialController));
         var c = go.GetComponent<SceneLoadingTutorialController>();
-        c.GUILoadingTutorial = A1Kid<UIWidget>(go, "GUILoadingTutorial");
-        c.wdPlayButton = A1Kid<UIWidget>(go, "wdPlayButton");
+        c.GUILoadingTutorial = Add<UIWidget>(go, "GUILoadingTutorial");
+        c.wdPlayButton = Add<UIWidget>(go, "wdPlayButton");
         c.wdPlayButton.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(c, "CloseWindow"));
-        c.wdLoading = A1Kid<UIWidget>(go, "wdLoading");
-        c.wdMsgLoadingContainer = A1Kid<UIWidget>(go, "wdMsgLoadingContainer");
-        c.lbLoadPercentage = A1Kid<UILabel>(c.wdLoading.gameObject, "lbLoadPercentage");
-        c.spFill = A1Kid<UISprite>(c.wdLoading.gameObject, "spFill");
-        c.spFillShadow = A1Kid<UISprite>(c.wdLoading.gameObject, "spFillShadow");
-        var lang = A1Kid<GUIWdLanguageButtonTutorial>(c.GUILoadingTutorial.gameObject, "btnLanguage");
+        c.wdLoading = Add<UIWidget>(go, "wdLoading");
+        c.wdMsgLoadingContainer = Add<UIWidget>(go, "wdMsgLoadingContainer");
+        c.lbLoadPercentage = Add<UILabel>(c.wdLoading.gameObject, "lbLoadPercentage");
+        c.spFill = Add<UISprite>(c.wdLoading.gameObject, "spFill");
+        c.spFillShadow = Add<UISprite>(c.wdLoading.gameObject, "spFillShadow");
+        var lang = Add<GUIWdLanguageButtonTutorial>(c.GUILoadingTutorial.gameObject, "btnLanguage");
         lang.image = lang.gameObject.AddComponent<UnityEngine.UI.Image>();
         UnityEngine.Object.DontDestroyOnLoad(go);
     }
@@ -111,26 +111,26 @@ public static partial class Scenes
     static void A1Settings(string scene)
     {
         var bar = SceneManager.GetSceneByName(scene).GetRootGameObjects().SelectMany(r => r.GetComponentsInChildren<GUIWdTopBar>(true)).First();
-        A1Kid<GUICloudState>(bar.gameObject, "wdCloudState");
+        Add<GUICloudState>(bar.gameObject, "wdCloudState");
         var pn = bar.pnSettings.gameObject;
-        var q = A1Kid<GUIWdPlayerSettingsQuality>(pn, "Quality");
+        var q = Add<GUIWdPlayerSettingsQuality>(pn, "Quality");
         q.toggleQuality = new[] { Quality.HIGH, Quality.LOW }.Select(v => { var t = A1Toggle<GUIWdToggleQuality>(q, v.ToString(), 3); t.quality = v; return t; }).ToArray();
-        var u = A1Kid<GUIWdPlayerSettingsUnits>(pn, "Units");
+        var u = Add<GUIWdPlayerSettingsUnits>(pn, "Units");
         u.toggleUnit = new[] { Units.KMH, Units.MPH }.Select(v => { var t = A1Toggle<GUIWdToggleUnits>(u, v.ToString(), 1); t.units = v; return t; }).ToArray();
-        var c = A1Kid<GUIWdPlayerSettingsCarCamera>(pn, "CarCamera");
+        var c = Add<GUIWdPlayerSettingsCarCamera>(pn, "CarCamera");
         c.guiWdToggleElements = new[] { CarCamera.BACK_CAMERA, CarCamera.INNER_CAMERA }.Select(v => { var t = A1Toggle<GUIWdToggleCarCamera>(c, v.ToString(), 2); t.carCamera = v; return t; }).ToArray();
-        var cloud = A1Kid<GUIWdPlayerSettingsCloudSystem>(pn, "Cloud");
+        var cloud = Add<GUIWdPlayerSettingsCloudSystem>(pn, "Cloud");
         cloud.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(cloud, "ConnectToCloudSystem"));
-        cloud.guiWdPlayerSettingsLeaderboards = A1Kid<GUIWdPlayerSettingsLeaderboards>(pn, "Leaderboards");
+        cloud.guiWdPlayerSettingsLeaderboards = Add<GUIWdPlayerSettingsLeaderboards>(pn, "Leaderboards");
         cloud.guiWdPlayerSettingsLeaderboards.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(cloud.guiWdPlayerSettingsLeaderboards, "ShowLedearBoards"));
-        A1Kid<GUIWdLanguageButton>(pn, "Language");
+        Add<GUIWdLanguageButton>(pn, "Language");
         foreach (AudioGroup g in Enum.GetValues(typeof(AudioGroup)))
         {
             // Each mute button stands before its slider, so it is awake when the slider's first saved value refreshes it.
-            var mute = A1Kid<MuteGroupButton>(pn, "Mute" + g);
+            var mute = Add<MuteGroupButton>(pn, "Mute" + g);
             mute.audioGroup = g;
             mute.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(mute, "SetMute"));
-            var slider = A1Kid<UISlider>(pn, "Volume" + g);
+            var slider = Add<UISlider>(pn, "Volume" + g);
             var vs = slider.gameObject.AddComponent<VolumeSlider>();
             vs.audioGroup = g;
             var ed = new EventDelegate(vs, "OnValueChange");
@@ -163,17 +163,10 @@ public static partial class Scenes
 
     static T A1Toggle<T>(MonoBehaviour panel, string name, int group) where T : UIToggle
     {
-        var t = A1Kid<T>(panel.gameObject, name);
+        var t = Add<T>(panel.gameObject, name);
         t.group = group;
         t.onChange.Add(new EventDelegate(panel, "OnValueChange"));
         return t;
-    }
-
-    static T A1Kid<T>(GameObject parent, string name) where T : Component
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        return go.AddComponent<T>();
     }
 
     static AudioClip[] A1Clips(int n) => Enumerable.Range(0, n).Select(i => new AudioClip { length = 120 }).ToArray();

@@ -62,23 +62,15 @@ public static partial class Scenes
         }
         foreach (var bar in EngineLoop.AllLiveObjects().SelectMany(g => g.GetComponents<GUIWdTopBar>()).Where(b => b.pnSettings != null))
         {
-            var n = A2Child(bar.pnSettings.gameObject, "wdNotifications", true).AddComponent<GUIWdEnableNotificationButton>();
+            var n = Child(bar.pnSettings.gameObject, "wdNotifications", true).AddComponent<GUIWdEnableNotificationButton>();
             n.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(n, "NotificationClick"));
-            n.pnDisableNotifications = A2Child(n.gameObject, "pnDisableNotifications", false).AddComponent<UIPanel>();
+            n.pnDisableNotifications = Child(n.gameObject, "pnDisableNotifications", false).AddComponent<UIPanel>();
             var pn = n.pnDisableNotifications.gameObject;
-            var confirm = A2Child(pn, "ConfirmButton", true).AddComponent<UIButton>();
+            var confirm = Child(pn, "ConfirmButton", true).AddComponent<UIButton>();
             confirm.onClick.Add(new EventDelegate(n, "DisableNotifications"));
             // Confirm and Cancel each close the panel.
-            foreach (var b in new[] { confirm, A2Child(pn, "CancelButton", true).AddComponent<UIButton>() }) b.onClick.Add(new EventDelegate(() => NGUITools.SetActive(pn, false)));
+            foreach (var b in new[] { confirm, Child(pn, "CancelButton", true).AddComponent<UIButton>() }) b.onClick.Add(new EventDelegate(() => NGUITools.SetActive(pn, false)));
         }
-    }
-
-    static GameObject A2Child(GameObject parent, string name, bool active)
-    {
-        var go = new GameObject(name);
-        go.SetActive(active);
-        go.transform.SetParent(parent.transform, false);
-        return go;
     }
 
     // The in-game HUD notification queue lives with the HUD that subscribes to it; the HUD's trunk widget holds the trunk-claim pop-up.
@@ -87,13 +79,13 @@ public static partial class Scenes
     {
         Root("GameNotificationManager", typeof(GameNotificationManager));
         var hud = UnityEngine.Object.FindObjectOfType<GUIWdHUD>().gameObject;
-        var trunk = A2Child(hud, "wdCarTrunkGame", true).AddComponent<GUIWdCarTrunkGame>();
-        trunk.trungGamePopUp = A2Child(trunk.gameObject, "trungGamePopUp", false).AddComponent<UIPanel>();
+        var trunk = Child(hud, "wdCarTrunkGame", true).AddComponent<GUIWdCarTrunkGame>();
+        trunk.trungGamePopUp = Child(trunk.gameObject, "trungGamePopUp", false).AddComponent<UIPanel>();
     }
 
     static TutorialStepInfoMessage A2Step(ManagerTutorial tuto, string id, Type panel)
     {
-        var step = A2Child(tuto.gameObject, id, true).AddComponent<TutorialStepInfoMessage>();
+        var step = Child(tuto.gameObject, id, true).AddComponent<TutorialStepInfoMessage>();
         step.id = id;
         step.pnInfoMessage = Prefab("pn" + id, panel);
         return step;

@@ -131,7 +131,7 @@ public static partial class Scenes
             {
                 Type ft = f.FieldType;
                 if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsDefined(typeof(HideInInspector)) || f.GetValue(c) as UnityEngine.Object != null) continue;
-                if (ft != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(ft) || ft.IsAbstract || BIsSingleton(ft))) continue;
+                if (ft != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(ft) || ft.IsAbstract || Wiring.IsSingleton(ft))) continue;
                 if (ft.Assembly == type.Assembly && Array.Exists(t.GetFields(BindingFlags.Instance | BindingFlags.Public), a => a.FieldType == ft.MakeArrayType())) continue; // a runtime pointer into a filled list
                 Component held = null;
                 for (Transform a = go.transform; a != null && held == null && ft != typeof(GameObject); a = a.parent) held = a.GetComponent(ft);
@@ -141,11 +141,5 @@ public static partial class Scenes
                 f.SetValue(c, ft == typeof(GameObject) ? (UnityEngine.Object)child : ft == typeof(Transform) ? child.transform : ft.Assembly == type.Assembly ? BFill(child, ft) : child.AddComponent(ft));
             }
         return c;
-    }
-
-    static bool BIsSingleton(Type t)
-    {
-        for (; t != null; t = t.BaseType) if (t.IsGenericType && t.GetGenericTypeDefinition().Name == "Singleton`1") return true;
-        return false;
     }
 }

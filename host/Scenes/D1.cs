@@ -15,11 +15,11 @@ public static partial class Scenes
         var mc = Root("ManagerChallenge").AddComponent<ManagerChallenge>();
         (mc.sprintChallengeInfo, mc.radarChallengeInfo, mc.searchChallengeInfo, mc.gymkhanaChallengeInfo) = (new(), new(), new(), new());
         (mc.challenges, mc.challengesDebug) = (new(), new());
-        mc.startChallengePanel = D1Child(mc, "startChallengePanel", false).AddComponent<EntryPointGUILogic>(); // 2Game's own panel replaces it
+        mc.startChallengePanel = Child(mc, "startChallengePanel", false).AddComponent<EntryPointGUILogic>(); // 2Game's own panel replaces it
         for (int id = 1; id <= 8; id++)
         {
             var type = (ChallengeType)(id <= 4 ? id - 1 : 8 - id);
-            var go = D1Child(mc, type + "_" + id, true);
+            var go = Child(mc, type + "_" + id, true);
             ChallengeInfo ci = type switch
             {
                 ChallengeType.Sprint => D1Add(mc.sprintChallengeInfo, go, (SprintChallengeInfo c) => c.configurationInfo = new() { timeLimit = 60 }),
@@ -41,13 +41,13 @@ public static partial class Scenes
     {
         foreach (var bar in EngineLoop.AllLiveObjects().SelectMany(g => g.GetComponents<GUIWdTopBar>()).Where(b => b.pnChallengeMain == null).ToList())
         {
-            var board = bar.pnChallengeMain = D1Child(bar, "pnChallengeMain", false).AddComponent<GUIPnChallengeMain>();
-            board.challengesArray = Enumerable.Range(1, 5).Select(i => D1Child(board, "challenge" + i, true).AddComponent<GUIWdChallengeMain>()).ToArray();
+            var board = bar.pnChallengeMain = Child(bar, "pnChallengeMain", false).AddComponent<GUIPnChallengeMain>();
+            board.challengesArray = Enumerable.Range(1, 5).Select(i => Child(board, "challenge" + i, true).AddComponent<GUIWdChallengeMain>()).ToArray();
             foreach (var row in board.challengesArray) row.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(row, "ChallengeSelected"));
-            board.wdBuyTicketsButton = D1Widget(board, "wdBuyTicketsButton", board, "RefillTickets");
-            var info = board.guiWdChallengePanelInfo = D1Child(board, "guiWdChallengePanelInfo", true).AddComponent<GUIWdChallengePanelInfo>();
-            info.wdStartOn = D1Widget(info, "wdStartOn", info, "Play");
-            info.guiWdInfoReward = Enumerable.Range(1, 3).Select(i => D1Child(info, "reward" + i, true).AddComponent<GUIWdInfoReward>()).ToArray();
+            board.wdBuyTicketsButton = Button(board.gameObject, "wdBuyTicketsButton", board, "RefillTickets");
+            var info = board.guiWdChallengePanelInfo = Child(board, "guiWdChallengePanelInfo", true).AddComponent<GUIWdChallengePanelInfo>();
+            info.wdStartOn = Button(info.gameObject, "wdStartOn", info, "Play");
+            info.guiWdInfoReward = Enumerable.Range(1, 3).Select(i => Child(info, "reward" + i, true).AddComponent<GUIWdInfoReward>()).ToArray();
         }
     }
 
@@ -55,9 +55,9 @@ public static partial class Scenes
     [Builds("2Game", Order = 50)]
     static void D1Game()
     {
-        var logic = D1Child(Object.FindObjectOfType<GUIControllerGame>(), "EntryPointGUI", true).AddComponent<EntryPointGUILogic>();
-        var card = logic.GUIChallengeEntry = D1Child(logic, "GUIChallengeEntry", true).AddComponent<GUIWdChallengeEntryInfo>();
-        var wd = card.wdChallengeEntryInfo = D1Child(card, "wdChallengeEntryInfo", false).AddComponent<UIWidget>();
+        var logic = Child(Object.FindObjectOfType<GUIControllerGame>(), "EntryPointGUI", true).AddComponent<EntryPointGUILogic>();
+        var card = logic.GUIChallengeEntry = Child(logic, "GUIChallengeEntry", true).AddComponent<GUIWdChallengeEntryInfo>();
+        var wd = card.wdChallengeEntryInfo = Child(card, "wdChallengeEntryInfo", false).AddComponent<UIWidget>();
         wd.alpha = 0;
         var fade = wd.gameObject.AddComponent<TweenAlpha>();
         (fade.from, fade.to, fade.duration, fade.enabled) = (0, 1, 0.3f, false);
@@ -65,7 +65,7 @@ public static partial class Scenes
         (card.lbChallengeName, card.lbTicketsAmount, card.icTickets) = (D1Label(wd.gameObject, "lbChallengeName"), D1Label(wd.gameObject, "lbTicketsAmount"), D1Label(wd.gameObject, "icTickets"));
         (card.lbBestScore, card.lbMaxScoreTitle) = (D1Label(wd.gameObject, "lbBestScore"), D1Label(wd.gameObject, "lbMaxScoreTitle"));
         logic.lbMaxScore = card.lbMaxScoreTitle;
-        card.guiWdInfoReward = Enumerable.Range(1, 3).Select(i => D1Child(wd, "reward" + i, true).AddComponent<GUIWdInfoReward>()).ToArray();
+        card.guiWdInfoReward = Enumerable.Range(1, 3).Select(i => Child(wd, "reward" + i, true).AddComponent<GUIWdInfoReward>()).ToArray();
         foreach (string m in new[] { "PlayChallengeButton", "CloseChallengeButton", "ShowCurrentLeaderBoards" }) D1Button(wd.gameObject, m, card, m);
     }
 
@@ -82,14 +82,14 @@ public static partial class Scenes
         {
             var entry = Root("EntryPoint" + poi.cluster, typeof(MeshRenderer), typeof(EntryPointBehaviour)).GetComponent<EntryPointBehaviour>();
             entry.transform.position = poi.position;
-            (entry.cluster, entry.EntryPoint2DElementGameObject, entry.children) = (poi.cluster, label, new[] { D1Child(entry, "visual", true) });
-            var trigger = D1Child(entry, "Trigger", true);
+            (entry.cluster, entry.EntryPoint2DElementGameObject, entry.children) = (poi.cluster, label, new[] { Child(entry, "visual", true) });
+            var trigger = Child(entry, "Trigger", true);
             trigger.AddComponent<BoxCollider>().isTrigger = true;
             trigger.AddComponent<EntryPointCollidersLogic>().entry = entry;
         }
         Root("ChallengeEntryPointController", typeof(ChallengeEntryPointController));
         var spawn = Root("ChallengeTicketsSpawn").AddComponent<DRATAVIO.ChallengeTicketsSpawnLogic>();
-        spawn.challengeTicketsPosition = Enumerable.Range(1, 3).Select(i => D1Child(spawn, "TicketPickup" + i, false)).ToArray();
+        spawn.challengeTicketsPosition = Enumerable.Range(1, 3).Select(i => Child(spawn, "TicketPickup" + i, false)).ToArray();
         for (int i = 0; i < 3; i++) spawn.challengeTicketsPosition[i].transform.position = new Vector3(50 * i - 50, 0, 150);
     }
 
@@ -98,9 +98,9 @@ public static partial class Scenes
     static T D1Challenge<T>(out GUI_ChallengeController gui) where T : Challenge
     {
         var ch = Root("Challenge").AddComponent<T>();
-        ch.startPoint = D1Child(ch, "StartPoint", true).transform;
+        ch.startPoint = Child(ch, "StartPoint", true).transform;
         ch.startPoint.position = new Vector3(0, 0, 500);
-        ch.chronometer = D1Child(ch, "Chronometer", true).AddComponent<CountDownTimer>();
+        ch.chronometer = Child(ch, "Chronometer", true).AddComponent<CountDownTimer>();
         gui = D1Gui();
         return ch;
     }
@@ -154,11 +154,11 @@ public static partial class Scenes
         ch.stuntReader = ch.gameObject.AddComponent<StuntReaderSearch>();
         foreach (var (name, value, x) in new[] { ("Target1", 300f, -10), ("Target2", 300f, 10), ("Trap1", -100f, 0) })
         {
-            var go = D1Child(ch, name, true);
+            var go = Child(ch, name, true);
             go.transform.position = new Vector3(x, 0, 550);
             go.AddComponent<BoxCollider>().isTrigger = true;
             var prop = go.AddComponent<ScoreBreakableProp>();
-            (prop.breakablePropValue, prop.Body) = (new BreakablePropValue { value = value, breakablePropType = MissionBreakableType.BOX }, D1Child(go.transform, "Body", true));
+            (prop.breakablePropValue, prop.Body) = (new BreakablePropValue { value = value, breakablePropType = MissionBreakableType.BOX }, Child(go.transform, "Body", true));
         }
     }
 
@@ -174,10 +174,10 @@ public static partial class Scenes
     // A waypoint or radar point at z = 500 + 100 i: its visuals and the trigger child the car drives into.
     static GameObject D1Point(Component ch, string name, int i, out GameObject visuals)
     {
-        var go = D1Child(ch, name, true);
+        var go = Child(ch, name, true);
         go.transform.position = new Vector3(0, 0, 500 + 100 * i);
-        visuals = D1Child(go.transform, "visuals", true);
-        D1Child(go.transform, "Trigger", true).AddComponent<BoxCollider>().isTrigger = true;
+        visuals = Child(go.transform, "visuals", true);
+        Child(go.transform, "Trigger", true).AddComponent<BoxCollider>().isTrigger = true;
         return go;
     }
 
@@ -203,31 +203,31 @@ public static partial class Scenes
             fin.partialSpeedEntry = D1Entry<GUIWdRadarPartialScores>("partialSpeedEntry");
             fin.partialTimeEntry = D1Entry<GUIWdSprintTrack>("partialTimeEntry");
             fin.partialTimeEntry.GetComponent<GUIWdSprintTrack>().isFinalScore = true;
-            var skills = D1Child(fin, "wdGymkanaScores", false);
+            var skills = Child(fin, "wdGymkanaScores", false);
             fin.wdGymkanaScores = skills.AddComponent<UIWidget>();
             (fin.wdSpeed, fin.wdDrift, fin.wdJump) = (D1Skill(skills, "wdSpeed"), D1Skill(skills, "wdDrift"), D1Skill(skills, "wdJump"));
             (fin.wdScratch, fin.wdDestruction, fin.wdSpin) = (D1Skill(skills, "wdScratch"), D1Skill(skills, "wdDestruction"), D1Skill(skills, "wdSpin"));
-            fin.wdSearchScores = D1Child(fin, "wdSearchScores", false).AddComponent<UIWidget>();
+            fin.wdSearchScores = Child(fin, "wdSearchScores", false).AddComponent<UIWidget>();
             (fin.lbTargets, fin.lbTraps) = (D1Label(fin.wdSearchScores.gameObject, "lbTargets"), D1Label(fin.wdSearchScores.gameObject, "lbTraps"));
             foreach (string m in new[] { "Retry", "ExitChallenge" }) D1Button(fin.gameObject, m, fin, m);
         }
-        var sprint = c.guiChallengeSprint = D1Child(c, "GUI_ChallengeSprint", true).AddComponent<GUI_ChallengeSprint>();
-        sprint.pnSprint = D1Child(c, "pnSprint", false).AddComponent<UIPanel>();
+        var sprint = c.guiChallengeSprint = Child(c, "GUI_ChallengeSprint", true).AddComponent<GUI_ChallengeSprint>();
+        sprint.pnSprint = Child(c, "pnSprint", false).AddComponent<UIPanel>();
         (sprint.labelChronometer, sprint.labelChronometerTotalTime) = (D1Label(sprint.pnSprint.gameObject, "labelChronometer"), D1Label(sprint.pnSprint.gameObject, "labelChronometerTotalTime"));
-        (sprint.partialSpeedGrid, sprint.partialSpeedEntry) = (D1Child(sprint.pnSprint, "partialSpeedGrid", true).AddComponent<UIGrid>(), D1Entry<GUIWdSprintTrack>("partialSpeedEntry"));
-        var radar = c.guiChallengeRadar = D1Child(c, "GUI_ChallengeRadar", true).AddComponent<GUI_ChallengeRadar>();
-        radar.pnRadar = D1Child(c, "pnRadar", false).AddComponent<UIPanel>();
+        (sprint.partialSpeedGrid, sprint.partialSpeedEntry) = (Child(sprint.pnSprint, "partialSpeedGrid", true).AddComponent<UIGrid>(), D1Entry<GUIWdSprintTrack>("partialSpeedEntry"));
+        var radar = c.guiChallengeRadar = Child(c, "GUI_ChallengeRadar", true).AddComponent<GUI_ChallengeRadar>();
+        radar.pnRadar = Child(c, "pnRadar", false).AddComponent<UIPanel>();
         (radar.labelChronometer, radar.minimunScore, radar.currentAverageSpeed) = (D1Label(radar.pnRadar.gameObject, "labelChronometer"), D1Label(radar.pnRadar.gameObject, "minimunScore"), D1Label(radar.pnRadar.gameObject, "currentAverageSpeed"));
-        (radar.partialSpeedGrid, radar.partialSpeedEntry) = (D1Child(radar.pnRadar, "partialSpeedGrid", true).AddComponent<UIGrid>(), D1Entry<GUIWdRadarPartialScores>("partialSpeedEntry"));
-        var search = c.guiChallengeSearch = D1Child(c, "GUI_ChallengeSearch", true).AddComponent<GUI_ChallengeSearch>();
-        search.pnSearch = D1Child(c, "pnSearch", false).AddComponent<UIPanel>();
-        search.gUIPnSearch = D1Child(search.pnSearch, "gUIPnSearch", true).AddComponent<GUIPnSearch>();
+        (radar.partialSpeedGrid, radar.partialSpeedEntry) = (Child(radar.pnRadar, "partialSpeedGrid", true).AddComponent<UIGrid>(), D1Entry<GUIWdRadarPartialScores>("partialSpeedEntry"));
+        var search = c.guiChallengeSearch = Child(c, "GUI_ChallengeSearch", true).AddComponent<GUI_ChallengeSearch>();
+        search.pnSearch = Child(c, "pnSearch", false).AddComponent<UIPanel>();
+        search.gUIPnSearch = Child(search.pnSearch, "gUIPnSearch", true).AddComponent<GUIPnSearch>();
         search.gUIPnSearch.partialScoreEntry = D1Entry<GUIWdSearchPartialScore>("partialScoreEntry");
-        var gym = c.guiChallengeGymkana = D1Child(c, "GUI_ChallengeGymkana", true).AddComponent<GUI_ChallengeGymkana>();
-        gym.pnGymkana = D1Child(c, "pnGymkana", false).AddComponent<UIPanel>();
-        gym.gUIPnGhymkhana = D1Child(gym.pnGymkana, "gUIPnGhymkhana", true).AddComponent<GUIPnGhymkhana>();
+        var gym = c.guiChallengeGymkana = Child(c, "GUI_ChallengeGymkana", true).AddComponent<GUI_ChallengeGymkana>();
+        gym.pnGymkana = Child(c, "pnGymkana", false).AddComponent<UIPanel>();
+        gym.gUIPnGhymkhana = Child(gym.pnGymkana, "gUIPnGhymkhana", true).AddComponent<GUIPnGhymkhana>();
         var g = gym.gUIPnGhymkhana;
-        UIWidget Tally(string name) => D1Child(g, name, false).AddComponent<UIWidget>();   // a stunt's tally, shown while it scores
+        UIWidget Tally(string name) => Child(g, name, false).AddComponent<UIWidget>();   // a stunt's tally, shown while it scores
         (g.wdDrift, g.wdSpeed, g.wdJump, g.wdScratch, g.wdDestruction, g.wdSpin) = (Tally("wdDrift"), Tally("wdSpeed"), Tally("wdJump"), Tally("wdScratch"), Tally("wdDestruction"), Tally("wdSpin"));
         foreach (var b in root.GetComponentsInChildren<MonoBehaviour>(true)) Wiring.Wire(b);
         return c;
@@ -236,7 +236,7 @@ public static partial class Scenes
     // An inactive panel of the GUI prefab holding T.
     static T D1Panel<T>(Component parent, string name, out UIPanel panel) where T : Component
     {
-        panel = D1Child(parent, name, false).AddComponent<UIPanel>();
+        panel = Child(parent, name, false).AddComponent<UIPanel>();
         return panel.gameObject.AddComponent<T>();
     }
 
@@ -250,31 +250,15 @@ public static partial class Scenes
 
     static UIWidget D1Skill(GameObject parent, string name)
     {
-        var w = D1Child(parent.transform, name, true).AddComponent<UIWidget>();
+        var w = Child(parent.transform, name, true).AddComponent<UIWidget>();
         w.gameObject.AddComponent<GUIWdGymkhanaPartialResult>().value = D1Label(w.gameObject, "value");
         return w;
     }
 
-    // A button: a widget whose click calls that method.
-    static UIWidget D1Widget(Component parent, string name, MonoBehaviour target, string method)
-    {
-        var w = D1Child(parent, name, true).AddComponent<UIWidget>();
-        w.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
-        return w;
-    }
-
-    static UILabel D1Label(GameObject parent, string name) => D1Child(parent.transform, name, true).AddComponent<UILabel>();
+    static UILabel D1Label(GameObject parent, string name) => Child(parent.transform, name, true).AddComponent<UILabel>();
 
     static void D1Button(GameObject parent, string name, MonoBehaviour target, string method) =>
-        D1Child(parent.transform, name, true).AddComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
-
-    static GameObject D1Child(Component parent, string name, bool active)
-    {
-        var go = new GameObject(name);
-        go.SetActive(active);
-        go.transform.SetParent(parent.transform, false);
-        return go;
-    }
+        Child(parent.transform, name, true).AddComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
 
     static ChallengeInfo D1Add<T>(List<T> list, GameObject go, Action<T> setUp) where T : ChallengeInfo
     {

@@ -26,28 +26,28 @@ public static partial class Scenes
         var mm = UnityEngine.Object.FindObjectOfType<MissionsManager>();
         foreach (var bar in EngineLoop.AllLiveObjects().SelectMany(g => g.GetComponents<GUIWdTopBar>()).ToList())
         {
-            var pn = bar.pnMissions ??= D2Child(bar, "pnMissions", false).AddComponent<UIPanel>();
+            var pn = bar.pnMissions ??= Child(bar, "pnMissions", false).AddComponent<UIPanel>();
             if (pn.GetComponent<GUIWdMissionsController>() != null) continue;
             var ctl = pn.gameObject.AddComponent<GUIWdMissionsController>();
             ctl.guiWdTopBar = bar;
-            D2Button(ctl.wdDriveButton = D2Child(pn, "wdDriveButton", true).AddComponent<UIWidget>(), ctl, "DriveButton");
-            D2Button(D2Child(pn, "GarageButton", true).AddComponent<UIWidget>(), ctl, "GoToGaraje");
-            D2Button(D2Child(pn, "CloseButton", true).AddComponent<UIWidget>(), ctl, "OpenMissionsPanel");
+            Tap(ctl.wdDriveButton = Child(pn, "wdDriveButton", true).AddComponent<UIWidget>(), ctl, "DriveButton");
+            Tap(Child(pn, "GarageButton", true).AddComponent<UIWidget>(), ctl, "GoToGaraje");
+            Tap(Child(pn, "CloseButton", true).AddComponent<UIWidget>(), ctl, "OpenMissionsPanel");
             ctl.missionSlots = new GUIWdMissionSlotController[3];
             for (int i = 0; i < 3; i++)
             {
-                var card = D2Child(pn, "missionSlot" + (i + 1), true);
+                var card = Child(pn, "missionSlot" + (i + 1), true);
                 card.AddComponent<TweenScale>();
                 card.AddComponent<TweenAlpha>();
                 var c = ctl.missionSlots[i] = card.AddComponent<GUIWdMissionSlotController>();
-                c.lbRewardAmount = D2Child(card.transform, "lbRewardAmount", true).AddComponent<UILabel>();
+                c.lbRewardAmount = Child(card.transform, "lbRewardAmount", true).AddComponent<UILabel>();
                 c.lbRewardAmount.gameObject.AddComponent<TweenScale>();
-                c.wdProgess = D2Child(card.transform, "wdProgess", true).AddComponent<UIWidget>();
-                (c.lbProgress, c.spFill) = (D2Child(c.wdProgess, "lbProgress", true).AddComponent<UILabel>(), D2Child(c.wdProgess, "spFill", true).AddComponent<UISprite>());
-                c.wdClaimButtons = D2Child(card.transform, "wdClaimButtons", true).AddComponent<UIWidget>();
-                D2Button(D2Child(c.wdClaimButtons, "ClaimButton", true).AddComponent<UIWidget>(), c, "Claim");
-                D2Button(D2Child(c.wdClaimButtons, "ClaimX2Button", true).AddComponent<UIWidget>(), c, "ClaimByVideoReward");
-                D2Button(c.wdSkipButton = D2Child(card.transform, "wdSkipButton", true).AddComponent<UIWidget>(), c, "SkipByVideoReward");
+                c.wdProgess = Child(card.transform, "wdProgess", true).AddComponent<UIWidget>();
+                (c.lbProgress, c.spFill) = (Child(c.wdProgess, "lbProgress", true).AddComponent<UILabel>(), Child(c.wdProgess, "spFill", true).AddComponent<UISprite>());
+                c.wdClaimButtons = Child(card.transform, "wdClaimButtons", true).AddComponent<UIWidget>();
+                Tap(Child(c.wdClaimButtons, "ClaimButton", true).AddComponent<UIWidget>(), c, "Claim");
+                Tap(Child(c.wdClaimButtons, "ClaimX2Button", true).AddComponent<UIWidget>(), c, "ClaimByVideoReward");
+                Tap(c.wdSkipButton = Child(card.transform, "wdSkipButton", true).AddComponent<UIWidget>(), c, "SkipByVideoReward");
                 typeof(GUIWdMissionSlotController).GetField("slot", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
                     .SetValue(c, mm == null ? null : new[] { mm.slot1, mm.slot2, mm.slot3 }[i]);
             }
@@ -63,27 +63,17 @@ public static partial class Scenes
         {
             var b = Root("MissionTrigger_" + t).AddComponent<MissionTriggerBehaviour>();
             b.missionTriggerType = t;
-            b.triggerReference = D2Child(b, "Trigger", t != MissionTriggerType.TRUCK_RAMP).AddComponent<MissionTriggerChild>();
+            b.triggerReference = Child(b, "Trigger", t != MissionTriggerType.TRUCK_RAMP).AddComponent<MissionTriggerChild>();
             b.triggerReference.triggerBehaviour = b;
             b.triggerReference.gameObject.AddComponent<BoxCollider>().isTrigger = true;
         }
         var game = EngineLoop.AllLiveObjects().Select(g => g.GetComponent<GUIControllerGame>()).FirstOrDefault(c => c != null);
         if (game == null || game.guiWdHUD == null) return;
-        var hud = D2Child(game.guiWdHUD, "wdMissions", true);
+        var hud = Child(game.guiWdHUD, "wdMissions", true);
         var ctl = hud.AddComponent<GUIWdMissionsController>();
         (ctl.isInGAME, ctl.guiWdTopBar) = (true, game.GetComponentInChildren<GUIWdTopBar>(true));
-        ctl.missionSlotsGame = Enumerable.Range(1, 3).Select(i => D2Child(hud.transform, "missionSlotGame" + i, true).AddComponent<GUIWdMissionSlotControllerGame>()).ToArray();
-        D2Button(hud.AddComponent<UIWidget>(), ctl, "OpenMissionsPanel");
-    }
-
-    static void D2Button(Component on, MonoBehaviour target, string method) => on.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
-
-    static GameObject D2Child(Component parent, string name, bool active)
-    {
-        var go = new GameObject(name);
-        go.SetActive(active);
-        go.transform.SetParent(parent.transform, false);
-        return go;
+        ctl.missionSlotsGame = Enumerable.Range(1, 3).Select(i => Child(hud.transform, "missionSlotGame" + i, true).AddComponent<GUIWdMissionSlotControllerGame>()).ToArray();
+        Tap(hud.AddComponent<UIWidget>(), ctl, "OpenMissionsPanel");
     }
 
     // The lists a scene file holds empty (the serializer makes them); the wiring leaves them null.

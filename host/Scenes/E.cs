@@ -56,29 +56,21 @@ public static partial class Scenes
     static void EFreeView(GUIPnFreeView fv, Camera cam = null)
     {
         var go = fv.gameObject;
-        cam ??= EChild(go, "FreeViewCamera", false).AddComponent<Camera>();
+        cam ??= Child(go, "FreeViewCamera", false).AddComponent<Camera>();
         fv.freeViewCamera = cam.gameObject.AddComponent<RotateAround>();
         fv.freeViewCamera.camera = cam;
         fv.curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
-        fv.wdFreeViewElements = EChild(go, "wdFreeViewElements", false).AddComponent<UIWidget>();
+        fv.wdFreeViewElements = Child(go, "wdFreeViewElements", false).AddComponent<UIWidget>();
         fv.elementsToDisable = new[] { fv.wdFreeViewElements.gameObject };
-        fv.screenshotPreview = EChild(go, "screenshotPreview", false).AddComponent<UIWidget>();
+        fv.screenshotPreview = Child(go, "screenshotPreview", false).AddComponent<UIWidget>();
         fv.screenshotLogic = go.AddComponent<ScreenshotLogic>();
-        fv.screenshotLogic.screenShootDummy = EChild(fv.screenshotPreview.gameObject, "screenShootDummy", true).AddComponent<UITexture>();
+        fv.screenshotLogic.screenShootDummy = Child(fv.screenshotPreview.gameObject, "screenShootDummy", true).AddComponent<UITexture>();
         EButton(go, "ActiveFreeView", fv);
         EButton(fv.wdFreeViewElements.gameObject, "TakeScreenshot", fv);
         EButton(fv.screenshotPreview.gameObject, "SaveScreenshot", fv);
         EButton(fv.screenshotPreview.gameObject, "CancelScreenshot", fv);
     }
 
-    static GameObject EChild(GameObject parent, string name, bool active)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        go.SetActive(active);
-        return go;
-    }
-
     static void EButton(GameObject parent, string method, MonoBehaviour target) =>
-        EChild(parent, method + "Button", true).AddComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
+        Child(parent, method + "Button", true).AddComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
 }

@@ -13,22 +13,22 @@ public static partial class Scenes
     [Builds("MapAditive")]
     static void E1Map()
     {
-        var pn = E1Add<GUIPnMapController>(Root("MapAditive"), "pnMap");
+        var pn = Add<GUIPnMapController>(Root("MapAditive"), "pnMap");
         var go = pn.gameObject;
-        pn.wdFreeLocation = E1Add<GUIWdFreeLocation>(go, "wdFreeLocation", false);
-        var gas = pn.wdGasStation = E1Add<GUIWdGasStation>(go, "wdGasStation", false);
-        E1Button(gas.gameObject, "FreeTravelButton", gas, "FreeFastTravel");
-        var ch = pn.wdChallenge = E1Add<GUIWdChallenge>(go, "wdChallenge", false);
-        ch.guiWdInfoReward = Enumerable.Range(1, 3).Select(i => E1Add<GUIWdInfoReward>(ch.gameObject, "reward" + i)).ToArray();
-        E1Button(ch.gameObject, "FastTravelButton", ch, "FastTravel");
-        (pn.wdLegendAlfa = E1Add<TweenAlpha>(go, "wdLegend")).enabled = false;
-        foreach (string m in new[] { "FastTravel", "CloseBlipInfo", "HideAll", "ShowLegend" }) E1Button(go, m + "Button", pn, m);
+        pn.wdFreeLocation = Add<GUIWdFreeLocation>(go, "wdFreeLocation", false);
+        var gas = pn.wdGasStation = Add<GUIWdGasStation>(go, "wdGasStation", false);
+        Button(gas.gameObject, "FreeTravelButton", gas, "FreeFastTravel");
+        var ch = pn.wdChallenge = Add<GUIWdChallenge>(go, "wdChallenge", false);
+        ch.guiWdInfoReward = Enumerable.Range(1, 3).Select(i => Add<GUIWdInfoReward>(ch.gameObject, "reward" + i)).ToArray();
+        Button(ch.gameObject, "FastTravelButton", ch, "FastTravel");
+        (pn.wdLegendAlfa = Add<TweenAlpha>(go, "wdLegend")).enabled = false;
+        foreach (string m in new[] { "FastTravel", "CloseBlipInfo", "HideAll", "ShowLegend" }) Button(go, m + "Button", pn, m);
         // The top bar of the scene underneath (the pause's in 2Game); a scene without one gets an idle stand-in.
-        pn.guiWdTopBar = EngineLoop.AllLiveObjects().SelectMany(g => g.GetComponents<GUIWdTopBar>()).FirstOrDefault() ?? E1Add<GUIWdTopBar>(go, "unusedTopBar", false);
+        pn.guiWdTopBar = EngineLoop.AllLiveObjects().SelectMany(g => g.GetComponents<GUIWdTopBar>()).FirstOrDefault() ?? Add<GUIWdTopBar>(go, "unusedTopBar", false);
 
-        var map = E1Add<Minimap>(go, "Minimap");
+        var map = Add<Minimap>(go, "Minimap");
         map.gameObject.AddComponent<RectTransform>().rect = new Rect(-600, -600, 1200, 1200);
-        E1Button(go, "CloseButton", map, "Close");
+        Button(go, "CloseButton", map, "Close");
         var pois = Object.FindObjectOfType<ManagerPOIInfo>().poisMap;
         var garage = E1Blip<BlipGarageInfo>(map, "BlipGarage", MainScene.MAIN_MENU, pois.poisGarageInfo[0].position);
         garage.poiInfo = pois.poisGarageInfo[0];
@@ -51,7 +51,7 @@ public static partial class Scenes
         }).ToArray();
         var store = E1Blip<BlipInfoCarStore>(map, "BlipCarStore", MainScene.CAR_STORE, E1CarStore);
         store.poiInfo = new POICarStoreInfo { id = "POI_CAR_STORE", position = E1CarStore, spawnPoint = E1CarStore + new Vector3(0, 0, 10) };
-        var me = E1Kid(map.gameObject, "MyPosition", true);
+        var me = Child(map.gameObject, "MyPosition", true);
         me.AddComponent<RectTransform>();
         me.AddComponent<Blip1>().isMap = true;
         pn.myPositionBlip = me.AddComponent<MyPosition>();
@@ -67,27 +67,27 @@ public static partial class Scenes
         var bulleyes = Root("Bulleyes");
         foreach (var info in Object.FindObjectOfType<ManagerBulleye>().bulleyesClusters)
         {
-            var sp = E1Add<BulleEyeSpawner>(bulleyes, "bulleEye_" + info.id);
+            var sp = Add<BulleEyeSpawner>(bulleyes, "bulleEye_" + info.id);
             sp.id = info.id;
             sp.transform.position = new Vector3(20 * info.tier, 0, 200 * info.cluster);
-            sp.bulleyeObject = E1Kid(sp.gameObject, "Bulleye", false);
+            sp.bulleyeObject = Child(sp.gameObject, "Bulleye", false);
             sp.bulleyeObject.AddComponent<BoxCollider>().isTrigger = true;
             sp.bulleyeObject.AddComponent<RadarElement>();
             var bit = sp.bit = sp.bulleyeObject.AddComponent<BulleyeInfoTrigger>();
-            (bit.GoldBulleye, bit.SilverBulleye, bit.BronzeBulleye) = (E1Kid(bit.gameObject, "Gold", false), E1Kid(bit.gameObject, "Silver", false), E1Kid(bit.gameObject, "Bronze", false));
+            (bit.GoldBulleye, bit.SilverBulleye, bit.BronzeBulleye) = (Child(bit.gameObject, "Gold", false), Child(bit.gameObject, "Silver", false), Child(bit.gameObject, "Bronze", false));
         }
         var photos = Root("PhotoPoints");
         int n = 0;
         foreach (var p in Object.FindObjectOfType<Photos>().photoInfos)
         {
-            var pt = E1Add<PhotoEntryPointBehaviour>(photos, "PhotoPoint_" + p.id);
+            var pt = Add<PhotoEntryPointBehaviour>(photos, "PhotoPoint_" + p.id);
             (pt.photoId, pt.transform.position) = (p.id, new Vector3(-100, 0, 150 * ++n));
             pt.gameObject.AddComponent<BoxCollider>().isTrigger = true;
         }
         var stations = Root("GasStations");
         foreach (var s in Object.FindObjectOfType<GasStations>().gasStationInfos)
         {
-            var gs = E1Add<GasStationTrigger>(stations, "GasStation_" + s.id);
+            var gs = Add<GasStationTrigger>(stations, "GasStation_" + s.id);
             (gs.id, gs.transform.position) = (s.id, E1GasStations[int.Parse(s.id) - 1]);
             gs.gameObject.AddComponent<BoxCollider>().isTrigger = true;
         }
@@ -99,40 +99,27 @@ public static partial class Scenes
     {
         foreach (var pp in EngineLoop.AllLiveObjects().SelectMany(g => g.GetComponents<GUIPnPlayerProgress>()).ToList())
         {
-            var progress = pp.guiWdProgress ??= E1Add<GUIWdProgress>(pp.gameObject, "guiWdProgress");
-            var grid = (progress.wdExplorationGrid ??= E1Add<UIWidget>(progress.gameObject, "wdExplorationGrid", false)).gameObject;
-            E1Add<GUIWdPhotosEntry>(grid, "wdPhotos");
-            E1Add<GUIWdGasStationsEntry>(grid, "wdGasStations");
+            var progress = pp.guiWdProgress ??= Add<GUIWdProgress>(pp.gameObject, "guiWdProgress");
+            var grid = (progress.wdExplorationGrid ??= Add<UIWidget>(progress.gameObject, "wdExplorationGrid", false)).gameObject;
+            Add<GUIWdPhotosEntry>(grid, "wdPhotos");
+            Add<GUIWdGasStationsEntry>(grid, "wdGasStations");
         }
     }
 
     // A map marker: its place on the minimap (Blip1), the point's info and a uGUI button whose click selects it (BlipInfo.Click).
     static T E1Blip<T>(Minimap map, string name, MainScene scene, Vector3 at) where T : BlipInfo
     {
-        var go = E1Kid(map.gameObject, name, true);
+        var go = Child(map.gameObject, name, true);
         go.AddComponent<RectTransform>().rect = new Rect(-16, -16, 32, 32);
         go.AddComponent<CanvasGroup>();
         var blip = go.AddComponent<Blip1>();
         (blip.position, blip.isMap) = (at, true);
         // The wiring would give the empty target a child that moves with the marker: a fixed point at the same place stands for the empty one.
-        blip.target = E1Kid(map.transform.root.gameObject, name + "Point", true).transform;
+        blip.target = Child(map.transform.root.gameObject, name + "Point", true).transform;
         blip.target.position = at;
         var b = go.AddComponent<T>();
         b.mainScene = scene;
         go.AddComponent<Button>().onClick.AddListener(b.Click);
         return b;
     }
-
-    static GameObject E1Kid(GameObject parent, string name, bool active)
-    {
-        var go = new GameObject(name);
-        go.SetActive(active);
-        go.transform.SetParent(parent.transform, false);
-        return go;
-    }
-
-    static T E1Add<T>(GameObject parent, string name, bool active = true) where T : Component => E1Kid(parent, name, active).AddComponent<T>();
-
-    static void E1Button(GameObject parent, string name, MonoBehaviour target, string method) =>
-        E1Add<UIWidget>(parent, name).gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
 }

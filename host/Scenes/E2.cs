@@ -19,18 +19,18 @@ public static partial class Scenes
         var car = s.gameObject;
         car.layer = BreakableProp.PLAYER_LAYER;
         // The car's first collider, on the layer that breakable props react to (its rigidbody is the car's).
-        E2Add<BoxCollider>(car, "CrashableDetector").gameObject.layer = BreakableProp.CRASHABLE_DETECTOR_LAYER;
+        Add<BoxCollider>(car, "CrashableDetector").gameObject.layer = BreakableProp.CRASHABLE_DETECTOR_LAYER;
         // Engine -> gearbox (R, N, 1..5) -> rear suspension and its wheel: CarStatus.CalculateMaxSpeed walks this chain (7000 / 1 / 314.16 * 0.7 pi = 49 m/s).
-        var motor = E2Add<GasMotor>(car, "Engine");
+        var motor = Add<GasMotor>(car, "Engine");
         motor.torqueCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(7, 1));
-        var box = E2Add<GearboxTransmission>(car, "Transmission");
+        var box = Add<GearboxTransmission>(car, "Transmission");
         box.gears = new[] { -3.5f, 0, 3.5f, 2.2f, 1.6f, 1.2f, 1f }.Select(r => new Gear { ratio = r }).ToArray();
         box.currentGear = 1;
         (motor.transmission, motor.outputDrives) = (box, new[] { box.gameObject.AddComponent<DriveForce>() });
         var wheels = new[] { "WheelFL", "WheelFR", "WheelRL", "WheelRR" }.Select(n =>
         {
-            var sus = E2Add<Suspension>(car, n);
-            sus.wheel = E2Add<Wheel>(sus.gameObject, "Wheel");
+            var sus = Add<Suspension>(car, n);
+            sus.wheel = Add<Wheel>(sus.gameObject, "Wheel");
             return sus.gameObject.AddComponent<DriveForce>();
         }).ToArray();
         box.outputDrives = new[] { wheels[2], wheels[3] };
@@ -38,50 +38,50 @@ public static partial class Scenes
         car.AddComponent<VehicleDamage>();
 
         // Exterior rig (the main camera sits under the pivot) and the interior one, hidden until chosen.
-        s.carExterior = E2Kid(car, "carExterior", true).transform;
-        s.carInterior = E2Kid(car, "carInterior", false).transform;
+        s.carExterior = Child(car, "carExterior", true).transform;
+        s.carInterior = Child(car, "carInterior", false).transform;
         // The paintable meshes: body, windows and the four rims.
         var paint = s.carColorApplyConfiguration;
-        paint.meshbody = new Renderer[] { E2Add<MeshRenderer>(s.carExterior.gameObject, "Body") };
-        paint.window = new Renderer[] { E2Add<MeshRenderer>(s.carExterior.gameObject, "Windows") };
-        paint.rims = Enumerable.Range(1, 4).Select(i => (Renderer)E2Add<MeshRenderer>(s.carExterior.gameObject, "Rim" + i)).ToArray();
-        s.exteriorCameraSystem = E2Kid(car, "exteriorCameraSystem", true);
-        s.cameraPivot = E2Kid(s.exteriorCameraSystem, "cameraPivot", true).transform;
-        var ext = E2Add<Camera>(s.cameraPivot.gameObject, "ExteriorCamera");
+        paint.meshbody = new Renderer[] { Add<MeshRenderer>(s.carExterior.gameObject, "Body") };
+        paint.window = new Renderer[] { Add<MeshRenderer>(s.carExterior.gameObject, "Windows") };
+        paint.rims = Enumerable.Range(1, 4).Select(i => (Renderer)Add<MeshRenderer>(s.carExterior.gameObject, "Rim" + i)).ToArray();
+        s.exteriorCameraSystem = Child(car, "exteriorCameraSystem", true);
+        s.cameraPivot = Child(s.exteriorCameraSystem, "cameraPivot", true).transform;
+        var ext = Add<Camera>(s.cameraPivot.gameObject, "ExteriorCamera");
         ext.gameObject.AddComponent<VehicleAxesCameraController>();
-        s.interiorCameraSystem = E2Kid(car, "interiorCameraSystem", false);
+        s.interiorCameraSystem = Child(car, "interiorCameraSystem", false);
         s.interiorCameraPivot = s.interiorCameraSystem.transform;
-        var inner = E2Add<Camera>(s.interiorCameraSystem, "InteriorCamera");
+        var inner = Add<Camera>(s.interiorCameraSystem, "InteriorCamera");
         ext.tag = inner.tag = "MainCamera";
         s.interiorSpeedFeedback = inner.gameObject.AddComponent<SpeedFeedbackInterior>();
         (s.interiorSpeedFeedback.carStatus, s.interiorSpeedFeedback.camera) = (s, inner);
         typeof(CarStatus).GetField("exteriorCamera", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(s, ext);
         typeof(CarStatus).GetField("interiorCamera", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(s, inner);
         s.cameraReference = ext;
-        s.cameraTransformFollow = E2Kid(car, "cameraTransformFollow", true).transform;
+        s.cameraTransformFollow = Child(car, "cameraTransformFollow", true).transform;
         s.cameraTransformFollow.localPosition = new Vector3(0, 1, 0);
-        s.cameraResetTransform = E2Kid(car, "cameraResetTransform", true).transform;
+        s.cameraResetTransform = Child(car, "cameraResetTransform", true).transform;
         s.cameraResetTransform.localPosition = new Vector3(0, 2, -6);
 
         (s.reSpawnBehaviour = car.AddComponent<AxesRepositionCarBehaviour>()).carStatus = s;
         var stunts = s.dratavioStuntDetectReference = car.AddComponent<DRATAVIOStuntDetect>();
         (stunts.tr, stunts.engine) = (car.transform, motor);
-        var crash = E2Kid(car, "crashParticles", true);
+        var crash = Child(car, "crashParticles", true);
         crash.AddComponent<ParticleSystem>();
         crash.AddComponent<ParticleSystemRenderer>();
         s.crashParticles = crash.AddComponent<RubbishParticles>();
-        s.breakableObjectsAudioSource = E2Add<AudioSource>(car, "breakableObjectsAudioSource");
+        s.breakableObjectsAudioSource = Add<AudioSource>(car, "breakableObjectsAudioSource");
 
         // The streetlight sensor moves the car's one point light to the nearest streetlight; the scratch shells report grazes to ScratchDetection.
-        var lights = E2Add<StreetlightController>(car, "StreetlightSensor");
+        var lights = Add<StreetlightController>(car, "StreetlightSensor");
         lights.gameObject.AddComponent<BoxCollider>().isTrigger = true;
         typeof(StreetlightController).GetField("checkTime", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(lights, 0.5f);
-        typeof(StreetlightController).GetField("light", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(lights, E2Kid(lights.gameObject, "PointLight", false).transform);
-        var scratch = E2Add<ScratchDetection>(car, "ScratchDetection");
+        typeof(StreetlightController).GetField("light", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(lights, Child(lights.gameObject, "PointLight", false).transform);
+        var scratch = Add<ScratchDetection>(car, "ScratchDetection");
         scratch.stuntDetect = stunts;
         foreach (var role in new[] { ScratchColliderRole.exterior, ScratchColliderRole.interior })
         {
-            var shell = E2Add<ScratchColliderBehaviour>(scratch.gameObject, role + "Shell");
+            var shell = Add<ScratchColliderBehaviour>(scratch.gameObject, role + "Shell");
             shell.role = role;
             shell.gameObject.AddComponent<BoxCollider>().isTrigger = true;
         }
@@ -92,7 +92,7 @@ public static partial class Scenes
     static void E2Game()
     {
         var logic = Root("Scene2GameLogic", typeof(Scene2GameLogic)).GetComponent<Scene2GameLogic>();
-        logic.spawnPoint = E2Kid(logic.gameObject, "spawnPoint", true).transform;
+        logic.spawnPoint = Child(logic.gameObject, "spawnPoint", true).transform;
         logic.directionalLightWorld = Root("DirectionalLight").transform;
         logic.directionalLightWorld.rotation = Quaternion.Euler(50, -30, 0);
         logic.targetMap = Root("TargetMap", typeof(TargetMap)).GetComponent<TargetMap>();
@@ -109,95 +109,95 @@ public static partial class Scenes
         var persistentRoot = Object.FindObjectOfType<UIRoot>();
         var ui = Root("UIRoot2Game", typeof(UIRoot), typeof(UIRootController), typeof(GUIControllerGame));
         ui.GetComponent<UIRootController>()._lastUIRoot = persistentRoot;
-        E2Add<UICamera>(ui, "Camera");
+        Add<UICamera>(ui, "Camera");
         logic.uiRoot2Game = ui.GetComponent<UIRoot>();
         var game = ui.GetComponent<GUIControllerGame>();
-        logic.pnLoadingExitChallenge = E2Add<UIPanel>(ui, "pnLoadingExitChallenge", false);
-        logic.pnEntryPoints = E2Kid(ui, "pnEntryPoints", true).transform;
-        logic.pnHud = E2Add<UIPanel>(ui, "pnHud");
-        game.persistenElements = E2Add<GUIControllerPersistentElements>(ui, "PersistentElements", false);
+        logic.pnLoadingExitChallenge = Add<UIPanel>(ui, "pnLoadingExitChallenge", false);
+        logic.pnEntryPoints = Child(ui, "pnEntryPoints", true).transform;
+        logic.pnHud = Add<UIPanel>(ui, "pnHud");
+        game.persistenElements = Add<GUIControllerPersistentElements>(ui, "PersistentElements", false);
         E2TopBar(game.persistenElements.gameObject);
-        var pause = game.guiPnPause = E2Add<GUIPnPause>(ui, "pnPause", false);
-        E2Button(pause.gameObject, "ContinueButton", pause, "Continue");
+        var pause = game.guiPnPause = Add<GUIPnPause>(ui, "pnPause", false);
+        Button(pause.gameObject, "ContinueButton", pause, "Continue");
         E2Hud(game, logic.pnHud.gameObject);
     }
 
     // The top bar that the pause shows (as in the main menu's PersistentElements); the panels it opens start hidden, areas fill theirs.
     static void E2TopBar(GameObject persistent)
     {
-        var bar = E2Add<GUIWdTopBar>(persistent, "TopBar");
+        var bar = Add<GUIWdTopBar>(persistent, "TopBar");
         bar.gameObject.AddComponent<TweenAlpha>().enabled = false;
-        (bar.wdSettings = E2Add<UIWidget>(bar.gameObject, "wdSettings")).gameObject.AddComponent<GUITopBarButtonColors>();
-        (bar.pnSettings, bar.pnMissions) = (E2Add<UIPanel>(bar.gameObject, "pnSettings", false), E2Add<UIPanel>(bar.gameObject, "pnMissions", false));
-        (bar.pnTesting, bar.pnTestingChallenges, bar.pnTestingMission) = (E2Add<UIPanel>(bar.gameObject, "pnTesting", false), E2Add<UIPanel>(bar.gameObject, "pnTestingChallenges", false), E2Add<UIPanel>(bar.gameObject, "pnTestingMission", false));
-        bar.guiPnMapController = E2Add<GUIPnMapController>(bar.gameObject, "unused", false);
-        foreach (string m in new[] { "ShowSettings", "ShowGacha", "ShowMissions", "ShowChallenges", "OpenCreditStore" }) E2Button(bar.gameObject, m + "Button", bar, m);
-        E2Button(bar.gameObject, "wdBackButton", bar, "BackButtonClick");
+        (bar.wdSettings = Add<UIWidget>(bar.gameObject, "wdSettings")).gameObject.AddComponent<GUITopBarButtonColors>();
+        (bar.pnSettings, bar.pnMissions) = (Add<UIPanel>(bar.gameObject, "pnSettings", false), Add<UIPanel>(bar.gameObject, "pnMissions", false));
+        (bar.pnTesting, bar.pnTestingChallenges, bar.pnTestingMission) = (Add<UIPanel>(bar.gameObject, "pnTesting", false), Add<UIPanel>(bar.gameObject, "pnTestingChallenges", false), Add<UIPanel>(bar.gameObject, "pnTestingMission", false));
+        bar.guiPnMapController = Add<GUIPnMapController>(bar.gameObject, "unused", false);
+        foreach (string m in new[] { "ShowSettings", "ShowGacha", "ShowMissions", "ShowChallenges", "OpenCreditStore" }) Button(bar.gameObject, m + "Button", bar, m);
+        Button(bar.gameObject, "wdBackButton", bar, "BackButtonClick");
         bar.wdBackButton = bar.transform.Find("wdBackButton").GetComponent<UIWidget>();
     }
 
     static void E2Hud(GUIControllerGame game, GameObject pnHud)
     {
-        var hud = game.guiWdHUD = E2Add<GUIWdHUD>(pnHud, "wdHUD");
+        var hud = game.guiWdHUD = Add<GUIWdHUD>(pnHud, "wdHUD");
         var go = hud.gameObject;
         hud.guiControllerGame = game;
-        hud.spGearFill = E2Add<UISprite>(go, "spGearFill");
-        (hud.lbSpeed, hud.lbGear, hud.lbUnit) = (E2Add<UILabel>(go, "lbSpeed"), E2Add<UILabel>(go, "lbGear"), E2Add<UILabel>(go, "lbUnit"));
-        hud.wdTopNotification = E2Add<UIWidget>(go, "wdTopNotification", false);
-        hud.lbTopNotification = E2Add<UILabel>(hud.wdTopNotification.gameObject, "lbTopNotification");
-        var bot = (hud.wdBotNotification = E2Add<UIWidget>(go, "wdBotNotification", false)).gameObject;
-        (hud.lbBotNotification, hud.lbBotProgress, hud.icBotNotification) = (E2Add<UILabel>(bot, "lbBotNotification"), E2Add<UILabel>(bot, "lbBotProgress"), E2Add<UILabel>(bot, "icBotNotification"));
-        hud.wdBotCollectableReward = E2Add<UIWidget>(bot, "wdBotCollectableReward");
+        hud.spGearFill = Add<UISprite>(go, "spGearFill");
+        (hud.lbSpeed, hud.lbGear, hud.lbUnit) = (Add<UILabel>(go, "lbSpeed"), Add<UILabel>(go, "lbGear"), Add<UILabel>(go, "lbUnit"));
+        hud.wdTopNotification = Add<UIWidget>(go, "wdTopNotification", false);
+        hud.lbTopNotification = Add<UILabel>(hud.wdTopNotification.gameObject, "lbTopNotification");
+        var bot = (hud.wdBotNotification = Add<UIWidget>(go, "wdBotNotification", false)).gameObject;
+        (hud.lbBotNotification, hud.lbBotProgress, hud.icBotNotification) = (Add<UILabel>(bot, "lbBotNotification"), Add<UILabel>(bot, "lbBotProgress"), Add<UILabel>(bot, "icBotNotification"));
+        hud.wdBotCollectableReward = Add<UIWidget>(bot, "wdBotCollectableReward");
         var reward = hud.wdBotCollectableReward.gameObject.AddComponent<GUICollectedReward>();
-        (reward.spBulleye, reward.spKit) = (E2Add<UISprite>(reward.gameObject, "spBulleye"), E2Add<UISprite>(reward.gameObject, "spKit"));
-        hud.wdPauseNotification = E2Add<UIWidget>(go, "wdPauseNotification", false);
-        hud.lbPausenotificacion = E2Add<UILabel>(hud.wdPauseNotification.gameObject, "lbPausenotificacion");
-        E2Button(go, "wdPauseButton", game, "OnPause");
+        (reward.spBulleye, reward.spKit) = (Add<UISprite>(reward.gameObject, "spBulleye"), Add<UISprite>(reward.gameObject, "spKit"));
+        hud.wdPauseNotification = Add<UIWidget>(go, "wdPauseNotification", false);
+        hud.lbPausenotificacion = Add<UILabel>(hud.wdPauseNotification.gameObject, "lbPausenotificacion");
+        Button(go, "wdPauseButton", game, "OnPause");
         hud.wdPauseButton = go.transform.Find("wdPauseButton").GetComponent<UIWidget>();
 
         // Car settings: the panel fades in and out (its fade's end hides it), the car icon's ring and shadow follow.
-        var offChallenge = E2Kid(go, "wdFreeModeElements", true);
+        var offChallenge = Child(go, "wdFreeModeElements", true);
         hud.offChallengeElements = new[] { offChallenge };
-        E2Button(offChallenge, "CarSettingsButton", hud, "ShowCarSettings");
-        hud.icCar = E2Add<UILabel>(offChallenge, "icCar");
-        hud.icRing = E2Add<UILabel>(offChallenge, "icRing");
-        hud.spCarShadow = E2Add<UISprite>(offChallenge, "spCarShadow");
-        hud.wdCarSettings = E2Add<UIWidget>(offChallenge, "wdCarSettings", false);
+        Button(offChallenge, "CarSettingsButton", hud, "ShowCarSettings");
+        hud.icCar = Add<UILabel>(offChallenge, "icCar");
+        hud.icRing = Add<UILabel>(offChallenge, "icRing");
+        hud.spCarShadow = Add<UISprite>(offChallenge, "spCarShadow");
+        hud.wdCarSettings = Add<UIWidget>(offChallenge, "wdCarSettings", false);
         hud.wdCarSettings.alpha = 0;
         var fade = hud.wdCarSettings.gameObject.AddComponent<TweenAlpha>();
         (fade.from, fade.to, fade.duration, fade.enabled) = (0, 1, 0.3f, false);
         fade.onFinished.Add(new EventDelegate(hud, "DisableCarSettings"));
         foreach (var w in new UIWidget[] { hud.icCar, hud.icRing }) w.gameObject.AddComponent<TweenColor>().enabled = false;
         hud.spCarShadow.gameObject.AddComponent<TweenAlpha>().enabled = false;
-        E2Button(hud.wdCarSettings.gameObject, "SwitchCameraButton", hud, "SwitchCamera");
+        Button(hud.wdCarSettings.gameObject, "SwitchCameraButton", hud, "SwitchCamera");
         // The radar: a minimap kept on the car; a tap on it opens the map.
-        E2Button(offChallenge, "Radar", hud, "MapFromRadar");
+        Button(offChallenge, "Radar", hud, "MapFromRadar");
         hud.radarController = offChallenge.transform.Find("Radar").gameObject.AddComponent<RadarController>();
-        hud.radarController.minimap = E2Add<Minimap>(hud.radarController.gameObject, "Minimap");
-        E2Button(offChallenge, "CronosButton", hud, "OpenCronos");
-        hud.cronos = E2Add<UIPanel>(offChallenge, "cronos", false);
-        E2Button(go, "SwitchCameraButton", hud, "SwitchCamera");
+        hud.radarController.minimap = Add<Minimap>(hud.radarController.gameObject, "Minimap");
+        Button(offChallenge, "CronosButton", hud, "OpenCronos");
+        hud.cronos = Add<UIPanel>(offChallenge, "cronos", false);
+        Button(go, "SwitchCameraButton", hud, "SwitchCamera");
 
         // The touch controls (scaled and pulled in on narrow screens): pedals, the two direction buttons (ring and shadow tint) and the steering wheel.
-        var panel = E2Add<UIWidget>(go, "wdDriveControls");
+        var panel = Add<UIWidget>(go, "wdDriveControls");
         (panel.leftAnchor.absolute, panel.rightAnchor.absolute, panel.bottomAnchor.absolute, panel.topAnchor.absolute) = (40, -40, 20, 260);
         var responsive = panel.gameObject.AddComponent<UIResponsive>();
         (responsive.scaleCurve, responsive.adjustAnchorsCurve, responsive.adjustToLeft) = (AnimationCurve.Linear(0.5f, 1, 2, 0.6f), AnimationCurve.Linear(0.5f, 0, 2, 1), true);
         var controls = panel.gameObject;
         foreach (var f in new[] { GUIDriveButtons.CarFeature.GAS, GUIDriveButtons.CarFeature.BRAKES, GUIDriveButtons.CarFeature.HANDBRAKE, GUIDriveButtons.CarFeature.DIR_LEFT, GUIDriveButtons.CarFeature.DIR_RIGHT })
         {
-            var b = E2Add<GUIDriveButtons>(controls, f.ToString());
+            var b = Add<GUIDriveButtons>(controls, f.ToString());
             b.gameObject.AddComponent<BoxCollider>();
             b.carFeature = f;
             b.gameObject.AddComponent<TweenScale>().enabled = false;
             if (f >= GUIDriveButtons.CarFeature.DIR_LEFT && f <= GUIDriveButtons.CarFeature.DIR_RIGHT)
             {
-                (b.controllerRing = E2Add<UILabel>(b.gameObject, "controllerRing")).gameObject.AddComponent<TweenColor>().enabled = false;
-                (b.controllerShadow = E2Add<UISprite>(b.gameObject, "controllerShadow")).gameObject.AddComponent<TweenColor>().enabled = false;
+                (b.controllerRing = Add<UILabel>(b.gameObject, "controllerRing")).gameObject.AddComponent<TweenColor>().enabled = false;
+                (b.controllerShadow = Add<UISprite>(b.gameObject, "controllerShadow")).gameObject.AddComponent<TweenColor>().enabled = false;
             }
-            else (b.treadleShadow = E2Add<UISprite>(b.gameObject, "treadleShadow")).gameObject.AddComponent<TweenColor>().enabled = false;
+            else (b.treadleShadow = Add<UISprite>(b.gameObject, "treadleShadow")).gameObject.AddComponent<TweenColor>().enabled = false;
         }
-        var wheel = E2Add<UIWidget>(controls, "DriveInputWheel");
+        var wheel = Add<UIWidget>(controls, "DriveInputWheel");
         wheel.gameObject.AddComponent<BoxCollider>();
         wheel.gameObject.AddComponent<DRATAVIO.DriveInputWheel>();
     }
@@ -216,17 +216,17 @@ public static partial class Scenes
             var lamp = Root("Streetlight" + i, typeof(BoxCollider), typeof(StreetlightProp));
             (lamp.tag, lamp.transform.position) = ("Streetlight", new Vector3(8, 0, 30 * i));
             lamp.GetComponent<BoxCollider>().isTrigger = true;
-            lamp.GetComponent<StreetlightProp>().lightTransform = E2Kid(lamp, "lightTransform", true).transform;
+            lamp.GetComponent<StreetlightProp>().lightTransform = Child(lamp, "lightTransform", true).transform;
         }
 
         var props = Root("GameplayElements", typeof(GamePlayElementsVisibility));
-        var breakables = E2Kid(props, "Breakables", true);
+        var breakables = Child(props, "Breakables", true);
         props.GetComponent<GamePlayElementsVisibility>().gameplayElementsToDisable = new[] { breakables };
         var bin = E2Prop(breakables, "LampPost", new Vector3(-6, 0, 20), MissionBreakableType.LAMP_POST, 25);
         var fall = bin.AddComponent<BreakableProp>();
         fall.pieces = Enumerable.Range(1, 2).Select(i =>
         {
-            var piece = E2Add<BreakablePropChild>(bin, "Piece" + i);
+            var piece = Add<BreakablePropChild>(bin, "Piece" + i);
             piece.gameObject.AddComponent<BoxCollider>();
             piece.parentBreakableProp = fall;
             return piece;
@@ -236,7 +236,7 @@ public static partial class Scenes
         var box = E2Prop(breakables, "Box", new Vector3(6, 0, 40), MissionBreakableType.BOX, 50);
         var burst = box.GetComponent<ScoreBreakableProp>().explosionEffect = box.AddComponent<BreakablePropExplode>();
         (burst.body, burst.respawn) = (box.GetComponent<ScoreBreakableProp>().Body, true);
-        var fx = E2Kid(box, "Particles", true);
+        var fx = Child(box, "Particles", true);
         fx.AddComponent<ParticleSystemRenderer>();
         burst.particles = new[] { new ParticleVisualsSetting { particleSystem = fx.AddComponent<ParticleSystem>(), particleColor = Color.red } };
 
@@ -244,7 +244,7 @@ public static partial class Scenes
         (streamer.streamingLayerName, streamer.bubbleCenter) = ("Streaming", Object.FindObjectOfType<TargetMap>().transform);
         for (int i = 1; i <= 2; i++)
         {
-            var zone = E2Add<DRATAVIOStreamingZone>(streamer.gameObject, "Zone" + i);
+            var zone = Add<DRATAVIOStreamingZone>(streamer.gameObject, "Zone" + i);
             (zone.zoneName, zone.transform.position) = ("Zone" + i, new Vector3(0, 0, 200 * i));
             zone.gameObject.AddComponent<BoxCollider>().isTrigger = true;
         }
@@ -253,13 +253,13 @@ public static partial class Scenes
     // A breakable prop: a trigger that scores its value once (the body hides) until it is rebuilt.
     static GameObject E2Prop(GameObject parent, string name, Vector3 at, MissionBreakableType type, float value)
     {
-        var go = E2Kid(parent, name, true);
+        var go = Child(parent, name, true);
         go.transform.position = at;
         go.layer = BreakableProp.CRASHABLE_OFF_LAYER;
         go.AddComponent<BoxCollider>().isTrigger = true;
         var score = go.AddComponent<ScoreBreakableProp>();
         score.breakablePropValue = new BreakablePropValue { value = value, breakablePropType = type };
-        score.Body = E2Kid(go, "Body", true);
+        score.Body = Child(go, "Body", true);
         return go;
     }
 
@@ -269,10 +269,10 @@ public static partial class Scenes
     static void E2Traffic()
     {
         var launcher = Root("TrafficLauncher");
-        var spawner = E2Add<TSTrafficSpawner>(launcher, "TrafficSpawnerLow");
+        var spawner = Add<TSTrafficSpawner>(launcher, "TrafficSpawnerLow");
         (spawner.unusedCarsPosition, spawner.despawnDistance) = (new Vector3(0, -1000, 0), 80);
         var speed = spawner.gameObject.AddComponent<TrafficSpawnerSpeedBehaviour>();
-        (speed.trafficSpawner, speed.trafficSpawnerPivot, speed.velocityCurve) = (spawner, E2Kid(spawner.gameObject, "Pivot", true).transform, AnimationCurve.Linear(0, 0, 1, 1));
+        (speed.trafficSpawner, speed.trafficSpawnerPivot, speed.velocityCurve) = (spawner, Child(spawner.gameObject, "Pivot", true).transform, AnimationCurve.Linear(0, 0, 1, 1));
         launcher.AddComponent<TrafficLauncher>().trafficSpawnerLow = spawner;
 
         var pool = Root("TrafficCarPaintsPool", typeof(TrafficCarPaintsPool)).GetComponent<TrafficCarPaintsPool>();
@@ -283,7 +283,7 @@ public static partial class Scenes
         int n = 0;
         foreach (var type in new[] { TrafficCarType.berlina, TrafficCarType.ban, TrafficCarType.bus })
         {
-            var car = E2Kid(cars, "Traffic_" + type, true);
+            var car = Child(cars, "Traffic_" + type, true);
             car.transform.position = new Vector3(4, 0, 60 + 30 * n++);
             car.AddComponent<Rigidbody>();
             car.AddComponent<TSTrafficAI>();
@@ -294,27 +294,14 @@ public static partial class Scenes
             (driver.typeOfVehicle, driver.audioManager, driver.rb) = (type, audio, car.GetComponent<Rigidbody>());
             foreach (string w in new[] { "FL", "FR", "RL", "RR" })
             {
-                var col = E2Add<WheelCollider>(car, "Wheel" + w);
-                driver.wheels.Add(new AxesSimplePhysicsCarWheel { colliderWheel = col, visualWheel = E2Kid(col.gameObject, "visual", true).transform });
+                var col = Add<WheelCollider>(car, "Wheel" + w);
+                driver.wheels.Add(new AxesSimplePhysicsCarWheel { colliderWheel = col, visualWheel = Child(col.gameObject, "visual", true).transform });
             }
             driver.tractorWheels = new[] { driver.wheels[2].colliderWheel, driver.wheels[3].colliderWheel };
             driver.steeringWheels = new[] { driver.wheels[0].colliderWheel, driver.wheels[1].colliderWheel };
-            (driver.turnLeftLight, driver.turnRightLight) = (E2Kid(car, "turnLeftLight", false), E2Kid(car, "turnRightLight", false));
+            (driver.turnLeftLight, driver.turnRightLight) = (Child(car, "turnLeftLight", false), Child(car, "turnRightLight", false));
             car.AddComponent<TrafficCarCollisionDetection>().audioManager = audio;
-            car.AddComponent<PaintTrafficCar>().carRenderer = new Renderer[] { E2Add<MeshRenderer>(car, "Body") };
+            car.AddComponent<PaintTrafficCar>().carRenderer = new Renderer[] { Add<MeshRenderer>(car, "Body") };
         }
     }
-
-    static GameObject E2Kid(GameObject parent, string name, bool active)
-    {
-        var go = new GameObject(name);
-        go.SetActive(active);
-        go.transform.SetParent(parent.transform, false);
-        return go;
-    }
-
-    static T E2Add<T>(GameObject parent, string name, bool active = true) where T : Component => E2Kid(parent, name, active).AddComponent<T>();
-
-    static void E2Button(GameObject parent, string name, MonoBehaviour target, string method) =>
-        E2Add<UIWidget>(parent, name).gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
 }

@@ -39,6 +39,30 @@ public static partial class Scenes
         return go;
     }
 
+    // A new child object under parent, active or not; Add puts a component on it.
+    public static GameObject Child(GameObject parent, string name, bool active = true)
+    {
+        var go = new GameObject(name);
+        go.SetActive(active);
+        go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+
+    public static GameObject Child(Component parent, string name, bool active = true) => Child(parent.gameObject, name, active);
+
+    public static T Add<T>(GameObject parent, string name, bool active = true) where T : Component => Child(parent, name, active).AddComponent<T>();
+
+    // A tap on that object (through its button, or a new one) calls target's method; Button makes it a new widget under parent.
+    public static void Tap(Component on, MonoBehaviour target, string method) =>
+        (on.GetComponent<UIButton>() ?? on.gameObject.AddComponent<UIButton>()).onClick.Add(new EventDelegate(target, method));
+
+    public static UIWidget Button(GameObject parent, string name, MonoBehaviour target, string method)
+    {
+        var w = Add<UIWidget>(parent, name);
+        Tap(w, target, method);
+        return w;
+    }
+
     // The text of a data file under src/Data/, found by walking up from the program's and the working folder.
     public static string Data(string file)
     {
