@@ -60,7 +60,7 @@ namespace UnityEngine
         public void StopCoroutine(string methodName) => EngineLoop.StopRoutines(this, c => c.method == methodName);
         public void StopAllCoroutines() => EngineLoop.StopRoutines(this, c => true);
 
-        public void Invoke(string methodName, float time) => EngineLoop.invokes.Add(new EngineLoop.Invocation { b = this, name = methodName, at = Time.time + time, rate = -1 });
+        public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, -1);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => EngineLoop.invokes.Add(new EngineLoop.Invocation { b = this, name = methodName, at = Time.time + time, rate = repeatRate });
         public void CancelInvoke() => EngineLoop.invokes.ForEach(i => { if (ReferenceEquals(i.b, this)) i.dead = true; });
         public void CancelInvoke(string methodName) => EngineLoop.invokes.ForEach(i => { if (ReferenceEquals(i.b, this) && i.name == methodName) i.dead = true; });

@@ -225,9 +225,11 @@ namespace UnityEngine
         internal static void EnabledChanged(MonoBehaviour b)
         {
             if (!b.awoken || b.destroyed) return;
-            if (b.disabled) { if (b.enableCalled) { b.enableCalled = false; Msg(b, TD(b).onDisable); } }
+            if (b.disabled) Disable(b);
             else if (!b.enableCalled && b.go.ActiveLive) { b.enableCalled = true; Msg(b, TD(b).onEnable); }
         }
+
+        static void Disable(MonoBehaviour b) { if (b.enableCalled) { b.enableCalled = false; Msg(b, TD(b).onDisable); } }
 
         internal static void Activate(GameObject g)
         {
@@ -241,7 +243,7 @@ namespace UnityEngine
                 if (c is MonoBehaviour b)
                 {
                     StopRoutines(b, _ => true);
-                    if (b.enableCalled) { b.enableCalled = false; Msg(b, TD(b).onDisable); }
+                    Disable(b);
                 }
             foreach (var ch in g.tr.children.ToArray()) if (!ch.go.inactive) Deactivate(ch.go);
         }
@@ -272,7 +274,7 @@ namespace UnityEngine
         {
             if (c is MonoBehaviour b)
             {
-                if (b.enableCalled) { b.enableCalled = false; Msg(b, TD(b).onDisable); }
+                Disable(b);
                 if (b.awoken) Msg(b, TD(b).onDestroy);
             }
             c.destroyed = true;

@@ -91,7 +91,6 @@ namespace UnityEngine
         internal void Attach(Transform p, bool stays)
         {
             Vector3 wp = position, ws = lossyScale; Quaternion wr = rotation;
-            if (go.rootScene != null) { go.rootScene.roots.Remove(go); go.rootScene = null; }
             parent_ = p; p.children.Add(this);
             if (stays)
             {
