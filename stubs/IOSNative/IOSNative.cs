@@ -49,9 +49,10 @@ public static class GameCenterManager
     public static event Action<ISN_Result> OnAuthFinished;
     public static event Action<GK_LeaderboardResult> OnScoreSubmitted;
 
-    static string Dir => GameCenterSocial.Instance.localUser.authenticated ? ISN_Result.Dir("GameCenter") : null;
-    static Dictionary<string, double> Load(string name) => Dir != null && File.Exists(Path.Combine(Dir, name)) ? JsonConvert.DeserializeObject<Dictionary<string, double>>(File.ReadAllText(Path.Combine(Dir, name))) : new Dictionary<string, double>();
-    static void Save(string name, Dictionary<string, double> values) => File.WriteAllText(Path.Combine(Dir, name), JsonConvert.SerializeObject(values));
+    // The file <name> in the signed-in player's folder, or null when nobody is signed in.
+    static string FilePath(string name) => GameCenterSocial.Instance.localUser.authenticated && ISN_Result.Dir("GameCenter") is string d ? Path.Combine(d, name) : null;
+    static Dictionary<string, double> Load(string path) => path != null && File.Exists(path) ? JsonConvert.DeserializeObject<Dictionary<string, double>>(File.ReadAllText(path)) : new Dictionary<string, double>();
+    static void Save(string path, Dictionary<string, double> values) => File.WriteAllText(path, JsonConvert.SerializeObject(values));
 
     // Signs the local player in and makes Game Center Social.Active, as on iOS.
     public static void Init()
@@ -63,26 +64,28 @@ public static class GameCenterManager
     public static void ReportScore(long score, string leaderboardId)
     {
         var board = new GK_Leaderboard { Id = leaderboardId };
-        if (Dir != null)
+        string path = FilePath("leaderboards.json");
+        if (path != null)
         {
-            var s = Load("leaderboards.json");
+            var s = Load(path);
             s[leaderboardId] = Math.Max(s.GetValueOrDefault(leaderboardId, long.MinValue), score);
-            Save("leaderboards.json", s);
+            Save(path, s);
             board.Score.LongScore = (long)s[leaderboardId];
         }
-        Debug.Log("GameCenter: ReportScore " + leaderboardId + " " + score + " -> " + (Dir != null));
-        OnScoreSubmitted?.Invoke(new GK_LeaderboardResult(board, Dir != null));
+        Debug.Log("GameCenter: ReportScore " + leaderboardId + " " + score + " -> " + (path != null));
+        OnScoreSubmitted?.Invoke(new GK_LeaderboardResult(board, path != null));
     }
 
-    public static float GetAchievementProgress(string achievementId) => (float)Load("achievements.json").GetValueOrDefault(achievementId);
+    public static float GetAchievementProgress(string achievementId) => (float)Load(FilePath("achievements.json")).GetValueOrDefault(achievementId);
 
     public static void SubmitAchievement(float percent, string achievementId)
     {
-        Debug.Log("GameCenter: SubmitAchievement " + achievementId + " " + percent + "% -> " + (Dir != null));
-        if (Dir == null) return;
-        var a = Load("achievements.json");
+        string path = FilePath("achievements.json");
+        Debug.Log("GameCenter: SubmitAchievement " + achievementId + " " + percent + "% -> " + (path != null));
+        if (path == null) return;
+        var a = Load(path);
         a[achievementId] = Math.Min(100, percent);
-        Save("achievements.json", a);
+        Save(path, a);
     }
 
     public static void ShowAchievements() => Debug.Log("GameCenter: ShowAchievements");

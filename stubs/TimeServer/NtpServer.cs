@@ -9,29 +9,22 @@ public static class NtpServer
     public const string Address = "127.0.0.1";
     static Socket socket;
 
-    // Binds (with ReuseAddress, so other processes can too) and answers on a background thread; later calls only return the address.
-    public static string Start()
+    // Points InternetTimeUtility at it through env GAME_TIME_SERVER unless that is already set, then binds (with ReuseAddress, so other
+    // processes can too) and answers on a background thread; once bound, later calls bind nothing.
+    public static void EnsureStarted()
     {
+        if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_TIME_SERVER"))) Environment.SetEnvironmentVariable("GAME_TIME_SERVER", Address);
         lock (typeof(NtpServer))
         {
-            if (socket != null) return Address;
+            if (socket != null) return;
             var s = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
             s.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
             try { s.Bind(new IPEndPoint(IPAddress.Parse(Address), 123)); }
-            catch (SocketException e) { Console.WriteLine("NtpServer: cannot bind " + Address + ":123 (" + e.SocketErrorCode + ")"); s.Dispose(); return Address; }
+            catch (SocketException e) { Console.WriteLine("NtpServer: cannot bind " + Address + ":123 (" + e.SocketErrorCode + ")"); s.Dispose(); return; }
             socket = s;
             new Thread(Serve) { IsBackground = true, Name = "NtpServer" }.Start();
             Console.WriteLine("NtpServer: answering on " + Address + ":123");
         }
-        return Address;
-    }
-
-    // Start(), and point InternetTimeUtility at it through env GAME_TIME_SERVER unless that is already set.
-    public static string EnsureStarted()
-    {
-        string address = Start();
-        if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_TIME_SERVER"))) Environment.SetEnvironmentVariable("GAME_TIME_SERVER", address);
-        return address;
     }
 
     static void Serve()
