@@ -30,7 +30,7 @@ public class GUIWdCarTrunkMain : MonoBehaviour
         CarTrunkChronometer chrono = carInfo.carTrunkChronometer;
         lbAmount.text = chrono.amount + "/" + chrono.trunk.size;
         fillBar.fillAmount = chrono.trunk.size > 0 ? (float)chrono.amount / chrono.trunk.size : 0f;
-        lbTimeLeft.text = chrono.timeLeft > 0 ? TimeSpan.FromSeconds(Math.Ceiling(chrono.timeLeft)).ToString() : string.Empty;
+        lbTimeLeft.text = chrono.timeLeft > 0 ? Converter.SecondsToHhMmSs(Math.Ceiling(chrono.timeLeft)) : string.Empty;
         lbReward.text = GetReward().amount.ToString("N0", Singleton<GUIUtils>.instance.ci);
         NGUITools.SetActive(wdClaimButton.gameObject, carInfo.IsUnlock() && chrono.IsFull());
     }

@@ -197,7 +197,6 @@ public class MissionSlot : MonoBehaviour, ITimeable {
 		if (OnMissionSlotTimeOut != null) {
 			OnMissionSlotTimeOut (this);
 		}
-		Save ();
 	}
 
 	/// <summary>
@@ -229,7 +228,6 @@ public class MissionSlot : MonoBehaviour, ITimeable {
 		if (over >= data.timeLeft && over > 0) {
 			mission.ResetProgress ();
 			manager.MissionResetPlayerTooMuchTimeNotPlaying (this);
-			Save ();
 		} else if (over > 0) {
 			data.timeLeft -= over;
 			Save ();
