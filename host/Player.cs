@@ -159,7 +159,6 @@ public static class Player
                 if (l.enabled && seen.Add(l)) Console.WriteLine(PathOf(l.transform) + ": " + (l.text ?? "").Replace("\n", "\\n"));
     }
 
-    // Stands for the player's car driving into (or out of) that object's trigger.
     // The finger's screen position for press and drag (x y after the path), as NGUI's UICamera keeps it.
     static void Touch(string[] w)
     {

@@ -12,22 +12,13 @@ public class A2Tests
     static string Do(string c) => GameSetup.Do(c);
     static T Live<T>() where T : Object => Object.FindObjectOfType<T>();
 
-    // A fresh start, past the first-run screen, in the main menu.
-    static void Menu()
-    {
-        GameSetup.FirstStart();
-        Do("wait 10");
-        Do("tap SceneLoadingTutorialController.CloseWindow");
-        Do("wait 1");
-    }
-
     static int Balance(CurrencyType c) => ManagerBilling.instance.GetBalance(c);
 
     // Job 1: each event goes to both back ends; the session counters are saved and read back by the next start.
     [Fact]
     public void AnalyticsEventsReachBothBackEndsAndSessionCountersSurvive()
     {
-        Menu();
+        GameSetup.Menu();
         var data = ManagerAnalitycs.instance.managerData;
         Assert.Equal(0, data.sessionNumber);
         string store = Do("tap GUIWdTopBar.OpenCreditStore");
@@ -60,7 +51,7 @@ public class A2Tests
     [Fact]
     public void CampaignAttributionSourceReachesAnalytics()
     {
-        Menu();
+        GameSetup.Menu();
         string sent = Do("message CampaignTracking campaignTrackingRequestCallbackInternal {\"source\":\"facebook\", \"medium\":\"cpc\"}");
         Assert.Contains("GameAnalytics: dimension02 = facebook", sent);
         Assert.Contains("Amplitude: user Atributtion=facebook", sent);
@@ -74,7 +65,7 @@ public class A2Tests
         Environment.SetEnvironmentVariable("GAME_PLAYER_ID", "player7");
         try
         {
-            Menu();
+            GameSetup.Menu();
             Assert.True(ManagerSocial.instance.IsPlayerLoged());
             Assert.Equal("player7", ManagerPlayerPrefs.instance.prefsData.idGooglePlay);
             Assert.Contains("ReportScore leaderboard1 60 -> True", Do("tap ManagerSocial.ReportScoreToLeaderboard1"));
@@ -115,7 +106,7 @@ public class A2Tests
     [Fact]
     public void RemindersScheduledOnPauseOnlyWhenNotificationsAreOn()
     {
-        Menu();
+        GameSetup.Menu();
         Do("pause"); // off by default
         Assert.Empty(NativeToolkit.Scheduled);
         Do("tap GUIWdTopBar.ShowSettings");
@@ -179,7 +170,7 @@ public class A2Tests
     [Fact]
     public void InGameMessagesQueueOnTheHud()
     {
-        Menu();
+        GameSetup.Menu();
         AwayFor(270); // the first free spin is ~20 s away
         Drive();
         Assert.False(ManagerRoulette.instance.isRouletteAvailable);
@@ -204,7 +195,7 @@ public class A2Tests
     [Fact]
     public void BannerInterstitialPacingAndRewardedVideoLimit()
     {
-        Menu();
+        GameSetup.Menu();
         Assert.True(HeyzapController.isBannerShown);
         Do("tap GUIControllerMainMenu.GoToGarage");
         Assert.False(HeyzapController.isBannerShown);
@@ -244,7 +235,7 @@ public class A2Tests
     [Fact]
     public void TutorialStepsShowOnceAndStayDone()
     {
-        Menu();
+        GameSetup.Menu();
         var tuto = ManagerTutorial.instance;
         Do("tap GUIControllerMainMenu.GoToGame");
         Do("wait 3");
@@ -303,7 +294,7 @@ public class A2Tests
     [Fact]
     public void CarNeededAndTicketTimerWindowsOpenWithTheirData()
     {
-        Menu();
+        GameSetup.Menu();
         Do("tap GUIWdTopBar.ShowChallenges");
         var board = Live<GUIPnChallengeMain>();
         var info = board.guiWdChallengePanelInfo;

@@ -13,29 +13,10 @@ public class BTests
     static string Label(string show, string path) => Do("show " + show).Split('\n').Select(l => l.Trim()).FirstOrDefault(l => l.Contains(path + ": "))?.Split(": ", 2)[1];
     static bool Open<T>() where T : Component => Object.FindObjectOfType<T>() != null;
 
-    // A first start, past the first-run screen, in the main menu.
-    static void FirstStart()
-    {
-        GameSetup.FirstStart();
-        Do("wait 10");
-        Do("tap SceneLoadingTutorialController.CloseWindow");
-        Do("wait 1");
-    }
-
-    // The player quits and comes back after the given time (the saved clock is set that far back), in the main menu.
-    static void AwayFor(double seconds)
-    {
-        Player.Quit();
-        CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetString(Application.bundleIdentifier + "_ManagerTime", DateTime.UtcNow.AddSeconds(-seconds).ToString());
-        PlayerPrefs.Save();
-        GameSetup.NextStart();
-        Do("wait 10");
-    }
-
     [Fact]
     public void EconomyDaosAnswerFromTheTables()
     {
-        FirstStart();
+        GameSetup.Menu();
         var e = EconomyManager.instance;
         Assert.Equal((5, 1200), (e.ticketsDAO.GetMaxTicketsHold(), e.ticketsDAO.GetTimeBetweenTickets()));
         Assert.Equal((50, 14400f), (e.gachaDAO.GetPrice().amount, e.gachaDAO.GetTimeBetweenItems()));
@@ -56,7 +37,7 @@ public class BTests
     [Fact]
     public void BalancesAreChargedOnlyWhenCoveredSavedAndShown()
     {
-        FirstStart();
+        GameSetup.Menu();
         Assert.Equal(("0", "5/5"), (Label("GUIWdCurrency", "wdHardCurrency/lbAmount"), Label("GUIWdCurrency", "wdTickets/lbAmount")));
         ManagerBilling.instance.Give(CurrencyType.HARD_CURRENCY, 60);
         ManagerBilling.instance.Give(CurrencyType.BLUE_PRINT_2, 3);
@@ -88,7 +69,7 @@ public class BTests
     [Fact]
     public void CreditStoreListsPacksStoreAnswersUnpaidVideoGivesGold()
     {
-        FirstStart();
+        GameSetup.Menu();
         Do("tap GUIWdTopBar.OpenCreditStore");
         Do("wait 1");
         Assert.Equal(("65", "1.99 USD"), (Label("GUIWdCreditStoreController", "btnMINI_PACK/lbAmount"), Label("GUIWdCreditStoreController", "btnMINI_PACK/lbPrice")));
@@ -106,7 +87,7 @@ public class BTests
     [Fact]
     public void PaidPackIsGivenAndRecorded()
     {
-        FirstStart();
+        GameSetup.Menu();
         Do("tap GUIWdTopBar.OpenCreditStore");
         Do("wait 1");
         Assert.True(Object.FindObjectOfType<GUIWdCreditStoreController>().lbNoAds.gameObject.activeSelf);
@@ -124,7 +105,7 @@ public class BTests
     [Fact]
     public void TicketsRegenerateUpToTheCapAndNoneLeftOffersTheRefill()
     {
-        FirstStart();
+        GameSetup.Menu();
         for (int i = 0; i < 5; i++) ManagerTickets.instance.UseTicket(() => { });
         Assert.Equal("0/5", Label("GUIWdCurrency", "wdTickets/lbAmount"));
         ManagerTickets.instance.UseTicket(() => throw new Exception("started without a ticket")); // none left: the not-enough window
@@ -140,10 +121,10 @@ public class BTests
         Assert.Equal(0, Balance(CurrencyType.TICKET_CURRENCY)); // a ticket spent from a full holder comes back after a period, not at once
         Assert.InRange(ManagerTickets.instance.chronoTickets.data.timeLeft, 1190, 1200);
 
-        AwayFor(2500); // two periods away
+        GameSetup.AwayFor(2500); // two periods away
         Assert.Equal(2, Balance(CurrencyType.TICKET_CURRENCY));
         Assert.Equal("2/5", Label("GUIWdCurrency", "wdTickets/lbAmount"));
-        AwayFor(86400);
+        GameSetup.AwayFor(86400);
         Assert.Equal(5, Balance(CurrencyType.TICKET_CURRENCY));
 
         Do("tap ManagerTime.LauncNewDay"); // a new day starts the unlimited-ticket period
@@ -161,9 +142,9 @@ public class BTests
     [Fact]
     public void DailyRouletteSpinsStopsOnTheWeightedPrizeAndGivesIt()
     {
-        FirstStart();
+        GameSetup.Menu();
         Assert.False(ManagerRoulette.instance.isRouletteAvailable);
-        AwayFor(300); // its first timer: it pops up by itself in the main menu
+        GameSetup.AwayFor(300); // its first timer: it pops up by itself in the main menu
         var ui = Object.FindObjectOfType<GUIWdRoulette>();
         Assert.True(ui.wdTirar.gameObject.activeSelf);
         Do("tap GUIWdRoulette.Tirar");
@@ -199,14 +180,14 @@ public class BTests
     [Fact]
     public void GachaFreeBoxOpensItsCardsAndGivesEachPrize()
     {
-        FirstStart();
+        GameSetup.Menu();
         Do("tap GUIWdTopBar.ShowGacha");
         var gacha = Object.FindObjectOfType<GachaController>();
         Assert.True(gacha.wdPayButton.gameObject.activeSelf);
         Do("tap GachaController.GachaFromMainButton"); // not free yet and no hard currency: the not-enough window
         Assert.True(Open<GUIWdNotifyHC>());
 
-        AwayFor(300);
+        GameSetup.AwayFor(300);
         Do("tap GUIWdTopBar.ShowGacha");
         Do("wait 0.5");
         gacha = Object.FindObjectOfType<GachaController>();
@@ -226,8 +207,8 @@ public class BTests
     [Fact]
     public void GachaEventNamesTheCardsThatAreGiven()
     {
-        FirstStart();
-        AwayFor(300);
+        GameSetup.Menu();
+        GameSetup.AwayFor(300);
         Do("tap GUIWdTopBar.ShowGacha");
         Do("wait 0.5");
         string log = Do("tap GachaController.GachaFromMainButton");
@@ -241,7 +222,7 @@ public class BTests
     [Fact]
     public void StarterPackThenRotatingBundlesCarOffersAndPackOffers()
     {
-        FirstStart();
+        GameSetup.Menu();
         Do("wait 1");
         Assert.Equal(("offer_starter", "70"), (Label("GUIPnOffer", "pnOffer/lbTitle"), Label("GUIPnOffer", "pnOffer/lbDiscount")));
         Assert.StartsWith("23:59:", Label("GUIPnOffer", "pnOffer/lbCrono"));
@@ -257,7 +238,7 @@ public class BTests
         Do("key Escape");
         Assert.False(Open<GUIPnPopUpOffer>());
 
-        AwayFor(86400 + 7200 + 60); // the starter period, then the wait, are over: a limited bundle and car offers
+        GameSetup.AwayFor(86400 + 7200 + 60); // the starter period, then the wait, are over: a limited bundle and car offers
         Do("wait 1");
         var bundle = ManagerBundle.instance.currentBundle;
         Assert.False(ManagerBundle.instance.data.isStarterPack);
@@ -288,7 +269,7 @@ public class BTests
     [Fact]
     public void PlayerProgressPanelOpensOnItsExplorationTab()
     {
-        FirstStart();
+        GameSetup.Menu();
         Do("tap UIRoot/PersistentElements/TopBar/btnPlayerProgress");
         var panel = Object.FindObjectOfType<GUIPnPlayerProgress>();
         Assert.True(ManagerRoulette.instance.isPlayerProgressOpened);
@@ -302,7 +283,7 @@ public class BTests
     [Fact]
     public void ThimblerigPanelDrawsEachOfTheChallengesThreePrizesOnce()
     {
-        FirstStart();
+        GameSetup.Menu();
         var prizes = Object.FindObjectsOfType<ChallengeInfo>().First().slotsThimblerig.GetRoulettePrizeList();
         Assert.Equal(3, prizes.Count(p => p != null && p.weight > 0));
         Do("tap GUIControllerMainMenu.AuxCartas");

@@ -29,10 +29,7 @@ public class CTests
     // The main menu of a first start, past the first-run screen; the garage when asked.
     static void Menu(bool garage = false)
     {
-        GameSetup.FirstStart();
-        Do("wait 10");
-        Do("tap SceneLoadingTutorialController.CloseWindow");
-        Do("wait 1");
+        GameSetup.Menu();
         if (garage) Do("tap GUIControllerMainMenu.GoToGarage");
     }
 
@@ -47,10 +44,8 @@ public class CTests
     // The player quits and comes back that many seconds later (the saved clock set back), in the garage.
     static void AwayFor(double seconds)
     {
-        Player.Quit();
-        CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetString(Application.bundleIdentifier + "_ManagerTime", DateTime.UtcNow.AddSeconds(-seconds).ToString());
-        PlayerPrefs.Save();
-        NextGarage();
+        GameSetup.AwayFor(seconds);
+        Do("tap GUIControllerMainMenu.GoToGarage");
     }
 
     // Job 1: owned car 1 with level, trunk and upgrade price; locked cars with their prices; the arrows wrap; a locked car shown is not saved.

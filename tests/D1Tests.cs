@@ -16,15 +16,6 @@ public class D1Tests
     const string Board = "UIRoot/PersistentElements/TopBar/pnChallengeMain/";
     const string Gui = "UIRoot2Game/ChallengeGUI(Clone)/";
 
-    // The main menu on a first start, past the first-run screen.
-    static void Menu()
-    {
-        GameSetup.FirstStart();
-        Do("wait 10");
-        Do("tap SceneLoadingTutorialController.CloseWindow");
-        Do("wait 1");
-    }
-
     // From the main menu into 2Game (first-game tip closed).
     static void Drive()
     {
@@ -52,7 +43,7 @@ public class D1Tests
     // From the main menu's challenge board, that kind's row and its start (a ticket paid): 2Game loads on the challenge's welcome panel.
     static ChallengeInfo Play(ChallengeType type, bool firstStart = true)
     {
-        if (firstStart) Menu();
+        if (firstStart) GameSetup.Menu();
         int row = Offered(type), tickets = Tickets;
         Do("tap GUIWdTopBar.ShowChallenges");
         Do($"tap {Board}challenge{row + 1}");
@@ -97,7 +88,7 @@ public class D1Tests
     [Fact]
     public void RotationDrawsAndIsReadBack()
     {
-        Menu();
+        GameSetup.Menu();
         var d = Chrono.managerData;
         Assert.Equal(5, d.challengeIds.Distinct().Count());
         Assert.Equal(new[] { -1, -1, 1 }, d.carIds.Take(3));
@@ -167,7 +158,7 @@ public class D1Tests
         System.Environment.SetEnvironmentVariable("GAME_PLAYER_ID", "p1");
         try
         {
-            Menu();
+            GameSetup.Menu();
             while (Chrono.managerData.challengeIds[Offered(ChallengeType.Sprint)] != "Sprint_1") Do("tap ManagerChallengeChronometer.AddTime 3600");
             var info = Play(ChallengeType.Sprint, false);
             const string Pick = "UIRoot2Game/Camera/pnThimblerig/";
@@ -321,7 +312,7 @@ public class D1Tests
     [Fact]
     public void CardOpensMappedLeaderboard()
     {
-        Menu();
+        GameSetup.Menu();
         while (!Enumerable.Range(1, 4).Any(c => Singleton<ManagerChallenge>.instance.FindChallengeInfoByCluster(c)?.leaderboards == true))
             Do("tap ManagerChallengeChronometer.AddTime 3600");
         Drive();
@@ -341,7 +332,7 @@ public class D1Tests
     [Fact]
     public void StartFromMapAndFromEntryPoint()
     {
-        Menu();
+        GameSetup.Menu();
         int c = Marker();
         var info = Singleton<ManagerChallenge>.instance.FindChallengeInfoByCluster(c);
         Do("tap GUIControllerMainMenu.GoToGarage");
@@ -384,7 +375,7 @@ public class D1Tests
     [Fact]
     public void LockedCarOrNoTicketStopsTheStart()
     {
-        Menu();
+        GameSetup.Menu();
         int locked = System.Array.FindIndex(Chrono.managerData.carIds, id => id > 1);
         Do("tap GUIWdTopBar.ShowChallenges");
         Do($"tap {Board}challenge{locked + 1}");
@@ -418,7 +409,7 @@ public class D1Tests
     [Fact]
     public void FreeRoamStuntsFeedMissionsOutsideChallenges()
     {
-        Menu();
+        GameSetup.Menu();
         int c = Marker();
         Drive();
         var mission = Singleton<MissionsManager>.instance.slot1;
@@ -445,7 +436,7 @@ public class D1Tests
     [Fact]
     public void TicketPickupsSpawnOnTheirTimer()
     {
-        Menu();
+        GameSetup.Menu();
         Drive();
         var spawn = Object.FindObjectOfType<DRATAVIO.ChallengeTicketsSpawnLogic>();
         Assert.Single(spawn.challengeTicketsPosition, p => p.activeSelf);

@@ -15,15 +15,6 @@ public class D2Tests
     static int Hard => Singleton<ManagerBilling>.instance.GetBalance(CurrencyType.HARD_CURRENCY);
     static bool Badge => GUIWdTopBar.instance.wdMissionsNotification.gameObject.activeSelf;
 
-    // The main menu of a first start, past the first-run screen.
-    static void Menu()
-    {
-        GameSetup.FirstStart();
-        Do("wait 10");
-        Do("tap SceneLoadingTutorialController.CloseWindow");
-        Do("wait 1");
-    }
-
     // Slots 1..3 given these missions (IN_PROGRESS) with the game's own testing method, as its testing panel does.
     static void Give(params MissionType[] types)
     {
@@ -46,7 +37,7 @@ public class D2Tests
     [Fact]
     public void SlotsFilledFromEconomySurviveRestart()
     {
-        Menu();
+        GameSetup.Menu();
         var ids = Slots.Select(s => s.data.missionId).ToArray();
         Assert.Equal(3, ids.Distinct().Count());
         foreach (var s in Slots)
@@ -74,7 +65,7 @@ public class D2Tests
     public void GameEventsRecordProgressUntilTheSlotCompletes()
     {
         const string paint = "UIRootWorkshop/pnWorkshopCarpainting/";
-        Menu();
+        GameSetup.Menu();
         Give(MissionType.CUSTOMIZE_CAR, MissionType.PHOTO_COUNTER, MissionType.BULLEYE_COUNT);
         Do("tap GUIControllerMainMenu.GoToGarage");
         Do("tap GUIControllerGarage.GoToWorkshop");
@@ -125,7 +116,7 @@ public class D2Tests
     [Fact]
     public void PanelClaimsClaimTwiceAndSkips()
     {
-        Menu();
+        GameSetup.Menu();
         Give(MissionType.DRIVEN_DISTANCE, MissionType.DRIFT_DISTANCE, MissionType.JUMP_TRUCK);
         Do("tap MissionRecorder.UpdateDriveDistanceMissions 5000");
         Do("tap MissionRecorder.UpdateDriftDistanceMissions 500");
@@ -162,7 +153,7 @@ public class D2Tests
     [Fact]
     public void TimersReplaceMissionsAndOnlyRunningOnesCount()
     {
-        Menu();
+        GameSetup.Menu();
         Give(MissionType.DRIVEN_DISTANCE, MissionType.DRIFT_DISTANCE, MissionType.JUMP_TRUCK);
         var old = MM.slot1.mission;
         MM.slot1.data.timeLeft = 1;
@@ -203,7 +194,7 @@ public class D2Tests
         Environment.SetEnvironmentVariable("GAME_TIME_SERVER", "127.0.0.2");
         try
         {
-            Menu();
+            GameSetup.Menu();
             Assert.False(ManagerTime.instance.isInternetAvailable);
             Give(MissionType.DRIVEN_DISTANCE, MissionType.DRIFT_DISTANCE, MissionType.JUMP_TRUCK);
             double left = MM.slot3.data.timeLeft;
@@ -230,7 +221,7 @@ public class D2Tests
     [Fact]
     public void HudSlotsFollowTheSlotsAndOpenThePanel()
     {
-        Menu();
+        GameSetup.Menu();
         Give(MissionType.JUMP_TRUCK, MissionType.DRIVEN_DISTANCE, MissionType.DRIFT_DISTANCE);
         DriveFromPanel();
         Assert.Equal("ic_mission_jump_truck", Hud(1));
@@ -257,7 +248,7 @@ public class D2Tests
     [Fact]
     public void PanelDriveAndGarageButtons()
     {
-        Menu();
+        GameSetup.Menu();
         Do("tap GUIControllerMainMenu.GoToGarage");
         Do("tap GUIControllerGarage.NextCar");
         Assert.False(Singleton<ManagerCarLoader>.instance.selectedCarInfo.IsUnlock());

@@ -13,10 +13,7 @@ public class E1Tests
     // A fresh start past the first-run screen, in the garage (or driving, from the main menu's drive button).
     static void Start(string to)
     {
-        GameSetup.FirstStart();
-        GameSetup.Do("wait 10");
-        GameSetup.Do("tap SceneLoadingTutorialController.CloseWindow");
-        GameSetup.Do("wait 1");
+        GameSetup.Menu();
         GameSetup.Do(to == "garage" ? "tap GUIControllerMainMenu.GoToGarage" : "tap GUIControllerMainMenu.GoToGame");
         GameSetup.Do(to == "garage" ? "wait 1" : "wait 3");
         if (to != "game") return;

@@ -28,6 +28,25 @@ public static class GameSetup
         Start();
     }
 
+    // A first start, past the first-run screen, in the main menu.
+    public static void Menu()
+    {
+        FirstStart();
+        Do("wait 10");
+        Do("tap SceneLoadingTutorialController.CloseWindow");
+        Do("wait 1");
+    }
+
+    // The player quits and comes back after that many seconds (the saved clock set back), in the main menu.
+    public static void AwayFor(double seconds)
+    {
+        Player.Quit();
+        CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetString(Application.bundleIdentifier + "_ManagerTime", DateTime.UtcNow.AddSeconds(-seconds).ToString());
+        PlayerPrefs.Save();
+        NextStart();
+        Do("wait 10");
+    }
+
     // A start as a new process would have it: nothing live, statics as first set, prefs read from the file.
     static void Start()
     {

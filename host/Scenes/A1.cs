@@ -70,7 +70,7 @@ public static partial class Scenes
         var c = go.GetComponent<SceneLoadingTutorialController>();
         c.GUILoadingTutorial = Add<UIWidget>(go, "GUILoadingTutorial");
         c.wdPlayButton = Add<UIWidget>(go, "wdPlayButton");
-        c.wdPlayButton.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(c, "CloseWindow"));
+        Tap(c.wdPlayButton, c, "CloseWindow");
         c.wdLoading = Add<UIWidget>(go, "wdLoading");
         c.wdMsgLoadingContainer = Add<UIWidget>(go, "wdMsgLoadingContainer");
         c.lbLoadPercentage = Add<UILabel>(c.wdLoading.gameObject, "lbLoadPercentage");
@@ -120,16 +120,16 @@ public static partial class Scenes
         var c = Add<GUIWdPlayerSettingsCarCamera>(pn, "CarCamera");
         c.guiWdToggleElements = new[] { CarCamera.BACK_CAMERA, CarCamera.INNER_CAMERA }.Select(v => { var t = A1Toggle<GUIWdToggleCarCamera>(c, v.ToString(), 2); t.carCamera = v; return t; }).ToArray();
         var cloud = Add<GUIWdPlayerSettingsCloudSystem>(pn, "Cloud");
-        cloud.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(cloud, "ConnectToCloudSystem"));
+        Tap(cloud, cloud, "ConnectToCloudSystem");
         cloud.guiWdPlayerSettingsLeaderboards = Add<GUIWdPlayerSettingsLeaderboards>(pn, "Leaderboards");
-        cloud.guiWdPlayerSettingsLeaderboards.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(cloud.guiWdPlayerSettingsLeaderboards, "ShowLedearBoards"));
+        Tap(cloud.guiWdPlayerSettingsLeaderboards, cloud.guiWdPlayerSettingsLeaderboards, "ShowLedearBoards");
         Add<GUIWdLanguageButton>(pn, "Language");
         foreach (AudioGroup g in Enum.GetValues(typeof(AudioGroup)))
         {
             // Each mute button stands before its slider, so it is awake when the slider's first saved value refreshes it.
             var mute = Add<MuteGroupButton>(pn, "Mute" + g);
             mute.audioGroup = g;
-            mute.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(mute, "SetMute"));
+            Tap(mute, mute, "SetMute");
             var slider = Add<UISlider>(pn, "Volume" + g);
             var vs = slider.gameObject.AddComponent<VolumeSlider>();
             vs.audioGroup = g;
@@ -155,8 +155,7 @@ public static partial class Scenes
         (go.GetComponent<BoxCollider>().isTrigger, go.transform.position) = (true, at.position);
         var door = go.GetComponent<GoToSceneInGame>();
         door.mainScene = scene;
-        door.spawnPointReference = new GameObject("spawnPoint").transform;
-        door.spawnPointReference.SetParent(go.transform, false);
+        door.spawnPointReference = Child(go, "spawnPoint").transform;
         door.spawnPointReference.position = at.spawnPoint;
         return go.GetComponent<T>();
     }

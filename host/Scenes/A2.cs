@@ -62,14 +62,14 @@ public static partial class Scenes
         }
         foreach (var bar in EngineLoop.AllLiveObjects().SelectMany(g => g.GetComponents<GUIWdTopBar>()).Where(b => b.pnSettings != null))
         {
-            var n = Child(bar.pnSettings.gameObject, "wdNotifications", true).AddComponent<GUIWdEnableNotificationButton>();
-            n.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(n, "NotificationClick"));
-            n.pnDisableNotifications = Child(n.gameObject, "pnDisableNotifications", false).AddComponent<UIPanel>();
+            var n = Add<GUIWdEnableNotificationButton>(bar.pnSettings.gameObject, "wdNotifications");
+            Tap(n, n, "NotificationClick");
+            n.pnDisableNotifications = Add<UIPanel>(n.gameObject, "pnDisableNotifications", false);
             var pn = n.pnDisableNotifications.gameObject;
-            var confirm = Child(pn, "ConfirmButton", true).AddComponent<UIButton>();
+            var confirm = Add<UIButton>(pn, "ConfirmButton");
             confirm.onClick.Add(new EventDelegate(n, "DisableNotifications"));
             // Confirm and Cancel each close the panel.
-            foreach (var b in new[] { confirm, Child(pn, "CancelButton", true).AddComponent<UIButton>() }) b.onClick.Add(new EventDelegate(() => NGUITools.SetActive(pn, false)));
+            foreach (var b in new[] { confirm, Add<UIButton>(pn, "CancelButton") }) b.onClick.Add(new EventDelegate(() => NGUITools.SetActive(pn, false)));
         }
     }
 
@@ -79,13 +79,13 @@ public static partial class Scenes
     {
         Root("GameNotificationManager", typeof(GameNotificationManager));
         var hud = UnityEngine.Object.FindObjectOfType<GUIWdHUD>().gameObject;
-        var trunk = Child(hud, "wdCarTrunkGame", true).AddComponent<GUIWdCarTrunkGame>();
-        trunk.trungGamePopUp = Child(trunk.gameObject, "trungGamePopUp", false).AddComponent<UIPanel>();
+        var trunk = Add<GUIWdCarTrunkGame>(hud, "wdCarTrunkGame");
+        trunk.trungGamePopUp = Add<UIPanel>(trunk.gameObject, "trungGamePopUp", false);
     }
 
     static TutorialStepInfoMessage A2Step(ManagerTutorial tuto, string id, Type panel)
     {
-        var step = Child(tuto.gameObject, id, true).AddComponent<TutorialStepInfoMessage>();
+        var step = Add<TutorialStepInfoMessage>(tuto.gameObject, id);
         step.id = id;
         step.pnInfoMessage = Prefab("pn" + id, panel);
         return step;

@@ -74,24 +74,17 @@ public static partial class Scenes
     static void BMainMenu()
     {
         var root = SceneManager.GetSceneByName("1MainMenu").GetRootGameObjects().Select(r => r.GetComponent<UIRoot>()).FirstOrDefault(r => r != null);
-        if (root != null && root.GetComponent<UIRootController>() == null) root.gameObject.AddComponent<UIRootController>();
+        if (root.GetComponent<UIRootController>() == null) root.gameObject.AddComponent<UIRootController>();
         // _lastUIRoot is the root it hides (the persistent one), else the wiring would give it a UIRoot of its own.
-        if (root != null) root.GetComponent<UIRootController>()._lastUIRoot = UnityEngine.Object.FindObjectsOfType<UIRoot>().FirstOrDefault(r => r != root);
-        var bar = root == null ? null : (Component)root.GetComponentInChildren<GUIWdTopBar>(true) ?? root;
-        GameObject Child(string name, params Type[] types)
-        {
-            var go = new GameObject(name);
-            if (bar != null) go.transform.SetParent(bar.transform, false);
-            foreach (var t in types) go.AddComponent(t);
-            return go;
-        }
-        Child("wdHardCurrency", typeof(GUIWdCurrency)).GetComponent<GUIWdCurrency>().guiAudioClip = GUIAudioClip.None;
-        var tickets = Child("wdTickets", typeof(GUIWdCurrency)).GetComponent<GUIWdCurrency>();
+        root.GetComponent<UIRootController>()._lastUIRoot = UnityEngine.Object.FindObjectsOfType<UIRoot>().FirstOrDefault(r => r != root);
+        var bar = (Component)root.GetComponentInChildren<GUIWdTopBar>(true) ?? root;
+        Add<GUIWdCurrency>(bar, "wdHardCurrency").guiAudioClip = GUIAudioClip.None;
+        var tickets = Add<GUIWdCurrency>(bar, "wdTickets");
         tickets.currencyType = CurrencyType.TICKET_CURRENCY;
         tickets.guiAudioClip = GUIAudioClip.None;
         // The offer panel opens its pop-up on a tap; the pop-up's buy button, and the bundle's parts under the bundle view.
-        var offerPanel = Child("pnOffer", typeof(GUIPnOffer), typeof(UIButton)).GetComponent<GUIPnOffer>();
-        offerPanel.GetComponent<UIButton>().onClick.Add(new EventDelegate(offerPanel, "ShowPopUp"));
+        var offerPanel = Add<GUIPnOffer>(bar, "pnOffer");
+        Tap(offerPanel, offerPanel, "ShowPopUp");
         offerPanel.pnPopUpCurrentOffert = BPrefab("pnPopUpCurrentOffert", typeof(GUIPnPopUpOffer));
         var popUp = offerPanel.pnPopUpCurrentOffert.GetComponent<GUIPnPopUpOffer>();
         foreach (Component c in new Component[] { popUp.spBluePrint, popUp.lbBluePrintAmount, popUp.lbSoftAmount, popUp.lbDiscount }) c.transform.SetParent(popUp.wdBundle.transform, false);
@@ -99,18 +92,14 @@ public static partial class Scenes
         var buy = EngineLoop.NewPrefab("btnBuy");
         buy.transform.SetParent(popUp.transform, false);
         buy.AddComponent<UIButton>().onClick.Add(new EventDelegate(popUp, "Buy"));
-        Child("DailyRewardsButton", typeof(DailyRewardsButton));
+        Add<DailyRewardsButton>(bar, "DailyRewardsButton");
         // The player-progress panel (its tabs are wired after the build) and the top-bar button that shows it.
-        var progress = Child("pnPlayerProgress");
-        progress.SetActive(false);
-        progress.AddComponent<GUIPnPlayerProgress>();
-        Child("btnPlayerProgress", typeof(UIButton)).GetComponent<UIButton>().onClick.Add(new EventDelegate(() => NGUITools.SetActive(progress, true)));
+        var progress = Add<GUIPnPlayerProgress>(bar, "pnPlayerProgress", false);
+        Add<UIButton>(bar, "btnPlayerProgress").onClick.Add(new EventDelegate(() => NGUITools.SetActive(progress.gameObject, true)));
         // The panel's three tab buttons (cars, daily tasks, exploration) on its progress window.
         foreach (var (name, tab) in new (string, Action<GUIWdProgress>)[] { ("btnCarProgress", w => w.ShowCarProgress()), ("btnDailyProgress", w => w.ShowDailyProgress()), ("btnExplorationProgress", w => w.ShowExplorationProgress()) })
         {
-            var b = new GameObject(name);
-            b.transform.SetParent(progress.transform, false);
-            b.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => tab(progress.GetComponent<GUIPnPlayerProgress>().guiWdProgress)));
+            Add<UIButton>(progress, name).onClick.Add(new EventDelegate(() => tab(progress.guiWdProgress)));
         }
     }
 

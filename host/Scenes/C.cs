@@ -149,8 +149,14 @@ public static partial class Scenes
         var requirements = (garage.wdUpgradeableCarRequirementsParent = Add<UIWidget>(upgradeable, "wdUpgradeableCarRequirementsParent")).gameObject;
         garage.wdUpgradeableRequirement = CRequirements(garage.gridUpgradeableRequirement = Add<UIGrid>(requirements, "gridUpgradeableRequirement"));
 
-        // The top bar; the panels it opens start hidden (areas A1, D1, D2 fill theirs), and the map controller is null until the map's own registers.
-        var bar = Add<GUIWdTopBar>(menu.PersistentElements, "TopBar");
+        CTopBar(menu.PersistentElements);
+    }
+
+    // The top bar (here and in 2Game's pause); the panels it opens start hidden (areas A1, D1, D2 fill theirs), and the map controller is an idle
+    // stand-in until the map's own registers.
+    static void CTopBar(GameObject persistent)
+    {
+        var bar = Add<GUIWdTopBar>(persistent, "TopBar");
         bar.gameObject.AddComponent<TweenAlpha>().enabled = false;
         (bar.wdSettings = Add<UIWidget>(bar.gameObject, "wdSettings")).gameObject.AddComponent<GUITopBarButtonColors>();
         (bar.pnSettings, bar.pnMissions) = (Add<UIPanel>(bar.gameObject, "pnSettings", false), Add<UIPanel>(bar.gameObject, "pnMissions", false));

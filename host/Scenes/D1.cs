@@ -15,7 +15,7 @@ public static partial class Scenes
         var mc = Root("ManagerChallenge").AddComponent<ManagerChallenge>();
         (mc.sprintChallengeInfo, mc.radarChallengeInfo, mc.searchChallengeInfo, mc.gymkhanaChallengeInfo) = (new(), new(), new(), new());
         (mc.challenges, mc.challengesDebug) = (new(), new());
-        mc.startChallengePanel = Child(mc, "startChallengePanel", false).AddComponent<EntryPointGUILogic>(); // 2Game's own panel replaces it
+        mc.startChallengePanel = Add<EntryPointGUILogic>(mc, "startChallengePanel", false); // 2Game's own panel replaces it
         for (int id = 1; id <= 8; id++)
         {
             var type = (ChallengeType)(id <= 4 ? id - 1 : 8 - id);
@@ -41,13 +41,13 @@ public static partial class Scenes
     {
         foreach (var bar in EngineLoop.AllLiveObjects().SelectMany(g => g.GetComponents<GUIWdTopBar>()).Where(b => b.pnChallengeMain == null).ToList())
         {
-            var board = bar.pnChallengeMain = Child(bar, "pnChallengeMain", false).AddComponent<GUIPnChallengeMain>();
-            board.challengesArray = Enumerable.Range(1, 5).Select(i => Child(board, "challenge" + i, true).AddComponent<GUIWdChallengeMain>()).ToArray();
-            foreach (var row in board.challengesArray) row.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(row, "ChallengeSelected"));
+            var board = bar.pnChallengeMain = Add<GUIPnChallengeMain>(bar, "pnChallengeMain", false);
+            board.challengesArray = Enumerable.Range(1, 5).Select(i => Add<GUIWdChallengeMain>(board, "challenge" + i)).ToArray();
+            foreach (var row in board.challengesArray) Tap(row, row, "ChallengeSelected");
             board.wdBuyTicketsButton = Button(board.gameObject, "wdBuyTicketsButton", board, "RefillTickets");
-            var info = board.guiWdChallengePanelInfo = Child(board, "guiWdChallengePanelInfo", true).AddComponent<GUIWdChallengePanelInfo>();
+            var info = board.guiWdChallengePanelInfo = Add<GUIWdChallengePanelInfo>(board, "guiWdChallengePanelInfo");
             info.wdStartOn = Button(info.gameObject, "wdStartOn", info, "Play");
-            info.guiWdInfoReward = Enumerable.Range(1, 3).Select(i => Child(info, "reward" + i, true).AddComponent<GUIWdInfoReward>()).ToArray();
+            info.guiWdInfoReward = Enumerable.Range(1, 3).Select(i => Add<GUIWdInfoReward>(info, "reward" + i)).ToArray();
         }
     }
 
@@ -55,18 +55,18 @@ public static partial class Scenes
     [Builds("2Game", Order = 50)]
     static void D1Game()
     {
-        var logic = Child(Object.FindObjectOfType<GUIControllerGame>(), "EntryPointGUI", true).AddComponent<EntryPointGUILogic>();
-        var card = logic.GUIChallengeEntry = Child(logic, "GUIChallengeEntry", true).AddComponent<GUIWdChallengeEntryInfo>();
-        var wd = card.wdChallengeEntryInfo = Child(card, "wdChallengeEntryInfo", false).AddComponent<UIWidget>();
+        var logic = Add<EntryPointGUILogic>(Object.FindObjectOfType<GUIControllerGame>(), "EntryPointGUI");
+        var card = logic.GUIChallengeEntry = Add<GUIWdChallengeEntryInfo>(logic, "GUIChallengeEntry");
+        var wd = card.wdChallengeEntryInfo = Add<UIWidget>(card, "wdChallengeEntryInfo", false);
         wd.alpha = 0;
         var fade = wd.gameObject.AddComponent<TweenAlpha>();
         (fade.from, fade.to, fade.duration, fade.enabled) = (0, 1, 0.3f, false);
         fade.onFinished.Add(new EventDelegate(card, "StartChallengePanelInactive"));
-        (card.lbChallengeName, card.lbTicketsAmount, card.icTickets) = (D1Label(wd.gameObject, "lbChallengeName"), D1Label(wd.gameObject, "lbTicketsAmount"), D1Label(wd.gameObject, "icTickets"));
-        (card.lbBestScore, card.lbMaxScoreTitle) = (D1Label(wd.gameObject, "lbBestScore"), D1Label(wd.gameObject, "lbMaxScoreTitle"));
+        (card.lbChallengeName, card.lbTicketsAmount, card.icTickets) = (Add<UILabel>(wd.gameObject, "lbChallengeName"), Add<UILabel>(wd.gameObject, "lbTicketsAmount"), Add<UILabel>(wd.gameObject, "icTickets"));
+        (card.lbBestScore, card.lbMaxScoreTitle) = (Add<UILabel>(wd.gameObject, "lbBestScore"), Add<UILabel>(wd.gameObject, "lbMaxScoreTitle"));
         logic.lbMaxScore = card.lbMaxScoreTitle;
-        card.guiWdInfoReward = Enumerable.Range(1, 3).Select(i => Child(wd, "reward" + i, true).AddComponent<GUIWdInfoReward>()).ToArray();
-        foreach (string m in new[] { "PlayChallengeButton", "CloseChallengeButton", "ShowCurrentLeaderBoards" }) D1Button(wd.gameObject, m, card, m);
+        card.guiWdInfoReward = Enumerable.Range(1, 3).Select(i => Add<GUIWdInfoReward>(wd, "reward" + i)).ToArray();
+        foreach (string m in new[] { "PlayChallengeButton", "CloseChallengeButton", "ShowCurrentLeaderBoards" }) Tap(Add<UIButton>(wd.gameObject, m), card, m);
     }
 
     // 2Game's world (loaded once the UI is up): a marker per cluster at its map point, with its label over it and the trigger that opens the
@@ -77,7 +77,7 @@ public static partial class Scenes
         var label = EngineLoop.NewPrefab("EntryPoint2DElement");
         label.AddComponent<Reposition2DElementOnWorldPosition>();
         var el = label.AddComponent<GUIChallangeEntryPoint2DElement>();
-        (el.icChallenge, el.lbChallengeName, el.lbBestScore) = (D1Label(label, "icChallenge"), D1Label(label, "lbChallengeName"), D1Label(label, "lbBestScore"));
+        (el.icChallenge, el.lbChallengeName, el.lbBestScore) = (Add<UILabel>(label, "icChallenge"), Add<UILabel>(label, "lbChallengeName"), Add<UILabel>(label, "lbBestScore"));
         foreach (var poi in Object.FindObjectOfType<ManagerPOIInfo>().poisMap.poisChallengeInfo)
         {
             var entry = Root("EntryPoint" + poi.cluster, typeof(MeshRenderer), typeof(EntryPointBehaviour)).GetComponent<EntryPointBehaviour>();
@@ -100,7 +100,7 @@ public static partial class Scenes
         var ch = Root("Challenge").AddComponent<T>();
         ch.startPoint = Child(ch, "StartPoint", true).transform;
         ch.startPoint.position = new Vector3(0, 0, 500);
-        ch.chronometer = Child(ch, "Chronometer", true).AddComponent<CountDownTimer>();
+        ch.chronometer = Add<CountDownTimer>(ch, "Chronometer");
         gui = D1Gui();
         return ch;
     }
@@ -177,7 +177,7 @@ public static partial class Scenes
         var go = Child(ch, name, true);
         go.transform.position = new Vector3(0, 0, 500 + 100 * i);
         visuals = Child(go.transform, "visuals", true);
-        Child(go.transform, "Trigger", true).AddComponent<BoxCollider>().isTrigger = true;
+        Add<BoxCollider>(go, "Trigger").isTrigger = true;
         return go;
     }
 
@@ -189,12 +189,12 @@ public static partial class Scenes
         c.guiControllerGame = Object.FindObjectOfType<GUIControllerGame>();
         var start = D1Panel<GUIPnStartChallenge>(c, "pnStartChallenge", out c.pnStartChallenge);
         start.challenge = c;
-        D1Button(start.gameObject, "StartCountDown", start, "StartCountDown");
+        Tap(Add<UIButton>(start.gameObject, "StartCountDown"), start, "StartCountDown");
         var count = D1Panel<Gui_ChallengeCountDown>(c, "pnCountDown", out c.pnCountDown);
-        (count.challenge, count.countDownLabel) = (c, D1Label(count.gameObject, "countDownLabel"));
+        (count.challenge, count.countDownLabel) = (c, Add<UILabel>(count.gameObject, "countDownLabel"));
         var pause = D1Panel<GUIPnChallengePausePanel>(c, "pnChallengePause", out c.pnChallengePause);
         (pause.guiChallenge, pause.gUI_ChallengeController) = (c, c);
-        foreach (string m in new[] { "ContinueButton", "RetryButtonBeforeFinish", "ExitButton" }) D1Button(pause.gameObject, m, pause, m);
+        foreach (string m in new[] { "ContinueButton", "RetryButtonBeforeFinish", "ExitButton" }) Tap(Add<UIButton>(pause.gameObject, m), pause, m);
         foreach (bool win in new[] { true, false })
         {
             var fin = D1Panel<GUIPnChallengeFinish>(c, win ? "pnChallengeWin" : "pnChallengeLose", out var pn);
@@ -207,27 +207,27 @@ public static partial class Scenes
             fin.wdGymkanaScores = skills.AddComponent<UIWidget>();
             (fin.wdSpeed, fin.wdDrift, fin.wdJump) = (D1Skill(skills, "wdSpeed"), D1Skill(skills, "wdDrift"), D1Skill(skills, "wdJump"));
             (fin.wdScratch, fin.wdDestruction, fin.wdSpin) = (D1Skill(skills, "wdScratch"), D1Skill(skills, "wdDestruction"), D1Skill(skills, "wdSpin"));
-            fin.wdSearchScores = Child(fin, "wdSearchScores", false).AddComponent<UIWidget>();
-            (fin.lbTargets, fin.lbTraps) = (D1Label(fin.wdSearchScores.gameObject, "lbTargets"), D1Label(fin.wdSearchScores.gameObject, "lbTraps"));
-            foreach (string m in new[] { "Retry", "ExitChallenge" }) D1Button(fin.gameObject, m, fin, m);
+            fin.wdSearchScores = Add<UIWidget>(fin, "wdSearchScores", false);
+            (fin.lbTargets, fin.lbTraps) = (Add<UILabel>(fin.wdSearchScores.gameObject, "lbTargets"), Add<UILabel>(fin.wdSearchScores.gameObject, "lbTraps"));
+            foreach (string m in new[] { "Retry", "ExitChallenge" }) Tap(Add<UIButton>(fin.gameObject, m), fin, m);
         }
-        var sprint = c.guiChallengeSprint = Child(c, "GUI_ChallengeSprint", true).AddComponent<GUI_ChallengeSprint>();
-        sprint.pnSprint = Child(c, "pnSprint", false).AddComponent<UIPanel>();
-        (sprint.labelChronometer, sprint.labelChronometerTotalTime) = (D1Label(sprint.pnSprint.gameObject, "labelChronometer"), D1Label(sprint.pnSprint.gameObject, "labelChronometerTotalTime"));
-        (sprint.partialSpeedGrid, sprint.partialSpeedEntry) = (Child(sprint.pnSprint, "partialSpeedGrid", true).AddComponent<UIGrid>(), D1Entry<GUIWdSprintTrack>("partialSpeedEntry"));
-        var radar = c.guiChallengeRadar = Child(c, "GUI_ChallengeRadar", true).AddComponent<GUI_ChallengeRadar>();
-        radar.pnRadar = Child(c, "pnRadar", false).AddComponent<UIPanel>();
-        (radar.labelChronometer, radar.minimunScore, radar.currentAverageSpeed) = (D1Label(radar.pnRadar.gameObject, "labelChronometer"), D1Label(radar.pnRadar.gameObject, "minimunScore"), D1Label(radar.pnRadar.gameObject, "currentAverageSpeed"));
-        (radar.partialSpeedGrid, radar.partialSpeedEntry) = (Child(radar.pnRadar, "partialSpeedGrid", true).AddComponent<UIGrid>(), D1Entry<GUIWdRadarPartialScores>("partialSpeedEntry"));
-        var search = c.guiChallengeSearch = Child(c, "GUI_ChallengeSearch", true).AddComponent<GUI_ChallengeSearch>();
-        search.pnSearch = Child(c, "pnSearch", false).AddComponent<UIPanel>();
-        search.gUIPnSearch = Child(search.pnSearch, "gUIPnSearch", true).AddComponent<GUIPnSearch>();
+        var sprint = c.guiChallengeSprint = Add<GUI_ChallengeSprint>(c, "GUI_ChallengeSprint");
+        sprint.pnSprint = Add<UIPanel>(c, "pnSprint", false);
+        (sprint.labelChronometer, sprint.labelChronometerTotalTime) = (Add<UILabel>(sprint.pnSprint.gameObject, "labelChronometer"), Add<UILabel>(sprint.pnSprint.gameObject, "labelChronometerTotalTime"));
+        (sprint.partialSpeedGrid, sprint.partialSpeedEntry) = (Add<UIGrid>(sprint.pnSprint, "partialSpeedGrid"), D1Entry<GUIWdSprintTrack>("partialSpeedEntry"));
+        var radar = c.guiChallengeRadar = Add<GUI_ChallengeRadar>(c, "GUI_ChallengeRadar");
+        radar.pnRadar = Add<UIPanel>(c, "pnRadar", false);
+        (radar.labelChronometer, radar.minimunScore, radar.currentAverageSpeed) = (Add<UILabel>(radar.pnRadar.gameObject, "labelChronometer"), Add<UILabel>(radar.pnRadar.gameObject, "minimunScore"), Add<UILabel>(radar.pnRadar.gameObject, "currentAverageSpeed"));
+        (radar.partialSpeedGrid, radar.partialSpeedEntry) = (Add<UIGrid>(radar.pnRadar, "partialSpeedGrid"), D1Entry<GUIWdRadarPartialScores>("partialSpeedEntry"));
+        var search = c.guiChallengeSearch = Add<GUI_ChallengeSearch>(c, "GUI_ChallengeSearch");
+        search.pnSearch = Add<UIPanel>(c, "pnSearch", false);
+        search.gUIPnSearch = Add<GUIPnSearch>(search.pnSearch, "gUIPnSearch");
         search.gUIPnSearch.partialScoreEntry = D1Entry<GUIWdSearchPartialScore>("partialScoreEntry");
-        var gym = c.guiChallengeGymkana = Child(c, "GUI_ChallengeGymkana", true).AddComponent<GUI_ChallengeGymkana>();
-        gym.pnGymkana = Child(c, "pnGymkana", false).AddComponent<UIPanel>();
-        gym.gUIPnGhymkhana = Child(gym.pnGymkana, "gUIPnGhymkhana", true).AddComponent<GUIPnGhymkhana>();
+        var gym = c.guiChallengeGymkana = Add<GUI_ChallengeGymkana>(c, "GUI_ChallengeGymkana");
+        gym.pnGymkana = Add<UIPanel>(c, "pnGymkana", false);
+        gym.gUIPnGhymkhana = Add<GUIPnGhymkhana>(gym.pnGymkana, "gUIPnGhymkhana");
         var g = gym.gUIPnGhymkhana;
-        UIWidget Tally(string name) => Child(g, name, false).AddComponent<UIWidget>();   // a stunt's tally, shown while it scores
+        UIWidget Tally(string name) => Add<UIWidget>(g, name, false);   // a stunt's tally, shown while it scores
         (g.wdDrift, g.wdSpeed, g.wdJump, g.wdScratch, g.wdDestruction, g.wdSpin) = (Tally("wdDrift"), Tally("wdSpeed"), Tally("wdJump"), Tally("wdScratch"), Tally("wdDestruction"), Tally("wdSpin"));
         foreach (var b in root.GetComponentsInChildren<MonoBehaviour>(true)) Wiring.Wire(b);
         return c;
@@ -236,7 +236,7 @@ public static partial class Scenes
     // An inactive panel of the GUI prefab holding T.
     static T D1Panel<T>(Component parent, string name, out UIPanel panel) where T : Component
     {
-        panel = Child(parent, name, false).AddComponent<UIPanel>();
+        panel = Add<UIPanel>(parent, name, false);
         return panel.gameObject.AddComponent<T>();
     }
 
@@ -250,15 +250,10 @@ public static partial class Scenes
 
     static UIWidget D1Skill(GameObject parent, string name)
     {
-        var w = Child(parent.transform, name, true).AddComponent<UIWidget>();
-        w.gameObject.AddComponent<GUIWdGymkhanaPartialResult>().value = D1Label(w.gameObject, "value");
+        var w = Add<UIWidget>(parent, name);
+        w.gameObject.AddComponent<GUIWdGymkhanaPartialResult>().value = Add<UILabel>(w.gameObject, "value");
         return w;
     }
-
-    static UILabel D1Label(GameObject parent, string name) => Child(parent.transform, name, true).AddComponent<UILabel>();
-
-    static void D1Button(GameObject parent, string name, MonoBehaviour target, string method) =>
-        Child(parent.transform, name, true).AddComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
 
     static ChallengeInfo D1Add<T>(List<T> list, GameObject go, Action<T> setUp) where T : ChallengeInfo
     {
@@ -279,7 +274,7 @@ public static partial class Scenes
         foreach (var carta in gui.cartas)
         {
             carta.transform.SetParent(pn.transform, false);
-            carta.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(gui, "ElegirCarta"));
+            Tap(carta, gui, "ElegirCarta");
         }
         return pn;
     }

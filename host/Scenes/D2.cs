@@ -26,13 +26,13 @@ public static partial class Scenes
         var mm = UnityEngine.Object.FindObjectOfType<MissionsManager>();
         foreach (var bar in EngineLoop.AllLiveObjects().SelectMany(g => g.GetComponents<GUIWdTopBar>()).ToList())
         {
-            var pn = bar.pnMissions ??= Child(bar, "pnMissions", false).AddComponent<UIPanel>();
+            var pn = bar.pnMissions ??= Add<UIPanel>(bar, "pnMissions", false);
             if (pn.GetComponent<GUIWdMissionsController>() != null) continue;
             var ctl = pn.gameObject.AddComponent<GUIWdMissionsController>();
             ctl.guiWdTopBar = bar;
-            Tap(ctl.wdDriveButton = Child(pn, "wdDriveButton", true).AddComponent<UIWidget>(), ctl, "DriveButton");
-            Tap(Child(pn, "GarageButton", true).AddComponent<UIWidget>(), ctl, "GoToGaraje");
-            Tap(Child(pn, "CloseButton", true).AddComponent<UIWidget>(), ctl, "OpenMissionsPanel");
+            Tap(ctl.wdDriveButton = Add<UIWidget>(pn, "wdDriveButton"), ctl, "DriveButton");
+            Tap(Add<UIWidget>(pn, "GarageButton"), ctl, "GoToGaraje");
+            Tap(Add<UIWidget>(pn, "CloseButton"), ctl, "OpenMissionsPanel");
             ctl.missionSlots = new GUIWdMissionSlotController[3];
             for (int i = 0; i < 3; i++)
             {
@@ -40,14 +40,14 @@ public static partial class Scenes
                 card.AddComponent<TweenScale>();
                 card.AddComponent<TweenAlpha>();
                 var c = ctl.missionSlots[i] = card.AddComponent<GUIWdMissionSlotController>();
-                c.lbRewardAmount = Child(card.transform, "lbRewardAmount", true).AddComponent<UILabel>();
+                c.lbRewardAmount = Add<UILabel>(card, "lbRewardAmount");
                 c.lbRewardAmount.gameObject.AddComponent<TweenScale>();
-                c.wdProgess = Child(card.transform, "wdProgess", true).AddComponent<UIWidget>();
-                (c.lbProgress, c.spFill) = (Child(c.wdProgess, "lbProgress", true).AddComponent<UILabel>(), Child(c.wdProgess, "spFill", true).AddComponent<UISprite>());
-                c.wdClaimButtons = Child(card.transform, "wdClaimButtons", true).AddComponent<UIWidget>();
-                Tap(Child(c.wdClaimButtons, "ClaimButton", true).AddComponent<UIWidget>(), c, "Claim");
-                Tap(Child(c.wdClaimButtons, "ClaimX2Button", true).AddComponent<UIWidget>(), c, "ClaimByVideoReward");
-                Tap(c.wdSkipButton = Child(card.transform, "wdSkipButton", true).AddComponent<UIWidget>(), c, "SkipByVideoReward");
+                c.wdProgess = Add<UIWidget>(card, "wdProgess");
+                (c.lbProgress, c.spFill) = (Add<UILabel>(c.wdProgess, "lbProgress"), Add<UISprite>(c.wdProgess, "spFill"));
+                c.wdClaimButtons = Add<UIWidget>(card, "wdClaimButtons");
+                Tap(Add<UIWidget>(c.wdClaimButtons, "ClaimButton"), c, "Claim");
+                Tap(Add<UIWidget>(c.wdClaimButtons, "ClaimX2Button"), c, "ClaimByVideoReward");
+                Tap(c.wdSkipButton = Add<UIWidget>(card, "wdSkipButton"), c, "SkipByVideoReward");
                 typeof(GUIWdMissionSlotController).GetField("slot", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
                     .SetValue(c, mm == null ? null : new[] { mm.slot1, mm.slot2, mm.slot3 }[i]);
             }
@@ -63,7 +63,7 @@ public static partial class Scenes
         {
             var b = Root("MissionTrigger_" + t).AddComponent<MissionTriggerBehaviour>();
             b.missionTriggerType = t;
-            b.triggerReference = Child(b, "Trigger", t != MissionTriggerType.TRUCK_RAMP).AddComponent<MissionTriggerChild>();
+            b.triggerReference = Add<MissionTriggerChild>(b, "Trigger", t != MissionTriggerType.TRUCK_RAMP);
             b.triggerReference.triggerBehaviour = b;
             b.triggerReference.gameObject.AddComponent<BoxCollider>().isTrigger = true;
         }
@@ -72,7 +72,7 @@ public static partial class Scenes
         var hud = Child(game.guiWdHUD, "wdMissions", true);
         var ctl = hud.AddComponent<GUIWdMissionsController>();
         (ctl.isInGAME, ctl.guiWdTopBar) = (true, game.GetComponentInChildren<GUIWdTopBar>(true));
-        ctl.missionSlotsGame = Enumerable.Range(1, 3).Select(i => Child(hud.transform, "missionSlotGame" + i, true).AddComponent<GUIWdMissionSlotControllerGame>()).ToArray();
+        ctl.missionSlotsGame = Enumerable.Range(1, 3).Select(i => Add<GUIWdMissionSlotControllerGame>(hud, "missionSlotGame" + i)).ToArray();
         Tap(hud.AddComponent<UIWidget>(), ctl, "OpenMissionsPanel");
     }
 

@@ -22,8 +22,7 @@ public static partial class Scenes
         progress.GetComponent<GasStations>().gasStationInfos = new List<GasStationInfo> { new GasStationInfo { id = "1" }, new GasStationInfo { id = "2" } };
 
         var poi = Root("ManagerPOIInfo", typeof(ManagerPOIInfo)).GetComponent<ManagerPOIInfo>();
-        var map = new GameObject("POIsMap").AddComponent<POIsMap>();
-        map.transform.SetParent(poi.transform, false);
+        var map = Add<POIsMap>(poi, "POIsMap");
         map.poisGarageInfo = new List<POIGarageInfo> { new POIGarageInfo { id = "POI_GARAGE", position = new Vector3(0, 0, 0), spawnPoint = new Vector3(0, 0, 10) } };
         map.poisWorkshopInfo = new List<POIWorkshopInfo> {
             new POIWorkshopInfo { id = "POI_WORKSHOP_1", position = new Vector3(200, 0, 0), spawnPoint = new Vector3(200, 0, 10) },
@@ -56,21 +55,18 @@ public static partial class Scenes
     static void EFreeView(GUIPnFreeView fv, Camera cam = null)
     {
         var go = fv.gameObject;
-        cam ??= Child(go, "FreeViewCamera", false).AddComponent<Camera>();
+        cam ??= Add<Camera>(go, "FreeViewCamera", false);
         fv.freeViewCamera = cam.gameObject.AddComponent<RotateAround>();
         fv.freeViewCamera.camera = cam;
         fv.curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
-        fv.wdFreeViewElements = Child(go, "wdFreeViewElements", false).AddComponent<UIWidget>();
+        fv.wdFreeViewElements = Add<UIWidget>(go, "wdFreeViewElements", false);
         fv.elementsToDisable = new[] { fv.wdFreeViewElements.gameObject };
-        fv.screenshotPreview = Child(go, "screenshotPreview", false).AddComponent<UIWidget>();
+        fv.screenshotPreview = Add<UIWidget>(go, "screenshotPreview", false);
         fv.screenshotLogic = go.AddComponent<ScreenshotLogic>();
-        fv.screenshotLogic.screenShootDummy = Child(fv.screenshotPreview.gameObject, "screenShootDummy", true).AddComponent<UITexture>();
-        EButton(go, "ActiveFreeView", fv);
-        EButton(fv.wdFreeViewElements.gameObject, "TakeScreenshot", fv);
-        EButton(fv.screenshotPreview.gameObject, "SaveScreenshot", fv);
-        EButton(fv.screenshotPreview.gameObject, "CancelScreenshot", fv);
+        fv.screenshotLogic.screenShootDummy = Add<UITexture>(fv.screenshotPreview.gameObject, "screenShootDummy");
+        Tap(Add<UIButton>(go, "ActiveFreeViewButton"), fv, "ActiveFreeView");
+        Tap(Add<UIButton>(fv.wdFreeViewElements.gameObject, "TakeScreenshotButton"), fv, "TakeScreenshot");
+        Tap(Add<UIButton>(fv.screenshotPreview.gameObject, "SaveScreenshotButton"), fv, "SaveScreenshot");
+        Tap(Add<UIButton>(fv.screenshotPreview.gameObject, "CancelScreenshotButton"), fv, "CancelScreenshot");
     }
-
-    static void EButton(GameObject parent, string method, MonoBehaviour target) =>
-        Child(parent, method + "Button", true).AddComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
 }

@@ -116,24 +116,10 @@ public static partial class Scenes
         logic.pnEntryPoints = Child(ui, "pnEntryPoints", true).transform;
         logic.pnHud = Add<UIPanel>(ui, "pnHud");
         game.persistenElements = Add<GUIControllerPersistentElements>(ui, "PersistentElements", false);
-        E2TopBar(game.persistenElements.gameObject);
+        CTopBar(game.persistenElements.gameObject);
         var pause = game.guiPnPause = Add<GUIPnPause>(ui, "pnPause", false);
         Button(pause.gameObject, "ContinueButton", pause, "Continue");
         E2Hud(game, logic.pnHud.gameObject);
-    }
-
-    // The top bar that the pause shows (as in the main menu's PersistentElements); the panels it opens start hidden, areas fill theirs.
-    static void E2TopBar(GameObject persistent)
-    {
-        var bar = Add<GUIWdTopBar>(persistent, "TopBar");
-        bar.gameObject.AddComponent<TweenAlpha>().enabled = false;
-        (bar.wdSettings = Add<UIWidget>(bar.gameObject, "wdSettings")).gameObject.AddComponent<GUITopBarButtonColors>();
-        (bar.pnSettings, bar.pnMissions) = (Add<UIPanel>(bar.gameObject, "pnSettings", false), Add<UIPanel>(bar.gameObject, "pnMissions", false));
-        (bar.pnTesting, bar.pnTestingChallenges, bar.pnTestingMission) = (Add<UIPanel>(bar.gameObject, "pnTesting", false), Add<UIPanel>(bar.gameObject, "pnTestingChallenges", false), Add<UIPanel>(bar.gameObject, "pnTestingMission", false));
-        bar.guiPnMapController = Add<GUIPnMapController>(bar.gameObject, "unused", false);
-        foreach (string m in new[] { "ShowSettings", "ShowGacha", "ShowMissions", "ShowChallenges", "OpenCreditStore" }) Button(bar.gameObject, m + "Button", bar, m);
-        Button(bar.gameObject, "wdBackButton", bar, "BackButtonClick");
-        bar.wdBackButton = bar.transform.Find("wdBackButton").GetComponent<UIWidget>();
     }
 
     static void E2Hud(GUIControllerGame game, GameObject pnHud)
@@ -152,8 +138,7 @@ public static partial class Scenes
         (reward.spBulleye, reward.spKit) = (Add<UISprite>(reward.gameObject, "spBulleye"), Add<UISprite>(reward.gameObject, "spKit"));
         hud.wdPauseNotification = Add<UIWidget>(go, "wdPauseNotification", false);
         hud.lbPausenotificacion = Add<UILabel>(hud.wdPauseNotification.gameObject, "lbPausenotificacion");
-        Button(go, "wdPauseButton", game, "OnPause");
-        hud.wdPauseButton = go.transform.Find("wdPauseButton").GetComponent<UIWidget>();
+        hud.wdPauseButton = Button(go, "wdPauseButton", game, "OnPause");
 
         // Car settings: the panel fades in and out (its fade's end hides it), the car icon's ring and shadow follow.
         var offChallenge = Child(go, "wdFreeModeElements", true);
@@ -171,8 +156,7 @@ public static partial class Scenes
         hud.spCarShadow.gameObject.AddComponent<TweenAlpha>().enabled = false;
         Button(hud.wdCarSettings.gameObject, "SwitchCameraButton", hud, "SwitchCamera");
         // The radar: a minimap kept on the car; a tap on it opens the map.
-        Button(offChallenge, "Radar", hud, "MapFromRadar");
-        hud.radarController = offChallenge.transform.Find("Radar").gameObject.AddComponent<RadarController>();
+        hud.radarController = Button(offChallenge, "Radar", hud, "MapFromRadar").gameObject.AddComponent<RadarController>();
         hud.radarController.minimap = Add<Minimap>(hud.radarController.gameObject, "Minimap");
         Button(offChallenge, "CronosButton", hud, "OpenCronos");
         hud.cronos = Add<UIPanel>(offChallenge, "cronos", false);

@@ -52,6 +52,8 @@ public static partial class Scenes
 
     public static T Add<T>(GameObject parent, string name, bool active = true) where T : Component => Child(parent, name, active).AddComponent<T>();
 
+    public static T Add<T>(Component parent, string name, bool active = true) where T : Component => Add<T>(parent.gameObject, name, active);
+
     // A tap on that object (through its button, or a new one) calls target's method; Button makes it a new widget under parent.
     public static void Tap(Component on, MonoBehaviour target, string method) =>
         (on.GetComponent<UIButton>() ?? on.gameObject.AddComponent<UIButton>()).onClick.Add(new EventDelegate(target, method));
