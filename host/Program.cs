@@ -12,7 +12,7 @@ static class Program
         Player.Boot();
         var lines = new BlockingCollection<string>();
         new Thread(() => { string l; while ((l = Console.ReadLine()) != null) lines.Add(l); lines.CompleteAdding(); }) { IsBackground = true }.Start();
-        while (!Player.Ended && !EngineLoop.QuitRequested && !lines.IsCompleted)
+        while (!Player.Ended && !lines.IsCompleted)
         {
             if (lines.TryTake(out string line)) Console.Write(Player.Execute(line));
             else EngineLoop.Step();

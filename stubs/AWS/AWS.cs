@@ -41,9 +41,7 @@ namespace Amazon.CognitoIdentity
     // Takes any identity pool id.
     public class CognitoAWSCredentials : AWSCredentials
     {
-        public string IdentityPoolId { get; }
-        public RegionEndpoint Region { get; }
-        public CognitoAWSCredentials(string identityPoolId, RegionEndpoint region) { IdentityPoolId = identityPoolId; Region = region; }
+        public CognitoAWSCredentials(string identityPoolId, RegionEndpoint region) { }
     }
 }
 
@@ -71,9 +69,7 @@ namespace Amazon.S3
     // Object <key> is the file GAME_S3_DIR/<key> or GAME_S3_DIR/<bucket>/<key>; a missing one gives a null ResponseStream. The callback runs at once.
     public class AmazonS3Client : IAmazonS3
     {
-        public AWSCredentials Credentials { get; }
-        public RegionEndpoint Region { get; }
-        public AmazonS3Client(AWSCredentials credentials, RegionEndpoint region) { Credentials = credentials; Region = region; }
+        public AmazonS3Client(AWSCredentials credentials, RegionEndpoint region) { }
 
         public void GetObjectAsync(string bucketName, string key, AmazonServiceCallback<GetObjectRequest, GetObjectResponse> callback)
         {

@@ -91,7 +91,6 @@ namespace GooglePlayGames.BasicApi.SavedGame
 
     public interface ISavedGameMetadata
     {
-        string Filename { get; }
         DateTime LastModifiedTimestamp { get; }
         TimeSpan TotalTimePlayed { get; }
     }

@@ -9,7 +9,6 @@ using UnityEngine.SocialPlatforms;
 public class ISN_Result
 {
     public bool IsSucceeded { get; }
-    public bool IsFailed => !IsSucceeded;
     public string Error { get; }
     public ISN_Result(bool success) { IsSucceeded = success; Error = success ? null : "no player signed in (GAME_PLAYER_ID unset)"; }
 

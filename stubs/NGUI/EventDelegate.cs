@@ -18,7 +18,6 @@ public class EventDelegate
 		[NonSerialized] object mValue;
 		public Parameter() { }
 		public Parameter(UnityEngine.Object obj, string field) { this.obj = obj; this.field = field; }
-		public Parameter(object val) { mValue = val; }
 		public object value
 		{
 			get
@@ -43,9 +42,6 @@ public class EventDelegate
 	public EventDelegate() { }
 	public EventDelegate(Callback call) { mCallback = call; }
 	public EventDelegate(MonoBehaviour target, string methodName) { mTarget = target; mMethodName = methodName; }
-
-	public MonoBehaviour target => mTarget;
-	public string methodName => mMethodName;
 
 	MethodInfo method => mMethod ??= mTarget == null ? null : mTarget.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).FirstOrDefault(m => m.Name == mMethodName);
 

@@ -24,7 +24,6 @@ public abstract class UITweener : MonoBehaviour
 			return mAmountPerDelta;
 		}
 	}
-	public float tweenFactor { get => mFactor; set => mFactor = Mathf.Clamp01(value); }
 
 	void Start() { Update(); }
 

@@ -60,10 +60,8 @@ public class UIDrawCall : MonoBehaviour { public enum Clipping { None, TextureMa
 public class UIPanel : UIRect
 {
 	[SerializeField] float mAlpha = 1f;
-	[SerializeField] int mDepth;
 	[SerializeField] UIDrawCall.Clipping mClipping;
 	public override float alpha { get => mAlpha; set => mAlpha = Mathf.Clamp01(value); }
-	public int depth { get => mDepth; set => mDepth = value; }
 	public UIDrawCall.Clipping clipping { get => mClipping; set => mClipping = value; }
 }
 

@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         public const string DeviceId = "a1b2c3d4e5f60718";
         readonly string className;
-        public AndroidJavaObject(string className, params object[] args) : this(className) => Print("<init>", args);
         protected AndroidJavaObject(string className) => this.className = className;
         void Print(string method, object[] args) => Console.WriteLine($"Android: {className}.{method}({string.Join(", ", args)})");
         T Result<T>(string method, object[] args)

@@ -57,8 +57,6 @@ namespace UnityEngine
         public bool isDone { get; internal set; } = true;
         public float progress { get; internal set; } = 1f;
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
-        public event Action<AsyncOperation> completed { add { if (isDone) value(this); else onDone += value; } remove => onDone -= value; }
         internal void Finish() { progress = 1f; isDone = true; onDone?.Invoke(this); onDone = null; }
     }
 }

@@ -13,7 +13,6 @@ namespace UnityEngine
     public static class EngineLoop
     {
         public static float GameSpeed = float.TryParse(Environment.GetEnvironmentVariable("GAME_SPEED"), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var s) ? s : 1f;
-        public static bool QuitRequested { get; internal set; }
         public static Dictionary<string, Action> SceneBuilders = new Dictionary<string, Action>();
         public static Action<Scene> AfterBuild;
 
@@ -49,7 +48,7 @@ namespace UnityEngine
         public static void Run(float gameSeconds)
         {
             float t = 0;
-            do { Step(); t += Time.timeScale == 0 ? Time.unscaledDeltaTime : Time.deltaTime; } while (t < gameSeconds && !QuitRequested);
+            do { Step(); t += Time.timeScale == 0 ? Time.unscaledDeltaTime : Time.deltaTime; } while (t < gameSeconds);
         }
 
         public static void Step()
@@ -152,7 +151,7 @@ namespace UnityEngine
             Input.pending.Clear(); Input.down.Clear();
             Time.time = Time.unscaledTime = Time.realtimeSinceStartup = 0; Time.frameCount = 0; fixedAcc = 0;
             Time.timeScale = 1; Time.fixedDeltaTime = 0.02f; Application.targetFrameRate = -1;
-            QuitRequested = false; inFrame = false;
+            inFrame = false;
             PlayerPrefs.Reload();
             Random.Reseed();
         }

@@ -2,7 +2,7 @@
 namespace UnityEngine.EventSystems
 {
     public abstract class UIBehaviour : MonoBehaviour { }
-    public class EventSystem : UIBehaviour { public static EventSystem current; public bool IsPointerOverGameObject(int pointerId = -1) => false; }
+    public class EventSystem : UIBehaviour { public static EventSystem current; }
     public class BaseEventData { public BaseEventData(EventSystem eventSystem) { } }
     public class PointerEventData : BaseEventData
     {

@@ -15,9 +15,7 @@ namespace UnityEngine
         internal SceneData rootScene;
         internal bool inactive;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) => EngineLoop.AddRoot(this);
-        public GameObject(string name, params Type[] components) : this(name) { foreach (var t in components) AddComponent(t); }
         internal GameObject(string name, bool detached) { objName = name; tr = new Transform { go = this }; components.Add(tr); }
 
         public GameObject gameObject => this;
@@ -29,7 +27,6 @@ namespace UnityEngine
         public Scene scene => new Scene(tr.root.go.rootScene);
         internal bool Live => !destroyed && tr.root.go.rootScene != null;
         internal bool ActiveLive => Live && activeInHierarchy;
-        public bool CompareTag(string tag) => this.tag == tag;
 
         public void SetActive(bool value)
         {
@@ -67,16 +64,10 @@ namespace UnityEngine
 
         public T GetComponent<T>() { foreach (var c in components) if (c is T t) return t; return default; }
         public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
-        public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type);
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
-        public Component[] GetComponents(Type type) => components.Where(type.IsInstanceOfType).ToArray();
-        public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(components.OfType<T>()); }
         public T GetComponentInChildren<T>(bool includeInactive = false) => Down(includeInactive).OfType<T>().FirstOrDefault();
-        public Component GetComponentInChildren(Type type, bool includeInactive = false) => Down(includeInactive).FirstOrDefault(type.IsInstanceOfType);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Down(includeInactive).OfType<T>().ToArray();
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { result.Clear(); result.AddRange(Down(includeInactive).OfType<T>()); }
         public T GetComponentInParent<T>() => Up(false).OfType<T>().FirstOrDefault();
-        public Component GetComponentInParent(Type type) => Up(false).FirstOrDefault(type.IsInstanceOfType);
         public T[] GetComponentsInParent<T>(bool includeInactive = false) => Up(includeInactive).OfType<T>().ToArray();
 
         IEnumerable<Component> Down(bool all)
@@ -91,17 +82,6 @@ namespace UnityEngine
                 if (all || t.go.activeInHierarchy) foreach (var c in t.go.components.ToArray()) yield return c;
         }
 
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            if (!Send(methodName, value) && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool any = false;
-            for (var t = tr; t != null; t = t.parent_) any |= t.go.Send(methodName, value);
-            if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
         public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             bool any = Send(methodName, parameter);
@@ -135,8 +115,5 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-        public static GameObject[] FindGameObjectsWithTag(string tag) => EngineLoop.AllLiveObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
     }
 }

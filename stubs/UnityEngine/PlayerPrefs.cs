@@ -33,7 +33,6 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue = 0f) => D.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => D.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static bool HasKey(string key) => D.ContainsKey(key);
-        public static void DeleteKey(string key) => D.Remove(key);
         public static void DeleteAll() => D.Clear();
         public static void Save()
         {

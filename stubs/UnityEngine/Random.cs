@@ -8,7 +8,6 @@ namespace UnityEngine
         static System.Random rng;
         static Random() => Reseed();
         internal static void Reseed() => rng = int.TryParse(Environment.GetEnvironmentVariable("GAME_SEED"), out var s) ? new System.Random(s) : new System.Random();
-        public static void InitState(int seed) => rng = new System.Random(seed);
         public static float value => (float)(rng.Next(0, 16777217) / 16777216.0);
         public static int Range(int min, int max) => min >= max ? min : rng.Next(min, max);
         public static float Range(float min, float max) => min + (max - min) * value;

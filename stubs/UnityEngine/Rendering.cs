@@ -9,7 +9,6 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
     public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7 }
     public enum FilterMode { Point, Bilinear, Trilinear }
     public enum TextureWrapMode { Repeat, Clamp, Mirror, MirrorOnce }
@@ -17,23 +16,15 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
         public float[] layerCullDistances { get; set; } = new float[32];
-        public int cullingMask { get; set; } = -1;
-        public float depth { get; set; }
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
         public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
         public RenderTexture targetTexture { get; set; }
-        public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
-        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
         // The enabled camera tagged MainCamera on an active object, else null.
         public static Camera main => FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
-        public static Camera[] allCameras => FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray();
         public Rect pixelRect { get { float w = targetTexture != null ? targetTexture.width : Screen.width, h = targetTexture != null ? targetTexture.height : Screen.height; return new Rect(rect.x * w, rect.y * h, rect.width * w, rect.height * h); } }
-        public int pixelWidth => (int)pixelRect.width;
-        public int pixelHeight => (int)pixelRect.height;
         public float aspect => pixelRect.height > 0 ? pixelRect.width / pixelRect.height : 1f;
         Vector2 Half(float z) { float h = orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * z; return new Vector2(h * aspect, h); }
         public Vector3 WorldToViewportPoint(Vector3 p)
@@ -47,17 +38,12 @@ namespace UnityEngine
         public Vector3 ScreenToViewportPoint(Vector3 s) { Rect r = pixelRect; return new Vector3((s.x - r.x) / r.width, (s.y - r.y) / r.height, s.z); }
         public Vector3 ViewportToScreenPoint(Vector3 v) { Rect r = pixelRect; return new Vector3(r.x + v.x * r.width, r.y + v.y * r.height, v.z); }
         public Vector3 ScreenToWorldPoint(Vector3 s) => ViewportToWorldPoint(ScreenToViewportPoint(s));
-        public Ray ViewportPointToRay(Vector3 v) { v.z = nearClipPlane; Vector3 o = ViewportToWorldPoint(v); return new Ray(o, orthographic ? transform.forward : o - transform.position); }
-        public Ray ScreenPointToRay(Vector3 s) => ViewportPointToRay(ScreenToViewportPoint(s));
-        public void Render() { }
     }
 
     public class Shader : Object
     {
         static readonly Dictionary<string, int> ids = new Dictionary<string, int>();
         static readonly Dictionary<string, float> globals = new Dictionary<string, float>();
-        public static Shader Find(string name) => new Shader { name = name };
-        public static int PropertyToID(string name) { if (!ids.TryGetValue(name, out int i)) ids[name] = i = ids.Count + 1; return i; }
         public static void SetGlobalFloat(string name, float v) => globals[name] = v;
         public static float GetGlobalFloat(string name) => globals.TryGetValue(name, out float v) ? v : 0f;
     }
@@ -75,14 +61,10 @@ namespace UnityEngine
             colors = new Dictionary<string, Color>(source.colors); floats = new Dictionary<string, float>(source.floats); textures = new Dictionary<string, Texture>(source.textures);
         }
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-        public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
         public void SetColor(string n, Color v) => colors[n] = v;
         public Color GetColor(string n) => colors.TryGetValue(n, out Color v) ? v : Color.white;
         public void SetFloat(string n, float v) => floats[n] = v;
-        public float GetFloat(string n) => floats.TryGetValue(n, out float v) ? v : 0f;
         public void SetTexture(string n, Texture v) => textures[n] = v;
-        public Texture GetTexture(string n) => textures.TryGetValue(n, out Texture v) ? v : null;
-        public bool HasProperty(string n) => colors.ContainsKey(n) || floats.ContainsKey(n) || textures.ContainsKey(n);
     }
 
     public class Renderer : Component
@@ -91,11 +73,7 @@ namespace UnityEngine
         bool owned;
         // A scene's renderer has a material; a bare one gets a placeholder slot.
         Material[] M => mats ??= new[] { new Material((Shader)null) };
-        public bool enabled { get; set; } = true;
-        public bool isVisible => enabled && gameObject.activeInHierarchy;
-        public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
         public Material sharedMaterial { get => M.Length > 0 ? M[0] : null; set { if (M.Length == 0) mats = new Material[1]; mats[0] = value; } }
-        public Material[] sharedMaterials { get => (Material[])M.Clone(); set { mats = (Material[])value.Clone(); owned = false; } }
         public Material material { get { Own(); return sharedMaterial; } set { sharedMaterial = value; owned = true; } }
         public Material[] materials { get { Own(); return (Material[])M.Clone(); } set { mats = (Material[])value.Clone(); owned = true; } }
         void Own()
@@ -121,7 +99,6 @@ namespace UnityEngine
         public Color[] colors { get; set; } = new Color[0];
         public Bounds bounds { get; set; }
         public int subMeshCount { get => subs.Count; set { while (subs.Count < value) subs.Add(new int[0]); if (value < subs.Count) subs.RemoveRange(value, subs.Count - value); } }
-        public int[] triangles { get => subs.SelectMany(s => s).ToArray(); set { subs.Clear(); subs.Add(value); } }
         public void SetTriangles(int[] t, int submesh) => subs[submesh] = t;
         public void RecalculateBounds()
         {
@@ -142,12 +119,7 @@ namespace UnityEngine
         public int anisoLevel { get; set; } = 1;
     }
 
-    public class RenderTexture : Texture
-    {
-        public int depth { get; set; }
-        public static RenderTexture active { get; set; }
-        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
-    }
+    public class RenderTexture : Texture { }
 
     public class Texture2D : Texture
     {
@@ -159,10 +131,7 @@ namespace UnityEngine
             this.width = width; this.height = height; this.format = format;
             px = Enumerable.Repeat(Color.white, width * height).ToArray();
         }
-        public Color GetPixel(int x, int y) => px[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)];
         public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) px[y * width + x] = c; }
-        public Color[] GetPixels() => (Color[])px.Clone();
-        public void SetPixels(Color[] c) => px = (Color[])c.Clone();
         public void Apply(bool updateMipmaps = true, bool makeNoLongerReadable = false) { }
         // Reads "the screen": there is none, so the area is filled with black.
         public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps = true)
@@ -206,14 +175,7 @@ namespace UnityEngine
         }
     }
 
-    public class Sprite : Object
-    {
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
-        public float pixelsPerUnit { get; private set; } = 100f;
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f) => new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit };
-    }
+    public class Sprite : Object { }
 
     public class Font : Object { }
 }

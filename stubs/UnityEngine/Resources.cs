@@ -2,7 +2,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -53,7 +52,6 @@ namespace UnityEngine
             if (url.StartsWith("file://") && File.Exists(url.Substring(7))) bytes = File.ReadAllBytes(url.Substring(7));
             else error = "offline";
         }
-        public string text => Encoding.UTF8.GetString(bytes);
         public bool isDone => true;
         public Texture2D texture => new Texture2D(2, 2);
         public override bool keepWaiting => false;

@@ -23,9 +23,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(SceneData d) { this.d = d; }
         public string name => d?.name;
         public bool isLoaded => d != null && d.loaded;
-        public int buildIndex => d == null ? -1 : EngineLoop.SceneBuilders.Keys.ToList().IndexOf(d.name);
-        public int rootCount => d?.roots.Count ?? 0;
-        public bool IsValid() => d != null;
         public GameObject[] GetRootGameObjects() => d?.roots.ToArray() ?? new GameObject[0];
         public bool Equals(Scene o) => d == o.d;
         public override bool Equals(object o) => o is Scene s && Equals(s);
@@ -40,8 +37,6 @@ namespace UnityEngine.SceneManagement
         public static event Action<Scene> sceneUnloaded;
         public static int sceneCount => EngineLoop.scenes.Count;
         public static Scene GetSceneAt(int index) => new Scene(EngineLoop.scenes[index]);
-        public static Scene GetActiveScene() => new Scene(EngineLoop.active);
-        public static bool SetActiveScene(Scene scene) { if (!scene.isLoaded) return false; EngineLoop.active = scene.d; return true; }
         public static Scene GetSceneByName(string name) => new Scene(EngineLoop.scenes.LastOrDefault(s => s.name == name));
 
         static string NameAt(int i) => i >= 0 && i < EngineLoop.SceneBuilders.Count ? EngineLoop.SceneBuilders.Keys.ElementAt(i) : "#" + i;
@@ -50,7 +45,6 @@ namespace UnityEngine.SceneManagement
         {
             if (EngineLoop.inFrame) EngineLoop.pendingLoads.Add((sceneName, mode)); else Load(sceneName, mode);
         }
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single) => LoadSceneAsync(NameAt(sceneBuildIndex), mode);
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
         {
             if (!Known(sceneName)) return new AsyncOperation();
@@ -65,7 +59,6 @@ namespace UnityEngine.SceneManagement
             Unload(s);
             return true;
         }
-        public static AsyncOperation UnloadSceneAsync(string sceneName) { UnloadScene(sceneName); return new AsyncOperation(); }
 
         static bool Known(string name)
         {

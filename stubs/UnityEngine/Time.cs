@@ -11,7 +11,5 @@ namespace UnityEngine
         public static int frameCount { get; internal set; }
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float maximumDeltaTime { get; set; } = 1f / 3f;
-        public static int captureFramerate { get; set; }
     }
 }
