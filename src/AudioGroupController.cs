@@ -70,7 +70,9 @@ public class AudioGroupController : MonoBehaviour
 			// SetVol runs before muted is set to true, so the mixer really drops to curve(0).
 			// Saving is enabled, so the stored volume becomes 0 while lastVol keeps the earlier
 			// value.
+			float volBeforeMute = lastVol;
 			SetVol(0,true);
+			lastVol = volBeforeMute;
 			muted = true;
 		}
 		else
