@@ -57,8 +57,8 @@ public class CameraControlFlat : MonoBehaviour
             lookObj = camLooker.transform;
         }
 		
-		// While the target is missing or inactive, FixedUpdate calls this every step, so the
-		// offsets keep building up.
+		// FixedUpdate calls this only until a target has been initialized, so the
+		// offsets are applied once.
 		if(target)
 		{
             distance += vp.cameraDistanceChange;
@@ -66,9 +66,9 @@ public class CameraControlFlat : MonoBehaviour
 			//Store Starting Forward And Up Directions To Ensure Smooth Transition At Start
             forwardLook = target.forward;
 			upLook = target.up;
+			
+			initialized = true;
 		}
-		
-		initialized = true;
 	}
 
     void FixedUpdate()
@@ -97,7 +97,7 @@ public class CameraControlFlat : MonoBehaviour
 			//Make look target direction
             tr.rotation = Quaternion.LookRotation(lookDirection, lookObj.up);
         }
-        else
+        else if (!initialized)
         {
             Initialize();
         }
