@@ -86,6 +86,7 @@ public class CarColorApplyConfiguration : MonoBehaviour
                 // A missing materialHigh skips that renderer and leaves its current material, so a
                 // null material never reaches SetTexture.
                 if (materials[0] == null) continue;
+                materials[0] = new Material(materials[0]);
 
                 // The new material carries no AO of its own, so the car's AO texture is set on it
                 // before assigning.
@@ -108,6 +109,7 @@ public class CarColorApplyConfiguration : MonoBehaviour
                 materials[0] = bodyMaterial.materialHigh;
                 
                 if (materials[0] == null) continue;
+                materials[0] = new Material(materials[0]);
 
                 materials[0].SetTexture("_AO", ambientOcclusion);
                 mesh.materials = materials;
@@ -126,6 +128,7 @@ public class CarColorApplyConfiguration : MonoBehaviour
                 materials[0] = rimsMaterial.materialHigh;
 
                 if (materials[0] == null) continue;
+                materials[0] = new Material(materials[0]);
 
                 materials[0].SetTexture("_AO", ambientOcclusion);
                 rim.materials = materials;
