@@ -20,8 +20,8 @@ public class CarDiscountOfferDAO: GenericDAO
 	{
 		List<CarDiscountOffer> listToReturn = new List<CarDiscountOffer>();
 
-		// Starts at index 1, so the first row of car_prices_offers never produces an offer.
-		for(int i = 1, max = dataBO.Length;i < max;i++)
+		// Starts at index 0, so every row of car_prices_offers can produce offers.
+		for(int i = 0, max = dataBO.Length;i < max;i++)
 		{
 			CarOfferDiscountBO carOffer = dataBO[i];
 			// Blueprint offers use the car id cast to CurrencyType, so each car's blueprint
