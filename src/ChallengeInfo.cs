@@ -55,6 +55,7 @@ public abstract class ChallengeInfo : MonoBehaviour
 		if (jsonSlots != string.Empty && jsonSlots != "{ }") {
 			JsonUtility.FromJsonOverwrite (jsonSlots, slotsThimblerig);
 		} else {
+			LoadInfo ();
 			AssignSlotsThimblerig ();
 		}
 
