@@ -193,8 +193,11 @@ public class DRATAVIODummyCarsBehaviour : MonoBehaviour {
 	}
 
 	public void Accell(float aceleration, float deltaTime){
-		// At or above maxSpeed it returns early, leaving the previous motorTorque in place.
+		// At or above maxSpeed it cuts motorTorque and returns early.
 		if (rb.velocity.magnitude >= maxSpeed) {
+			foreach(WheelCollider tractorWheel in tractorWheels){
+				tractorWheel.motorTorque = 0;
+			}
 			return;
 		}
 		velocityDelta = CalculateTorqueFromAceleration (aceleration);
