@@ -228,8 +228,8 @@ public class EffectsAudioController : MonoBehaviour {
                 break;
             }
         }
-        // This returns null when every source is busy. StartMusic then dereferences the result
-        // without a check.
+        // This returns null when every source is busy. StartMusic then waits until a source
+        // comes free.
         return source;
     }
 
@@ -333,6 +333,11 @@ public class EffectsAudioController : MonoBehaviour {
         {
             selectedAudioClip = audioClips[audioClipIndex];
             freeAudioSource = GetFreeAudioSource();
+            while (freeAudioSource == null)
+            {
+                yield return null;
+                freeAudioSource = GetFreeAudioSource();
+            }
             freeAudioSource.clip = selectedAudioClip;
             freeAudioSource.Play();
             FadeIn(freeAudioSource);
