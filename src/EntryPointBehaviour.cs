@@ -78,6 +78,7 @@ public class EntryPointBehaviour : MonoBehaviour
     /// </summary>
     public void OnEnable()
     {
+        if (instanceEntryPointGameObject) Destroy(instanceEntryPointGameObject);
         sp_instance = Singleton<ManagerChallenge>.instance.FindChallengeInfoByCluster(cluster);
         if (EntryPoint2DElementGameObject && sp_instance)
         {
