@@ -39,7 +39,7 @@ public class ExtractGeometry : MonoBehaviour
 			listUIWidgets.Add(widget);
 			
 			//Get vertices
-			vertices.AddRange(GetsVerticesInWorldCoordinates(widget.geometry.verts.ToArray()));
+			vertices.AddRange(GetsVerticesInWorldCoordinates(widget.geometry.verts.ToArray(), widget.transform));
 
 			//Get color
 			colors.AddRange(widget.geometry.cols.ToArray());
@@ -112,13 +112,13 @@ public class ExtractGeometry : MonoBehaviour
 	/// Transform verices in local coordinates to verices in world coorinates
 	/// </summary>
 	/// <returns>The vertices in world coordinates.</returns>
-	List<Vector3> GetsVerticesInWorldCoordinates(Vector3[] vertices)
+	List<Vector3> GetsVerticesInWorldCoordinates(Vector3[] vertices, Transform space)
 	{
 		List<Vector3> newVertices = new List<Vector3> ();
 
 		foreach(Vector3 vertice in vertices)
 		{
-			newVertices.Add(transform.TransformPoint(vertice));
+			newVertices.Add(space.TransformPoint(vertice));
 		}
 
 		return newVertices;
