@@ -303,6 +303,7 @@ public class GUIControllerWorkshop : MonoBehaviour
 		wdTonePickerGrid.Reposition ();
 		if (!fromFreeView) 
 		{
+			colorToneInfoSelected = null;
 			// Preselects the tone that contains the car's current colour; if none does, the first
 			// tone is used, so the list must not be empty.
 			foreach (ColorToneInfo toneValue in workShopValuesKV.tone) 
