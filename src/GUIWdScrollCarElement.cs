@@ -90,15 +90,17 @@ public class GUIWdScrollCarElement : MonoBehaviour
 	{
 		// Refetches the CarInfo by id so the status reflects current data. A null result hides
 		// every badge.
-		carInfo = Singleton<ManagerCarInfo>.instance.GetCarInfoById (carInfo.ID, false);
+		CarInfo refreshed = Singleton<ManagerCarInfo>.instance.GetCarInfoById (carInfo.ID, false);
 		
-		if (carInfo == null)
+		if (refreshed == null)
 		{
 			NGUITools.SetActive (wdAvailable.gameObject, false);
 			NGUITools.SetActive (wdLocked.gameObject, false);
 			NGUITools.SetActive (wdUpgradeable.gameObject, false);
 			return;
 		}
+
+		carInfo = refreshed;
 
 		// All badges are cleared first, so at most one of them shows after the checks below.
 		NGUITools.SetActive (wdAvailable.gameObject, false);
