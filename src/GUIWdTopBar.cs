@@ -125,13 +125,13 @@ public class GUIWdTopBar : MonoBehaviour {
         if (!wdMissionsInactive) {
             return;
             }
-        // An inactive overlay is shown for the open section, so a true flag marks the button as
+        // An inactive overlay is shown for each closed section, so a true flag marks the button as
         // selected.
-        NGUITools.SetActive(wdMissionsInactive.gameObject, flagMissions);
-        NGUITools.SetActive(wdChallengesInactive.gameObject, flagChallenges);
-        NGUITools.SetActive(wdCreditInactive.gameObject, flagCreditStore);
-        NGUITools.SetActive(wdGachaInactive.gameObject, flagGacha);
-        NGUITools.SetActive(wdSettingsInactive.gameObject, flagSettings);
+        NGUITools.SetActive(wdMissionsInactive.gameObject, !flagMissions);
+        NGUITools.SetActive(wdChallengesInactive.gameObject, !flagChallenges);
+        NGUITools.SetActive(wdCreditInactive.gameObject, !flagCreditStore);
+        NGUITools.SetActive(wdGachaInactive.gameObject, !flagGacha);
+        NGUITools.SetActive(wdSettingsInactive.gameObject, !flagSettings);
     }
 
 	#endregion
