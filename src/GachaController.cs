@@ -50,6 +50,7 @@ public class GachaController : MonoBehaviour {
 	private int indexDown;
 	private List<RoulettePrize> premios;
 	private int prizesOpened;
+	private Coroutine revealRoutine;
 	
 	private Transform lastElement;
 	private Transform scrollElement;
@@ -372,7 +373,7 @@ public class GachaController : MonoBehaviour {
 		wdGachaRewards.GetComponent<TweenAlpha>().PlayForward();
 		wdBoxAnimation.GetComponent<TweenAlpha>().PlayReverse();
 		_PickGacha();
-		StartCoroutine(RevealAllCards());
+		revealRoutine = StartCoroutine(RevealAllCards());
 	}
 	
 	public void ResetBox () {
@@ -424,7 +425,10 @@ public class GachaController : MonoBehaviour {
 		ResetRewards();		
 		autoScroll.enabled = false;
 		
-		StopCoroutine(RevealAllCards());
+		if(revealRoutine != null) {
+			StopCoroutine(revealRoutine);
+			revealRoutine = null;
+		}
 	
 		NGUITools.SetActive(wdGachaMain.gameObject, true);
 		NGUITools.SetActive(wdFreeButton.gameObject, Singleton<ManagerGacha>.instance.chronoController.data.isAvailable);
