@@ -46,10 +46,11 @@ public class GameCenterController : AxesSocial
     }
 
     /// <summary>
-    /// Subscribes again on every call, so after n reports one result runs OnScoreSubmited n times.
+    /// Keeps a single subscription however often it is called, so one result runs OnScoreSubmited once.
     /// </summary>
     public override void ReportScore(long score, string leaderboardId)
     {
+        GameCenterManager.OnScoreSubmitted -= OnScoreSubmited;
         GameCenterManager.OnScoreSubmitted += OnScoreSubmited;
         GameCenterManager.ReportScore(score, leaderboardId);
     }
