@@ -149,10 +149,11 @@ public class GameNotificationManager : MonoBehaviour {
 	}
 
 	void LaunchTopNotification(string msg){
-		// When skipped, the message is discarded, but the channel remains marked busy until the
-		// next LaunchNexTopNotification.
+		// When skipped, the message is discarded and the channel is marked idle again.
 		if(_launchTopNotification!=null && !Scene2GameLogic.instance.onChallenge) {
 			_launchTopNotification(msg);
+		}else{
+			canPlayTopNotif = true;
 		}
 	}
 
@@ -167,9 +168,12 @@ public class GameNotificationManager : MonoBehaviour {
 		}
 		var msg = topListNotification.Pop();
 
-		// A message popped during a challenge is discarded, not pushed back.
+		// A message popped during a challenge is pushed back and the channel is marked idle.
 		if(_launchTopNotification!=null && !Scene2GameLogic.instance.onChallenge) {
 			_launchTopNotification(msg);
+		}else{
+			topListNotification.Push(msg);
+			canPlayTopNotif = true;
 		}
 	}
 	
