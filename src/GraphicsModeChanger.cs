@@ -46,9 +46,8 @@ public static class GraphicsModeChanger {
 
 			break;
 		case Quality.LOW:
-			// Scales the current size, so repeated LOW calls shrink it further each time, for
-			// example 1920 to 1344 to 941.
-			Screen.SetResolution (Mathf.RoundToInt(Screen.width * LOW_RESOLUTION), Mathf.RoundToInt(Screen.height * LOW_RESOLUTION), true);
+			// Scales the resolution captured at startup, so repeated LOW calls give the same size.
+			Screen.SetResolution (Mathf.RoundToInt(Singleton<QualityManager>.instance.deviceResolution.x * LOW_RESOLUTION), Mathf.RoundToInt(Singleton<QualityManager>.instance.deviceResolution.y * LOW_RESOLUTION), true);
 			QualitySettings.masterTextureLimit = 0;
 			break;
 		}
