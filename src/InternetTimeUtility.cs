@@ -187,6 +187,7 @@ public class InternetTimeUtility : MonoBehaviour
                 if (Time.realtimeSinceStartup - currentTimeStartTimeOut > TIME_OUT_IN_SECONDS)
                 {
                     timeOutExpired = true;
+                    socket.Close();
                     Logger.Log("ERROR time out expired");
                     break;
                 }
