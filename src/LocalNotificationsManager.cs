@@ -83,6 +83,8 @@ public class LocalNotificationsManager : Singleton<LocalNotificationsManager> {
 		if(pauseStatus){
 			Logger.Log(TAG, "OnApplicationPause generamos notificaciones por posible cierre forzado del juego");
 			CreateNotifications();
+		} else {
+			ClearNotifications();
 		}
 	}
 
