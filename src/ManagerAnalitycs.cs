@@ -487,9 +487,9 @@ public class ManagerAnalitycs : Singleton<ManagerAnalitycs>
         managerData.dailySessionNumber = 0;
         managerData.lastDayPlayed = lastTimeChecked + "";
 
-        // The streak grows only when the stored date is exactly one whole day after the checked
-        // date; any other gap, including part days, resets it to zero.
-        if ((lastTimeStaved - lastTimeChecked).TotalDays == 1)
+        // The streak grows only when the stored calendar date is exactly one day after the checked
+        // calendar date; any other gap resets it to zero.
+        if ((lastTimeStaved.Date - lastTimeChecked.Date).TotalDays == 1)
         {
             managerData.consecutiveDaysPlaying++;
         }

@@ -80,6 +80,7 @@ public class A1Tests : IDisposable
         ManagerTime.OnNewDay += () => days++;
         GameSetup.Do("wait 5");
         Assert.Equal(1, days);
+        Assert.Equal(1, ManagerAnalitycs.instance.managerData.consecutiveDaysPlaying);   // played yesterday and today: a streak of one
     }
 
     [Fact]
