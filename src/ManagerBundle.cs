@@ -149,7 +149,8 @@ public class ManagerBundle : Singleton<ManagerBundle>
         {////ENCONTRADO OFERTA TIPO BP, BUSCAMOS BUNDLE CON BP DE ESTE COCHE
             Logger.Log(TAG, "Se han encontrado ofertas de tipo BP");
             Bundle[] founded = System.Array.FindAll(availablesBundles.ToArray(), x => x.bluprintsCurrency == offerBP.currency);
-            // Random index into the matches; an empty match set makes this throw.
+            // Random index into the matches; with no match, any bundle of the catalogue is used.
+            if (founded.Length == 0) founded = availablesBundles.ToArray();
             data.currentBundle = founded[VelriTro.Range(0, founded.Length)];
         }
         else
@@ -159,6 +160,7 @@ public class ManagerBundle : Singleton<ManagerBundle>
             if (offeHC != null) { //ENCONTRADO OFERTA TIPO HC, BUSCAMOS BUNDLE CON BP DE ESTE COCHE
                 // Relies on the blueprint currency's enum value equalling the car ID.
                 Bundle[] founded = System.Array.FindAll(availablesBundles.ToArray(), x => (int)x.bluprintsCurrency == offeHC.carID);
+                if (founded.Length == 0) founded = availablesBundles.ToArray();
                 data.currentBundle = founded[VelriTro.Range(0, founded.Length)];
             }
             else
@@ -178,8 +180,9 @@ public class ManagerBundle : Singleton<ManagerBundle>
 							bundles.AddRange(bundle);
 						}
 					}
-					// Upgradable cars with no matching bundle leave this list empty, and then the
-					// index throws.
+					// Upgradable cars with no matching bundle leave this list empty, and then any
+					// bundle of the catalogue is used.
+					if (bundles.Count == 0) bundles.AddRange(availablesBundles);
 					data.currentBundle = bundles[VelriTro.Range(0, bundles.Count)];
                 }
                 else
