@@ -161,7 +161,7 @@ public class ManagerChallengeChronometer : Singleton<ManagerChallengeChronometer
                 // Once every cluster has been used, any unpicked challenge is allowed, so clusters
                 // may repeat.
                 ChallengeInfo[] challengeInfoArray1 = Array.FindAll<ChallengeInfo>(array, (ChallengeInfo x) => !challengeInfos.Contains(x));
-                if (challengeInfoArray1 == null)
+                if (challengeInfoArray1 == null || challengeInfoArray1.Length == 0)
                 {
                     Logger.LogError("No se puede configurar bien los challenges a salir porque no hay challenge suficiente");
                 }
