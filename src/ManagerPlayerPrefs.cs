@@ -769,11 +769,13 @@ public class ManagerPlayerPrefs : Singleton<ManagerPlayerPrefs>
 		// This text is used only if the Android call below returns nothing; the call does not run
 		// off Android.
 		string deviceId = "no encontrado";
-		AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-		AndroidJavaObject contentResolver = obj_Activity.Call<AndroidJavaObject>("getContentResolver");
-		AndroidJavaClass Secure = new AndroidJavaClass("android.provider.Settings$Secure");
-		deviceId = Secure.CallStatic<string>("getString", contentResolver, "android_id");
+		if(Application.platform == RuntimePlatform.Android){
+			AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+			AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+			AndroidJavaObject contentResolver = obj_Activity.Call<AndroidJavaObject>("getContentResolver");
+			AndroidJavaClass Secure = new AndroidJavaClass("android.provider.Settings$Secure");
+			deviceId = Secure.CallStatic<string>("getString", contentResolver, "android_id");
+		}
 
 		return deviceId;
     }

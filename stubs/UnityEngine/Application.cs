@@ -6,6 +6,7 @@ namespace UnityEngine
 {
     public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown }
     public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
+    public enum RuntimePlatform { Android }
     public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
     public static class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
     public struct Resolution { public int width, height, refreshRate; }
@@ -26,6 +27,7 @@ namespace UnityEngine
         public static SystemLanguage systemLanguage => SystemLanguage.English;
         public static int targetFrameRate { get; set; } = -1;
         public static bool isPlaying => true;
+        public static RuntimePlatform platform => RuntimePlatform.Android;
         public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.Normal;
     }
 
