@@ -69,9 +69,13 @@ public class ManagerRoulette : Singleton<ManagerRoulette>, ITimeable{
 		// An empty string or "{}" means nothing is pending, so prizeNotClaimed is cleared.
 		if (prizeString != string.Empty && prizeString != "{}") {
 			try {
-				// This overwrites the inspector-assigned instance in place, so it must be non-null
-				// here.
-				JsonUtility.FromJsonOverwrite(prizeString, prizeNotClaimed);
+				// This overwrites the inspector-assigned instance in place, or creates a new one if an
+				// earlier Load cleared it.
+				if (prizeNotClaimed == null) {
+					prizeNotClaimed = JsonUtility.FromJson<RoulettePrize>(prizeString);
+				} else {
+					JsonUtility.FromJsonOverwrite(prizeString, prizeNotClaimed);
+				}
 			} catch (System.InvalidCastException e) {
 				Wizcorp.Utils.Logger.Logger.LogWarning("PrizeNotClaimed Roulette","Elemento mal parseado en Load: " + e.Message);
 				prizeNotClaimed = null;

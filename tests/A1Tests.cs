@@ -186,6 +186,7 @@ public class A1Tests : IDisposable
         GameSetup.Do("tap GUIWdTopBar.ShowSettings");
         GameSetup.Do("wait 0.1");
         GameSetup.Do("tap " + Pn + "Units/MPH");
+        ManagerRoulette.instance.SetPrizeWinned(EconomyManager.instance.rouletteDAO.GetPrizes()[0]);   // a spin won and not yet claimed
         GameSetup.Do("tap GUIControllerMainMenu.GoToGame");
         GameSetup.Do("wait 0.1");
         string cloud = File.ReadAllText(CloudFile("p1"));
@@ -216,6 +217,7 @@ public class A1Tests : IDisposable
         GameSetup.Do("wait 3");
         Assert.True(SceneManager.GetSceneByName("1MainMenu").isLoaded);
         Assert.Equal(Units.MPH, ManagerPlayerSettigns.instance.units);
+        Assert.Equal(EconomyManager.instance.rouletteDAO.GetPrizes()[0].id, ManagerRoulette.instance.prizeNotClaimed.id);
         Assert.InRange(ManagerPlayerPrefs.instance.prefsData.playerGlobalPlayTime, 10f, 30f);
         GameSetup.NextStart();
         Assert.Equal(Units.MPH, ManagerPlayerSettigns.instance.units);
