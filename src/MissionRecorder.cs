@@ -171,7 +171,8 @@ public class MissionRecorder : MonoBehaviour {
     }
 
     /// <summary>
-    /// Removing an absent mission is a no-op, but the disable event still fires for ramp types.
+    /// Removing an absent mission is a no-op, but the disable event still fires for ramp types
+    /// when no mission of that type remains.
     /// </summary>
     public void RemoveActiveMission(Mission mission) {
 
@@ -217,12 +218,11 @@ public class MissionRecorder : MonoBehaviour {
                 scratchCountMissions.Remove((MissionScratchCount)mission);
                 break;
 
-            // Disabling fires even if another mission of the same type stays in the list, turning
-            // its ramp off too.
+            // Disabling fires only once no mission of the same type stays in the list.
             case MissionType.JUMP_TRUCK:
 
                 jumpTruckMissions.Remove((MissionJumpTruck)mission);
-                if (trigger2 != null)
+                if (trigger2 != null && jumpTruckMissions.Count == 0)
                 {
                     // execute the event
                     trigger2(MissionTriggerType.TRUCK_RAMP);
@@ -232,7 +232,7 @@ public class MissionRecorder : MonoBehaviour {
             case MissionType.JUMP_DOUGHNUT:
                 jumpDoughnutMissions.Remove((MissionJumpDoughnut)mission);
 
-                if (trigger2 != null)
+                if (trigger2 != null && jumpDoughnutMissions.Count == 0)
                 {
                     // execute the event
                     trigger2(MissionTriggerType.DOUGNUT);
@@ -241,7 +241,7 @@ public class MissionRecorder : MonoBehaviour {
 
             case MissionType.JUMP_TUBE_PLATFORM:
                 jumpTubePlatformMissions.Remove((MissionJumpTubePlatform)mission);
-                if (trigger2 != null)
+                if (trigger2 != null && jumpTubePlatformMissions.Count == 0)
                 {
                     // execute the event
                     trigger2(MissionTriggerType.TUBE_PLATFORM);
