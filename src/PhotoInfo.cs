@@ -67,13 +67,14 @@ public class PhotoInfo {
 	}
 
 	/// <summary>
-	/// Listeners run before the completed flag is set and saved, so they still see the old state.
+	/// Listeners run after the completed flag is set and saved, and before visitToday is set.
 	/// </summary>
 	public void Visited () { 
+		this.completed = true;
+		Save();
 		if(_OnPhotoCompleted != null){
 			_OnPhotoCompleted(this);
 		}
-		this.completed = true;
 		this.visitToday = true;
 		Save(); 
 	}
