@@ -503,7 +503,16 @@ public class RouletteController : MonoBehaviour
         float[] arrayProbability = new float[ premios.Count ];
         for ( int i = 0; i < arrayProbability.Length; i++ )
         {
-            arrayProbability[ i ] = premios[ i ].weight;
+            // A prize listed more than once shares its weight among its copies.
+            int copies = 0;
+            foreach ( RoulettePrize p in premios )
+            {
+                if ( p == premios[ i ] )
+                {
+                    copies++;
+                }
+            }
+            arrayProbability[ i ] = premios[ i ].weight / copies;
         }
 
         int index = VelriTro.RandomByFrecuency( arrayProbability );
@@ -535,9 +544,14 @@ public class RouletteController : MonoBehaviour
                 }
             }
 
-            // Shuffles with a comparer that gives random results; the order that comes out is not
-            // uniform.
-            _premiosAux.Sort( ( x, y ) => { return Random.value < .5f ? -1 : 1; } );
+            // Shuffles the list in place by swapping each entry with a random earlier or equal one.
+            for ( int k = _premiosAux.Count - 1; k > 0; k-- )
+            {
+                int r = Random.Range( 0, k + 1 );
+                RoulettePrize tmp = _premiosAux[ k ];
+                _premiosAux[ k ] = _premiosAux[ r ];
+                _premiosAux[ r ] = tmp;
+            }
         }
 
         return _premiosAux;
