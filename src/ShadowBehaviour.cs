@@ -46,6 +46,10 @@ public class ShadowBehaviour : MonoBehaviour {
     //happens once on startup
     public void Start()
     {
+        if (originalColor == Color.clear)
+        {
+            originalColor = shadow.sharedMaterial.GetColor("_TintColor");
+        }
         // tempColor starts from originalColor, and after this only its alpha changes.
         tempColor = originalColor;
         // Stored once as the place the shadow goes back to when the center cast misses.
