@@ -236,7 +236,7 @@ public class SpeedFeedback : MonoBehaviour
             // The curve is read at the raw speed in km/h, and its result is capped at the speed
             // fraction, so the shake grows from nothing at minSpeedForShaking.
             atenuation = Mathf.Clamp(speedXAtenuationY.Evaluate(currentSpeed), 0, lerpValueShake);
-            pivot.transform.localPosition = (originalPosition + Random.insideUnitSphere * atenuation) * magnitude;
+            pivot.transform.localPosition = originalPivotPos + Random.insideUnitSphere * atenuation * magnitude;
         }
         else
         {
@@ -244,7 +244,7 @@ public class SpeedFeedback : MonoBehaviour
             // at lower speeds.
             if (shaking)
             {
-                pivot.transform.localPosition = originalPosition;
+                pivot.transform.localPosition = originalPivotPos;
                 shaking = false;
             }
         }
