@@ -11,7 +11,7 @@ public class ThimblerigUtil
         prizeListAux.AddRange (Singleton <EconomyManager>.instance.challengeDAO.GetThimblerigPrizeById (challengeID, isFirstTimeCompleted));
 
 		// Esto no debe ocurrir, si ocurre es que falta el premio en la bbdd de la minievent, pero añadimos premios por defecto
-		if (prizeListAux.Count == 0) {
+		if (prizeListAux.Count < 3) {
 			Logger.LogError ("El challenge con id " + challengeID + "no tiene premios en la tabla rewards");
 			prizeListAux.Add (EconomyUtil.GetSc (Singleton <EconomyManager>.instance.hardCurrencyDAO.GetQuantity (10), 100, 1));
 			prizeListAux.Add (EconomyUtil.GetSc (Singleton <EconomyManager>.instance.hardCurrencyDAO.GetQuantity (100), 100, 2));
@@ -25,7 +25,7 @@ public class ThimblerigUtil
 
 		int selectItem = 0;
 		// Weights and prizes are removed at the same index so they stay aligned. Fewer than three
-		// entries in the table makes a later draw run out of entries.
+		// entries in the table are topped up with the default prizes above.
 		for (int i = 0, count = 3; i < count; i++) {
 			selectItem = VelriTro.RandomByFrecuency (weight.ToArray ());
 			prizeList.Add (prizeListAux [selectItem]);
