@@ -14,7 +14,7 @@ public class A2Tests
 
     static int Balance(CurrencyType c) => ManagerBilling.instance.GetBalance(c);
 
-    // Job 1: each event goes to both back ends; the session counters are saved and read back by the next start.
+    // Each event goes to both back ends; the session counters are saved and read back by the next start.
     [Fact]
     public void AnalyticsEventsReachBothBackEndsAndSessionCountersSurvive()
     {
@@ -47,7 +47,7 @@ public class A2Tests
         Assert.Equal(0f, data.sessionTime, 1);
     }
 
-    // Job 8: the native plugin's message (UnitySendMessage) with a source sets the attribution in both back ends; none without a source.
+    // The native plugin's message (UnitySendMessage) with a source sets the attribution in both back ends; none without a source.
     [Fact]
     public void CampaignAttributionSourceReachesAnalytics()
     {
@@ -58,7 +58,7 @@ public class A2Tests
         Assert.DoesNotContain("Atributtion", Do("message CampaignTracking campaignTrackingRequestCallbackInternal {\"medium\":\"cpc\"}"));
     }
 
-    // Job 2: signed in as GAME_PLAYER_ID at the first-run screen: the account is linked, a score reaches the leaderboard, its board opens.
+    // Signed in as GAME_PLAYER_ID at the first-run screen: the account is linked, a score reaches the leaderboard, its board opens.
     [Fact]
     public void SignInLinksThePlayerAndReportsScores()
     {
@@ -102,7 +102,7 @@ public class A2Tests
         Assert.Equal("player8", ManagerPlayerPrefs.instance.prefsData.idGooglePlay);
     }
 
-    // Job 3: notifications on in the settings: on pause each timer's reminder is scheduled from its time left; turned off: none, and no push.
+    // Notifications on in the settings: on pause each timer's reminder is scheduled from its time left; turned off: none, and no push.
     [Fact]
     public void RemindersScheduledOnPauseOnlyWhenNotificationsAreOn()
     {
@@ -166,7 +166,7 @@ public class A2Tests
         return seen.ToArray();
     }
 
-    // Job 4: in 2Game, two gas-station repairs and the free spin come on the HUD one after another (3 s each); later a refilled ticket.
+    // In 2Game, two gas-station repairs and the free spin come on the HUD one after another (3 s each); later a refilled ticket.
     [Fact]
     public void InGameMessagesQueueOnTheHud()
     {
@@ -190,7 +190,7 @@ public class A2Tests
         Assert.Contains(shown, m => m.text == "ingame_message_ticket" && m.halves is 6 or 7);
     }
 
-    // Job 5: the menu shows the banner and the garage hides it; an interstitial once the first wait is over, then not again until the
+    // The menu shows the banner and the garage hides it; an interstitial once the first wait is over, then not again until the
     // next interval; the credit store's video gives its gold up to the limit per cool-down, which the cool-down resets.
     [Fact]
     public void BannerInterstitialPacingAndRewardedVideoLimit()
@@ -231,7 +231,7 @@ public class A2Tests
         Assert.Equal(30, Balance(CurrencyType.HARD_CURRENCY));
     }
 
-    // Job 6: each tutorial window shows once when its condition holds, its buttons complete or close it, and done steps stay done.
+    // Each tutorial window shows once when its condition holds, its buttons complete or close it, and done steps stay done.
     [Fact]
     public void TutorialStepsShowOnceAndStayDone()
     {
@@ -290,7 +290,7 @@ public class A2Tests
         Assert.Null(Live<GUIPnTutoTrunkFilled>());
     }
 
-    // Job 7: the car-needed window for a board challenge that asks for a locked car, with its icon; the ticket-timer window after a refill.
+    // The car-needed window for a board challenge that asks for a locked car, with its icon; the ticket-timer window after a refill.
     [Fact]
     public void CarNeededAndTicketTimerWindowsOpenWithTheirData()
     {

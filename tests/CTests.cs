@@ -48,7 +48,7 @@ public class CTests
         Do("tap GUIControllerMainMenu.GoToGarage");
     }
 
-    // Job 1: owned car 1 with level, trunk and upgrade price; locked cars with their prices; the arrows wrap; a locked car shown is not saved.
+    // Owned car 1 with level, trunk and upgrade price; locked cars with their prices; the arrows wrap; a locked car shown is not saved.
     [Fact]
     public void GarageShowsEachCarsState()
     {
@@ -75,7 +75,7 @@ public class CTests
         Assert.Equal(1, Shown().ID);
     }
 
-    // Job 2: bought with blueprints, with hard currency, and at an offer's price: charged, unlocked, and the next start has them (the garage on the last one shown).
+    // Bought with blueprints, with hard currency, and at an offer's price: charged, unlocked, and the next start has them (the garage on the last one shown).
     [Fact]
     public void BuyingCarsChargesUnlocksAndSaves()
     {
@@ -111,7 +111,7 @@ public class CTests
         Assert.Equal(offer.carID, Shown().ID);
     }
 
-    // Job 3: each upgrade charges the level's prices; level, trunk and handling follow; at the top level the pay button is gone and the next start keeps it.
+    // Each upgrade charges the level's prices; level, trunk and handling follow; at the top level the pay button is gone and the next start keeps it.
     [Fact]
     public void UpgradingRaisesTheLevelUpToTheTop()
     {
@@ -136,7 +136,7 @@ public class CTests
         Assert.False(Shown(Pay));
     }
 
-    // Job 4: driving into bull's-eyes fills the selected car's trunk (they come back a day later); full, it raises the not-claimed notice; in the garage
+    // Driving into bull's-eyes fills the selected car's trunk (they come back a day later); full, it raises the not-claimed notice; in the garage
     // the claim gives 10 per item and starts the cool-down, whose notice follows it to the end.
     [Fact]
     public void TrunkFillsClaimsAndCoolsDown()
@@ -174,7 +174,7 @@ public class CTests
         Assert.Equal(300, Balance(CurrencyType.HARD_CURRENCY));
     }
 
-    // Job 5: the body's swatches, a colour previewed, paid for with hard currency and applied; the next start has it; an unapplied preview asks on leaving.
+    // The body's swatches, a colour previewed, paid for with hard currency and applied; the next start has it; an unapplied preview asks on leaving.
     [Fact]
     public void WorkshopPaintsAndKeepsTheColour()
     {
@@ -210,7 +210,7 @@ public class CTests
         Assert.Equal(("body_02", "window_01", PurchaseStatus.Purchase), (colors.bodyColor.id, colors.windowColor.id, colors.bodyColor.status));
     }
 
-    // Job 6: each top-bar section opens alone, back closes it; the gacha and missions badges.
+    // Each top-bar section opens alone, back closes it; the gacha and missions badges.
     [Fact]
     public void TopBarOpensOneSectionAtATime()
     {
@@ -245,7 +245,7 @@ public class CTests
         Assert.True(GUIWdTopBar.instance.wdGachaNotification.gameObject.activeSelf);
     }
 
-    // Job 7: a challenge that needs a locked car opens the car-needed window, which leads to the garage on that car.
+    // A challenge that needs a locked car opens the car-needed window, which leads to the garage on that car.
     [Fact]
     public void CarNeededWindowLeadsToTheGarage()
     {
@@ -269,7 +269,7 @@ public class CTests
         Assert.Null(Object.FindObjectOfType<GUIWdCarDeny>());
     }
 
-    // Job 8: the player-progress tabs show one grid each, its button pressed.
+    // The player-progress tabs show one grid each, its button pressed.
     [Fact]
     public void ProgressTabsShowOneGridEach()
     {
@@ -289,7 +289,7 @@ public class CTests
         }
     }
 
-    // Job 9: driving off from the garage puts the selected car, with its level and colours, at the garage's spawn point in 2Game.
+    // Driving off from the garage puts the selected car, with its level and colours, at the garage's spawn point in 2Game.
     [Fact]
     public void DrivingOffLoadsTheSelectedCar()
     {

@@ -83,7 +83,7 @@ public class D1Tests
         Do("wait 3.1");
     }
 
-    // Job 1: a period's draw (2 with no car, 1 with the owned car, 2 with cars to win, spread over the clusters), saved with each one's
+    // A period's draw (2 with no car, 1 with the owned car, 2 with cars to win, spread over the clusters), saved with each one's
     // prize slots and read back on the next start; the next period draws again.
     [Fact]
     public void RotationDrawsAndIsReadBack()
@@ -115,7 +115,7 @@ public class D1Tests
         Assert.Equal(5, Chrono.managerData.challengeIds.Distinct().Count());
     }
 
-    // Job 3 (sprint): waypoints in order before the time runs out (one out of order is ignored), a split row each; the finish wins, counts
+    // Sprint: waypoints in order before the time runs out (one out of order is ignored), a split row each; the finish wins, counts
     // for the missions and opens the three-card pick; exit from the pause puts the car back in free roam.
     [Fact]
     public void SprintWaypointsInOrderWin()
@@ -149,7 +149,7 @@ public class D1Tests
         Assert.Equal(12, Do("show GUIChallangeEntryPoint2DElement").Split('\n').Count(l => l.StartsWith("UIRoot2Game/pnEntryPoints/")));
     }
 
-    // Job 4's prize: a won sprint (challenge 1, with a leaderboard) reports its score and opens the pick; a tapped card gives one of the
+    // The three-card pick: a won sprint (challenge 1, with a leaderboard) reports its score and opens the pick; a tapped card gives one of the
     // three prizes the board listed and shows it, then the win panel shows and the challenge offers its repeat prizes, picked on the next win;
     // the prizes are kept on the next start.
     [Fact]
@@ -189,7 +189,7 @@ public class D1Tests
         finally { System.Environment.SetEnvironmentVariable("GAME_PLAYER_ID", null); }
     }
 
-    // Job 4: a first win, then a slower later win (a retry for a ticket): the sprint keeps the best by its points (seconds left) and shows
+    // A first win, then a slower later win (a retry for a ticket): the sprint keeps the best by its points (seconds left) and shows
     // that run's time, counts both wins, and marks the later one for the reduced reward; all read back on the next start.
     [Fact]
     public void LaterWinKeepsBestAndIsReadBack()
@@ -216,7 +216,7 @@ public class D1Tests
         Assert.StartsWith("00:01.", info.GetChallengeScore());
     }
 
-    // Job 3 (radar) and job 4: the speed at each camera in order; an average under the minimum loses (the failed panel, the retry for a
+    // Radar: the speed at each camera in order; an average under the minimum loses (the failed panel, the retry for a
     // ticket), over it wins.
     [Fact]
     public void RadarAverageSpeedDecides()
@@ -248,7 +248,7 @@ public class D1Tests
         Assert.NotNull(Object.FindObjectOfType<ThimblerigController>());
     }
 
-    // Job 3 (search) with the pause: targets add, traps take away; the pause stops the clock, a retry before the end costs a ticket and
+    // Search with the pause: targets add, traps take away; the pause stops the clock, a retry before the end costs a ticket and
     // starts over; at the end the points against the minimum decide.
     [Fact]
     public void SearchTargetsTrapsPauseRetry()
@@ -282,7 +282,7 @@ public class D1Tests
         Assert.Equal("600", info.GetChallengeScore());
     }
 
-    // Job 3 (gymkhana): air time scores (250 a second), a combo banks its points times the multiplier after 4 s without stunts; at the end
+    // Gymkhana: air time scores (250 a second), a combo banks its points times the multiplier after 4 s without stunts; at the end
     // the total against the minimum decides.
     [Fact]
     public void GymkhanaStuntScore()
@@ -308,7 +308,7 @@ public class D1Tests
         Assert.NotNull(Object.FindObjectOfType<ThimblerigController>());
     }
 
-    // Job 7: the start card's leaderboard button opens the board that UtilChallenge maps for challenges 1..4 (those with leaderboards).
+    // The start card's leaderboard button opens the board that UtilChallenge maps for challenges 1..4 (those with leaderboards).
     [Fact]
     public void CardOpensMappedLeaderboard()
     {
@@ -327,7 +327,7 @@ public class D1Tests
         }
     }
 
-    // Job 2: from the map (a challenge marker's card, fast travel) and from a world entry point (the start card): each takes a ticket and
+    // From the map (a challenge marker's card, fast travel) and from a world entry point (the start card): each takes a ticket and
     // loads the challenge over 2Game with the car at its start; exit puts the car back where it came from.
     [Fact]
     public void StartFromMapAndFromEntryPoint()
@@ -370,7 +370,7 @@ public class D1Tests
         Assert.Equal(tickets - 1, Tickets);
     }
 
-    // Job 2's harmless mistakes: a challenge that needs a car not owned yet opens the car-needed window and takes no ticket; with no ticket
+    // Harmless mistakes: a challenge that needs a car not owned yet opens the car-needed window and takes no ticket; with no ticket
     // left the retry shows off, opens the ticket window and reloads nothing.
     [Fact]
     public void LockedCarOrNoTicketStopsTheStart()
@@ -405,7 +405,7 @@ public class D1Tests
         Assert.True(challenge == Object.FindObjectOfType<SearchChallenge>());
     }
 
-    // Job 5: stunts feed the missions in free roam (distance driven), not while a challenge runs, and again once it is left.
+    // Stunts feed the missions in free roam (distance driven), not while a challenge runs, and again once it is left.
     [Fact]
     public void FreeRoamStuntsFeedMissionsOutsideChallenges()
     {
@@ -432,7 +432,7 @@ public class D1Tests
         Assert.InRange(mission.mission.missionDataPrefs.currentValue, driven + 9, driven + 11);
     }
 
-    // Job 6: the ticket pickups: one of them shows at once; once it is taken (its own pickup logic hides it), one shows again after 45 s.
+    // The ticket pickups: one of them shows at once; once it is taken (its own pickup logic hides it), one shows again after 45 s.
     [Fact]
     public void TicketPickupsSpawnOnTheirTimer()
     {

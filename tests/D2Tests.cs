@@ -33,7 +33,7 @@ public class D2Tests
         Do("wait 0.1");
     }
 
-    // Job 1: three slots from the economy's missions, each IN_PROGRESS with its play time, the same after a restart.
+    // Three slots from the economy's missions, each IN_PROGRESS with its play time, the same after a restart.
     [Fact]
     public void SlotsFilledFromEconomySurviveRestart()
     {
@@ -59,7 +59,7 @@ public class D2Tests
         Assert.All(Slots, s => Assert.Same(s, s.mission.missionSlot));
     }
 
-    // Job 2: a workshop colour bought and applied, then in 2Game photos (as PhotoInfo raises them), bull's-eyes and the ramp trigger driven through,
+    // A workshop colour bought and applied, then in 2Game photos (as PhotoInfo raises them), bull's-eyes and the ramp trigger driven through,
     // stunts (as the stunt detector hands them to the free-mode reader) and a challenge won (as Challenge reports it).
     [Fact]
     public void GameEventsRecordProgressUntilTheSlotCompletes()
@@ -112,7 +112,7 @@ public class D2Tests
         Assert.Null(GameObject.Find("MissionTrigger_TRUCK_RAMP/Trigger"));
     }
 
-    // Job 3: the cards, a claim, a claim x2 by video, a skip by video; the top bar's badge follows.
+    // The cards, a claim, a claim x2 by video, a skip by video; the top bar's badge follows.
     [Fact]
     public void PanelClaimsClaimTwiceAndSkips()
     {
@@ -217,7 +217,7 @@ public class D2Tests
     static string Hud(int n) => Do("show GUIWdMissionSlotControllerGame").Split('\n').FirstOrDefault(l => l.Contains("/missionSlotGame" + n + "/lbIcon:"))?.Split(": ")[1].Trim();
     static GameObject Go(string path) => GameObject.Find(path);
 
-    // Job 4: the HUD's three mini slots follow the slots; tapping them opens the missions panel over the paused game, the back key closes it.
+    // The HUD's three mini slots follow the slots; tapping them opens the missions panel over the paused game, the back key closes it.
     [Fact]
     public void HudSlotsFollowTheSlotsAndOpenThePanel()
     {
@@ -244,7 +244,7 @@ public class D2Tests
         Assert.Equal(1, Time.timeScale);
     }
 
-    // Job 5: the panel's drive button (hidden for a locked car) takes the car to the garage's spawn point in 2Game and, in game, resumes it; the garage button closes the panel in the menu and, in game, goes back to the garage.
+    // The panel's drive button (hidden for a locked car) takes the car to the garage's spawn point in 2Game and, in game, resumes it; the garage button closes the panel in the menu and, in game, goes back to the garage.
     [Fact]
     public void PanelDriveAndGarageButtons()
     {

@@ -29,7 +29,7 @@ public class E2Tests
 
     static string Label(string path) => Do("show GUIWdHUD").Split('\n').First(l => l.StartsWith(Hud + path + ":")).Substring(Hud.Length + path.Length + 1).Trim();
 
-    // Job 1: the car at the garage's spawn point with its paint, upgrade and camera; the HUD's dashboard; the camera switch kept for the next start; the kill zone.
+    // The car at the garage's spawn point with its paint, upgrade and camera; the HUD's dashboard; the camera switch kept for the next start; the kill zone.
     [Fact]
     public void CarIn2GameWithHudCameraAndLifeGuard()
     {
@@ -89,7 +89,7 @@ public class E2Tests
         Assert.True(car.carInterior.gameObject.activeSelf);
     }
 
-    // Job 3: stunts (drift, jump, a broken lamp post, burnout, speed, distance) reach the free-mode reader and the missions it feeds;
+    // Stunts (drift, jump, a broken lamp post, burnout, speed, distance) reach the free-mode reader and the missions it feeds;
     // the missions are put in the slots with the game's own testing panel call.
     [Fact]
     public void StuntsFeedTheFreeModeReader()
@@ -129,7 +129,7 @@ public class E2Tests
         Assert.InRange(mm.slot3.mission.missionDataPrefs.currentValue, 44f, 46f);
     }
 
-    // Job 2: the HUD's pedals and direction buttons, pressed and released, reach the car's vehicle input through the scene's touch input.
+    // The HUD's pedals and direction buttons, pressed and released, reach the car's vehicle input through the scene's touch input.
     [Fact]
     public void TouchControlsReachTheVehicle()
     {
@@ -167,7 +167,7 @@ public class E2Tests
         Assert.Equal((0f, 0f, 0f), (vp.brakeInput, vp.ebrakeInput, vp.steerInput));
     }
 
-    // Issue 18: the pedals and the wheel drive the car: gas raises the HUD's speed and gear, the wheel turns it as it moves, the brake stops it.
+    // The pedals and the wheel drive the car: gas raises the HUD's speed and gear, the wheel turns it as it moves, the brake stops it.
     [Fact]
     public void PedalsAndWheelDriveTheCar()
     {
@@ -191,7 +191,7 @@ public class E2Tests
         Assert.Equal(("0", "N"), (Label("lbSpeed"), Label("lbGear")));
     }
 
-    // Job 4: the traffic spawner rides 40 m ahead of the car's camera (and stretches with speed), leaves it in a challenge (the props hide too)
+    // The traffic spawner rides 40 m ahead of the car's camera (and stretches with speed), leaves it in a challenge (the props hide too)
     // and comes back after;
     // each pooled traffic car takes a paint of its type whenever it is enabled.
     [Fact]
@@ -222,7 +222,7 @@ public class E2Tests
         Assert.Equal("InteriorCamera", spawner.transform.parent.name);
     }
 
-    // Job 5: a lamp post falls apart and scores, a box bursts; both are rebuilt once the car is 60 m away. The car's light goes to the nearest
+    // A lamp post falls apart and scores, a box bursts; both are rebuilt once the car is 60 m away. The car's light goes to the nearest
     // streetlight it passes. Day and night follow the clock.
     [Fact]
     public void BreakablePropsComeBackAndDayTurns()
@@ -266,7 +266,7 @@ public class E2Tests
         Assert.Equal((Mathf.Sin(Time.time * 0.01f) + 1) / 2, Shader.GetGlobalFloat("_DayNight"), 3);
     }
 
-    // Job 6: the HUD's top notification (a gas station repairs the car), pause (button and back key), chronometer, car settings and map buttons.
+    // The HUD's top notification (a gas station repairs the car), pause (button and back key), chronometer, car settings and map buttons.
     [Fact]
     public void HudButtons()
     {
@@ -310,7 +310,7 @@ public class E2Tests
         Assert.Equal(1, Enumerable.Range(0, SceneManager.sceneCount).Count(i => SceneManager.GetSceneAt(i).name == "MapAditive"));
     }
 
-    // Job 7: the game's UI root takes over from the persistent one (popups open under its camera); the touch controls scale to the screen.
+    // The game's UI root takes over from the persistent one (popups open under its camera); the touch controls scale to the screen.
     [Fact]
     public void UiRootSwitchAndResponsiveControls()
     {
