@@ -108,8 +108,7 @@ public class AudioGroupController : MonoBehaviour
 
 	private float EvaluateCurve(float value)
 	{
-		float result = volCurve.Evaluate(value);
-		return result;
+		return volCurve.Evaluate(value);
 	}
 	
 

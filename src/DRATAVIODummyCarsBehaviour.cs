@@ -227,16 +227,11 @@ public class DRATAVIODummyCarsBehaviour : MonoBehaviour {
 	}
 
 	private float CalculateVelocityDeltaFromAceleration(float aceleration, float deltaTime){
-		float newVelocityDelta = 0;
-		newVelocityDelta = aceleration * deltaTime * VelocityFactor;
-
-		return newVelocityDelta;
+		return aceleration * deltaTime * VelocityFactor;
 	}
 
 	private float CalculateTorqueFromAceleration(float aceleration){
-		float newTorque = 0;
-		newTorque = aceleration * VelocityFactor;
-		return newTorque;
+		return aceleration * VelocityFactor;
 	}
 
 	public void ApplyLocalPositionToVisuals(WheelCollider collider, Transform visualWheel){
