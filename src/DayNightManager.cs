@@ -41,7 +41,7 @@ public class DayNightManager : Singleton<DayNightManager>
         Shader.SetGlobalFloat("_DayNight", this.DayNight);
         // Callbacks fire only when 0.7 is crossed: true going above, false going below; a value of
         // exactly 0.7 leaves the state unchanged.
-        if ((double)this.DayNight > 0.7 && this.isUp != 1)
+        if (this.DayNight > 0.7 && this.isUp != 1)
         {
             this.isUp = 1;
             if (this.changeLightCallback != null)
@@ -51,7 +51,7 @@ public class DayNightManager : Singleton<DayNightManager>
         }
         else
         {
-            if ((double)this.DayNight < 0.7 && this.isUp != 0)
+            if (this.DayNight < 0.7 && this.isUp != 0)
             {
                 this.isUp = 0;
                 if (this.changeLightCallback != null)

@@ -61,6 +61,6 @@ public class FollowTargetRigidBody : MonoBehaviour
 	{
 		float mathDiviser = Mathf.Pow(10, precision);
 		int truncateValue = (int)System.Math.Truncate(mathDiviser * value);
-        return (float)truncateValue / mathDiviser;
+        return truncateValue / mathDiviser;
 	}
 }

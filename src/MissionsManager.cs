@@ -71,71 +71,71 @@ public class MissionsManager : Singleton <MissionsManager>
 
 		for (int i = 0, length = drivenDistanceMissions.Count; i < length; i++) 
 		{
-			missionPool.Add (drivenDistanceMissions [i] as Mission);
+			missionPool.Add (drivenDistanceMissions [i]);
 		}
 		for (int i = 0, length = driftDistanceMissions.Count; i < length; i++) 
 		{
-			missionPool.Add (driftDistanceMissions [i] as Mission);
+			missionPool.Add (driftDistanceMissions [i]);
 		}
 		for (int i = 0, length = photoCounterMissions.Count; i < length; i++) 
 		{
-			missionPool.Add (photoCounterMissions [i] as Mission);
+			missionPool.Add (photoCounterMissions [i]);
 		}
 		for (int i = 0, length = jumpTimeMissions.Count; i < length; i++) 
 		{
-			missionPool.Add (jumpTimeMissions [i] as Mission);
+			missionPool.Add (jumpTimeMissions [i]);
 		}
 		for (int i = 0, length = jumpTimeAtOnceMissions.Count; i < length; i++) 
 		{
-			missionPool.Add (jumpTimeAtOnceMissions [i] as Mission);
+			missionPool.Add (jumpTimeAtOnceMissions [i]);
 		}
 		for (int i = 0, length = jumpCountMissions.Count; i < length; i++) 
 		{
-			missionPool.Add (jumpCountMissions [i] as Mission);
+			missionPool.Add (jumpCountMissions [i]);
 		}
 		for (int i = 0, length = customizeCarMissions.Count; i < length; i++) 
 		{
-			missionPool.Add (customizeCarMissions [i] as Mission);
+			missionPool.Add (customizeCarMissions [i]);
 		}
 		for (int i = 0, length = destroyLampPost.Count; i < length; i++) 
 		{
-			missionPool.Add (destroyLampPost [i] as Mission);
+			missionPool.Add (destroyLampPost [i]);
 		}
 		for (int i = 0, length = scratchCounter.Count; i < length; i++) 
 		{
-			missionPool.Add (scratchCounter [i] as Mission);
+			missionPool.Add (scratchCounter [i]);
 		}
 		for (int i = 0, length = jumpTruckMissions.Count; i < length; i++)
 		{
-			missionPool.Add (jumpTruckMissions [i] as Mission);
+			missionPool.Add (jumpTruckMissions [i]);
 		}
 		for (int i = 0, length = jumpDoughnutMissions.Count; i < length; i++)
 		{
-			missionPool.Add (jumpDoughnutMissions [i] as Mission);
+			missionPool.Add (jumpDoughnutMissions [i]);
 		}
 		for (int i = 0, length = jumpTubePlatformMissions.Count; i < length; i++)
 		{
-			missionPool.Add (jumpTubePlatformMissions [i] as Mission);
+			missionPool.Add (jumpTubePlatformMissions [i]);
 		}
 		for (int i = 0, length = speedLimitTimeMissions.Count; i < length; i++)
 		{
-			missionPool.Add (speedLimitTimeMissions [i] as Mission);
+			missionPool.Add (speedLimitTimeMissions [i]);
 		}
 		for (int i = 0, length = completeChallengeCountMissions.Count; i < length; i++)
 		{
-			missionPool.Add (completeChallengeCountMissions [i] as Mission);
+			missionPool.Add (completeChallengeCountMissions [i]);
 		}
 		for (int i = 0, length = bullEyeCountMissions.Count; i < length; i++)
 		{
-			missionPool.Add (bullEyeCountMissions [i] as Mission);
+			missionPool.Add (bullEyeCountMissions [i]);
 		}
 		for (int i = 0, length = bullEyeRewardCountMissions.Count; i < length; i++)
 		{
-			missionPool.Add (bullEyeRewardCountMissions [i] as Mission);
+			missionPool.Add (bullEyeRewardCountMissions [i]);
 		}
 		for (int i = 0, length = burnoutTimeAtOnceMissions.Count; i < length; i++)
 		{
-			missionPool.Add (burnoutTimeAtOnceMissions [i] as Mission);
+			missionPool.Add (burnoutTimeAtOnceMissions [i]);
 		}
 
 		// Load runs only after the pool is filled, because slots restoring saved missions may look

@@ -48,7 +48,7 @@ public class SceneLoadingTutorialController : MonoBehaviour
 	{		
 		// Animates only when the change is small or near the end, so big jumps are not tweened.
 		if ( percentajeNew + 20 > percentaje || percentajeNew > 90 ) {
-			GUIUtils.instance.ChangeCurrencyEffect(lbLoadPercentage, (int)percentaje, percentajeNew - percentaje , "%", string.Empty, 0.25f);
+			GUIUtils.instance.ChangeCurrencyEffect(lbLoadPercentage, percentaje, percentajeNew - percentaje , "%", string.Empty, 0.25f);
 			GUIUtils.instance.ChangeFillEffect(spFill, percentaje/100f, percentajeNew/100f - percentaje/100f, 0.3f);
 			GUIUtils.instance.ChangeFillEffect(spFillShadow, percentaje/100f, percentajeNew/100f - percentaje/100f, 0.3f);
 		}	

@@ -257,6 +257,6 @@ public class SpeedFeedback : MonoBehaviour
     {
         float mathDiviser = Mathf.Pow(10, precision);
         int truncateValue = (int)System.Math.Truncate(mathDiviser * value);
-        return (float)truncateValue / mathDiviser;
+        return truncateValue / mathDiviser;
     }
 }

@@ -11,7 +11,7 @@ public class VelriTro : MonoBehaviour
 		
 		for (int i = 0, length = probs.Length; i < length; i++) 
 		{
-			probsReal[i] = (float)probs[i];
+			probsReal[i] = probs[i];
 		}
 		
 		return RandomByFrecuency(probsReal);
@@ -23,8 +23,7 @@ public class VelriTro : MonoBehaviour
 		
 		foreach (float elem in probs) 
 		{
-			float element = (float)elem;
-			total += element;
+			total += elem;
 		}
 		
 		// For example, weights {1, 3} give a total of 4, so index 1 is picked when the point lies

@@ -94,7 +94,7 @@ public static partial class Scenes
         cam.generalViewPoint = Child(garage3D, "generalViewPoint", true).transform;
         cam.detailViewPoint = Child(garage3D, "detailViewPoint", true).transform;
         foreach (var ci in Singleton<ManagerCarInfo>.instance.cars)
-            cars.carListLogic.carList.Add(((GameObject)UnityEngine.Object.Instantiate(ci.dummyCar, garage3D.transform)).GetComponent<CarDummyInfo>());
+            cars.carListLogic.carList.Add(UnityEngine.Object.Instantiate(ci.dummyCar, garage3D.transform).GetComponent<CarDummyInfo>());
 
         var ui = Root("UIRoot", typeof(UIRoot), typeof(GUIControllerMainMenu));
         var menu = ui.GetComponent<GUIControllerMainMenu>();
