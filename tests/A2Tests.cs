@@ -102,7 +102,7 @@ public class A2Tests
         Assert.Equal("player8", ManagerPlayerPrefs.instance.prefsData.idGooglePlay);
     }
 
-    // Notifications on in the settings: on pause each timer's reminder is scheduled from its time left; turned off: none, and no push.
+    // Notifications on in the settings: on pause each timer's reminder is scheduled from its time left, on resume cleared; turned off: none, and no push.
     [Fact]
     public void RemindersScheduledOnPauseOnlyWhenNotificationsAreOn()
     {
@@ -125,6 +125,9 @@ public class A2Tests
         Assert.Equal((int)ManagerTickets.instance.TimeToCompleteAllTickets() / 60, s[4].delayInMinutes); // all 5 again in ~19 min
         Assert.Equal((int)(Live<IAPChronometer>().chronoController.data.timeLeft - 14400) / 60, s[5].delayInMinutes); // 4 h before the starter pack ends
         Assert.Equal(7200, s[12].delayInMinutes);
+        Do("resume");
+        Assert.Empty(NativeToolkit.Scheduled); // back in the game: none of them fires while it is played
+        Do("pause");
 
         Do("tap GUIWdEnableNotificationButton.NotificationClick"); // asks first
         Assert.True(toggle.pnDisableNotifications.gameObject.activeSelf);
