@@ -53,11 +53,8 @@ public class GUIWdRoulette : MonoBehaviour {
         
         // Runs last so a pending unclaimed prize can override the button state set above.
         LoadBasicRoulette();
-    }
-
-	private void Start() {
         Singleton<BackButton>.instance.AddAction(CloseRoulette);
-	}
+    }
 
     private void Awake()
     {

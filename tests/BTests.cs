@@ -175,6 +175,12 @@ public class BTests
         Do("wait 10");
         Assert.Null(ManagerRoulette.instance.prizeNotClaimed);
         Assert.False(Open<GUIWdRoulette>());
+        Do("tap ManagerRoulette.LaunchRoulette"); // hidden and shown again, the back button still closes it
+        Do("wait 1");
+        Object.FindObjectOfType<GUIWdRoulette>().gameObject.SetActive(false);
+        Do("tap ManagerRoulette.LaunchRoulette");
+        Do("key Escape");
+        Assert.False(Open<GUIWdRoulette>());
     }
 
     [Fact]
