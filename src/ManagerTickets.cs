@@ -59,18 +59,16 @@ public class ManagerTickets : Singleton<ManagerTickets>, ITimeable
     /// </summary>
     public void AddTime(double timeAmount)
     {
-        // A full balance stops the unlimited chronometer too, because this return comes before its
-        // AddTime.
-        if (Singleton<ManagerBilling>.instance.GetBalance(CurrencyType.TICKET_CURRENCY) >= MAX_ITEMS_SAVED)
-        {
-            // Si ya estamos llenos, no permitimos añadir tiempo (y por lo tanto, no admimos tickets)
-            return;
-        }
-
         // Cronometro que decide generar tickets ilimitados
         if (chronoTicketsIllimited.AddTime(timeAmount) && OnTicketsIlimitedEnd != null)
         {
             OnTicketsIlimitedEnd();
+        }
+
+        if (Singleton<ManagerBilling>.instance.GetBalance(CurrencyType.TICKET_CURRENCY) >= MAX_ITEMS_SAVED)
+        {
+            // Si ya estamos llenos, no permitimos añadir tiempo (y por lo tanto, no admimos tickets)
+            return;
         }
 
         // Si la cantidad de tiempo es mayor a uno...

@@ -133,6 +133,8 @@ public class BTests
         ManagerTickets.instance.UseTicket(() => started = true);
         Assert.True(started);
         Assert.Equal(5, Balance(CurrencyType.TICKET_CURRENCY));
+        GameSetup.AwayFor(1300); // the period runs out with a full holder too
+        Assert.False(ManagerTickets.instance.hasIlimitedTicket());
     }
 
     // The roulette tile nearest the wheel's centre mark.
