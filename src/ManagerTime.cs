@@ -159,9 +159,8 @@ public class ManagerTime : Singleton<ManagerTime>
 
     void CheckDateToday(DateTime dateTime)
     {
-        // Compares only the day of month, so a month rollover (e.g. 31 to 1) does not raise
-        // OnNewDay.
-        if ((dateTime.Day != today) && (dateTime.Day > today))
+        // The clock only moves forward, so another day of month (31 to 1 too) is a new day.
+        if (dateTime.Day != today)
         {
             Logger.Log(TAG, "**************** Nuevo dia ****************", Logger.CHANNELS.TIME);
             today = dateTime.Day;

@@ -67,7 +67,7 @@ public class A1Tests : IDisposable
     }
 
     [Fact]
-    public void AStartOnALaterDayThanTheStoredClockIsOneNewDay()
+    public void AStartOnALaterDayThanTheStoredClockAndAMonthsEndAreEachOneNewDay()
     {
         GameSetup.FirstStart();
         Play();
@@ -81,6 +81,10 @@ public class A1Tests : IDisposable
         GameSetup.Do("wait 5");
         Assert.Equal(1, days);
         Assert.Equal(1, ManagerAnalitycs.instance.managerData.consecutiveDaysPlaying);   // played yesterday and today: a streak of one
+        ManagerTime.instance.lastDateTime = new DateTime(2026, 1, 31, 23, 59, 58); // the clock runs on from a month's last day to the 1st
+        ManagerTime.instance.today = 31;
+        GameSetup.Do("wait 5");
+        Assert.Equal(2, days);
     }
 
     [Fact]
